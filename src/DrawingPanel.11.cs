@@ -1,4 +1,3 @@
-using Altair;
 using Microsoft.VisualBasic;
 using System;
 using System.ComponentModel;
@@ -11,7 +10,6 @@ using FileIO = Microsoft.VisualBasic.FileIO;
 
 namespace SYRALIO
 {
-    [ToolboxItem(true)]
     public partial class DrawingPanel : PictureBox
     {
         /// <summary>

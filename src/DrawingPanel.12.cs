@@ -9,7 +9,6 @@ using Microsoft.VisualBasic;
 
 namespace SYRALIO
 {
-    [ToolboxItem(true)]
     public partial class DrawingPanel : PictureBox
     {
         /// <summary>

@@ -58,10 +58,11 @@ namespace SYRALIO
                 }
 
                 // Extracts every entry of the archive into the folder, overwriting files of the
-                // same name. Entry names are decoded as Shift-JIS. On .NET 8 that encoding is only
-                // available once CodePagesEncodingProvider is registered; otherwise GetEncoding
-                // throws.
-                ZipFile.ExtractToDirectory(fileName, folder, Encoding.GetEncoding("shift_jis"), true);  //引数true：指定すると上書き保存する
+                // same name. Entry names are decoded as Shift-JIS, which is only available once
+                // CodePagesEncodingProvider is registered; otherwise GetEncoding throws.
+                using (ZipArchive archive = ZipFile.Open(fileName, ZipArchiveMode.Read, Encoding.GetEncoding("shift_jis")))
+                    foreach (ZipArchiveEntry entry in archive.Entries)
+                        entry.ExtractToFile(Path.Combine(folder, entry.FullName), true);  //引数true：指定すると上書き保存する
 
                 // A missing file is skipped without an error, so an archive without the expected
                 // entry leaves the drawing as it was.

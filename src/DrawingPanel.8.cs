@@ -14,8 +14,7 @@ using System.Security.Cryptography;
 
 namespace SYRALIO
 {
-    [ToolboxItem(true)]
-    public class DrawingPanel : PictureBox
+    public partial class DrawingPanel : PictureBox
     {
         /// <summary>
         /// Drives every click-based tool of the canvas on mouse release. Each tool gathers its

@@ -15,7 +15,6 @@ using System.Drawing.Imaging;
 
 namespace SYRALIO
 {
-    [ToolboxItem(true)]
     public partial class DrawingPanel : PictureBox
     {
         /// <summary>

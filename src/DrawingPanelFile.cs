@@ -58,8 +58,8 @@ namespace SYRALIO {
                 // while reading.
                 xmlReader.XmlResolver = null;
 
-                var location = Assembly.GetExecutingAssembly().Location;
-                string schemaFileName = Path.GetDirectoryName(location) + "\\DrawingPanelData.xsd";
+                var asmLocation = Assembly.GetExecutingAssembly().Location;
+                string schemaFileName = Path.GetDirectoryName(asmLocation) + "\\DrawingPanelData.xsd";
 
                 // The schema is optional. When it sits next to the assembly, columns get their
                 // declared types. Without it, ReadXml infers the columns from the data, mostly as

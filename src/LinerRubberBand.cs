@@ -99,7 +99,7 @@ namespace SYRALIO
             if (m_Drawn == false)
                 return;
 
-            float rate = m_DrawingPanel.DeviceDpi / 96f;
+            float rate = g.DpiX / 96f;
             using (Pen pen = new Pen(m_Color, 1.5f * rate))
             {
                 pen.DashStyle = DashStyle.Dash;

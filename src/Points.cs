@@ -610,7 +610,7 @@ namespace SYRALIO
 				tearPoint.Locked = source.Locked;
 				// The Info table is a shallow clone: its value objects are shared with the source
 				// point.
-				tearPoint.Info = (Hashtable)source.Info.Clone();
+				tearPoint.Info = (HashtableEx)source.Info.Clone();
 				Add(tearPoint);
 			}
 			else
@@ -630,7 +630,7 @@ namespace SYRALIO
 			newPoint.Tag = source.Tag;
 			newPoint.SubLayer = source.SubLayer;
 			newPoint.Locked = source.Locked;
-			newPoint.Info = (Hashtable)source.Info.Clone();
+			newPoint.Info = (HashtableEx)source.Info.Clone();
 			Add(newPoint);
 		}
 
@@ -1804,7 +1804,7 @@ namespace SYRALIO
 				newPoint.Tag = point.Tag;
 				newPoint.SubLayer = point.SubLayer;
 				newPoint.Locked = point.Locked;
-				newPoint.Info = (Hashtable)point.Info.Clone();
+				newPoint.Info = (HashtableEx)point.Info.Clone();
 
 				newPoints.Add(newPoint);
 			}

@@ -123,7 +123,7 @@ namespace SYRALIO
                 return;
 
             // The pen scales from the 96 DPI base, and the dash style is always Dash.
-            float rate = m_DrawingPanel.DeviceDpi / 96f;
+            float rate = g.DpiX / 96f;
             using (Pen pen = new Pen(m_Color, 1.5f * rate))
             {
                 pen.DashStyle = DashStyle.Dash;
