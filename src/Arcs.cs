@@ -1204,7 +1204,7 @@ namespace SYRALIO {
                         rs["StartAngle"] = arc.StartAngle;
                         rs["EndAngle"] = arc.EndAngle;
                         rs["Name"] = arc.Name;
-                        if (isArgb)
+                        if (!isArgb)
                             rs["Color"] = ColorTranslator.ToWin32(arc.Color);
                         else
                             rs["Color"] = arc.Color.ToArgb();

@@ -357,17 +357,18 @@ namespace SYRALIO
     					}
     				}
     				
-    				// The shape's point list is rebuilt from each side's start, so it assumes side
-    				// n starts at point n. When any slanted side was blocked, the points are not
-    				// written back and the shape is not reported as changed.
+    				// The shape's point list is rebuilt from each side's start and the last side's
+    				// end, so it assumes side n starts at point n. When any slanted side was blocked,
+    				// the points are not written back and the shape is not reported as changed.
     				if(!isMove)
     				{
     					//座標点を更新
-    					PointF[] pf = new PointF[lines.Length];
+    					PointF[] pf = new PointF[lines.Length + 1];
     					for (int n=0; n<lines.Length; n++)
     					{
     						pf[n] = lines[n].Start;
     					}
+    					pf[lines.Length] = lines[lines.Length - 1].End;
 			    		polyline.Points = pf;
 						if (!al.Contains(polyline)) al.Add(polyline);
     				}
@@ -835,7 +836,7 @@ namespace SYRALIO
 			DrawCircles(gf,null);
 			DrawArcs(gf,null);
 			DrawPolylines(gf,null);
-			DrawLines(gf,null);
+			//DrawLines(gf,null);
 			DrawPoints(gf,null);
 			DrawStrings(gf,null);
 			DrawDimensions(gf,null);

@@ -7,8 +7,9 @@ namespace SYRALIO
     ///  Redo スタック CollectionBase 継承クラス
     /// </summary>
     /// <remarks>
-    /// Like UndoStack, but without a limit: each entry is a snapshot (a collection or the redo
-    /// file name) stored with its kind, and the top is the last entry (Count - 1).
+    /// Each entry is a snapshot (a cloned collection or the redo file name) stored with its kind,
+    /// so GetType reports it even when the snapshot is null. The top is the last entry
+    /// (Count - 1). It has no limit; UndoStack adds one.
     /// </remarks>
     public class RedoStack : CollectionBase
     {
@@ -66,7 +67,15 @@ namespace SYRALIO
         private void Push(ObjectCollectionEnum kind, object item)
         {
             InnerList.Add(new DictionaryEntry(kind, item));
+            Trim();
             OnChanged();
+        }
+
+        /// <summary>
+        ///  件数の上限を守る (Redo スタックには上限がない)
+        /// </summary>
+        protected virtual void Trim()
+        {
         }
 
         protected override void OnRemoveComplete(int index, object value) { OnChanged(); }
