@@ -527,6 +527,8 @@ namespace SYRALIO
             float wcsY = ConvertToWcs(Height) / 2.0f;
             m_X = wcsX - objectCenter.X;
             m_Y = wcsY - objectCenter.Y;
+            // The origin follows the offsets as in Shift, so a later Zoom scales about the cursor.
+            m_Origin = new Point(m_LeftMargin + ConvertToUcs(m_X), this.Height - m_BottomMargin - ConvertToUcs(m_Y));
         }
 
         /// <summary>

@@ -836,7 +836,7 @@ namespace SYRALIO
 			DrawCircles(gf,null);
 			DrawArcs(gf,null);
 			DrawPolylines(gf,null);
-			//DrawLines(gf,null);
+			DrawLines(gf,null);
 			DrawPoints(gf,null);
 			DrawStrings(gf,null);
 			DrawDimensions(gf,null);

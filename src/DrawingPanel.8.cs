@@ -59,6 +59,8 @@ namespace SYRALIO
                             float s = ws;
                             if (hs < ws) s = hs;
                             Zoom(center, -s, 1.2f, 0.833f);
+                            // The area zoom ends here as after the second of two clicks.
+                            m_AreaZoom = false;
                         }
                         else
                         {
@@ -179,7 +181,8 @@ namespace SYRALIO
                                     LineObject nl = new LineObject(ns, ne);
                                     // Vertices are matched by exact float equality with the side's
                                     // end points; a vertex that differs by rounding is not moved.
-                                    PointF[] pts = po.Points;
+                                    // A copy is edited, so the undo snapshot keeps the old points.
+                                    PointF[] pts = (PointF[])po.Points.Clone();
                                     for (int j = 0; j < po.Points.Length; j++)
                                     {
                                         if (po.Points[j] == itsDuplicated.Start) pts[j] = nl.Start;

@@ -1584,7 +1584,7 @@ namespace SYRALIO {
                             headerAligns[k] = (ContentAlignment)Enum.Parse(typeof(ContentAlignment), cols[k]["HeaderTextAlign"].ToString());
                             textAligns[k] = (ContentAlignment)Enum.Parse(typeof(ContentAlignment), cols[k]["TextAlign"].ToString());
 
-                            if (view.Table.Columns.Contains("Format"))
+                            if (cols[k].Table.Columns.Contains("Format"))
                                 formats[k] = cols[k]["Format"].ToString();
                         }
 
@@ -1806,7 +1806,7 @@ namespace SYRALIO {
                                 widths[k] = Convert.ToSingle(cols[k]["Width"]);
                                 textAligns[k] = (ContentAlignment)Enum.Parse(typeof(ContentAlignment), cols[k]["TextAlign"].ToString());
 
-                                if (view2.Table.Columns.Contains("Format"))
+                                if (cols[k].Table.Columns.Contains("Format"))
                                     formats[k] = cols[k]["Format"].ToString();
                             }
 

@@ -661,6 +661,12 @@ namespace SYRALIO {
                 // source. The MergeCell elements themselves are the same ones the source holds.
                 newTable.HeaderMergeCells = new List<MergeCell>(table.HeaderMergeCells);
                 newTable.MergeCells = new List<MergeCell>(table.MergeCells);
+                // The added tables are copied onto the new table, anchored at the same cells.
+                for (int k = 0; k < table.AddedTables.Count; k++) {
+                    AddedTable added = new AddedTable(newTable, table.AddedTables[k].StartRow, table.AddedTables[k].StartCol);
+                    table.AddedTables[k].CopyTo(added);
+                    newTable.AddedTables.Add(added);
+                }
                 // Add subscribes the collection to the new table's change events. While this new
                 // collection is not restrained, each Add also raises BeforeChange and Changed on
                 // it.
