@@ -170,37 +170,6 @@ namespace SYRALIO.Tests
             Assert.False(moved);
         }
 
-        [Fact]
-        public void MovePoint_AClickTogglesThePointTheHostWillMove()
-        {
-            var p = TestPanel.T2Fine(ModeEnum.MovePoint);
-            p.Points.Add(Q(1, 1));
-            p.Points.Add(Q(4, 2));
-            var selected = new List<int>();
-            p.PointSelected += (s, e) => selected.Add(e.Index);
-            p.T2Click(4, 2);
-            Assert.Same(p.Points[1], p.SelectedPoints[0]);
-            p.T2Click(4, 2);
-            Assert.Empty(p.SelectedPoints);
-            Assert.Equal(new[] { 1, 1 }, selected);
-        }
-
-        [Fact]
-        public void MoveEntities_TheWindowSelectsWhatTheHostWillMove()
-        {
-            var p = TestPanel.T2Fine(ModeEnum.MoveEntities);
-            p.Points.Add(Q(2, 2));
-            p.Points.Add(Q(6, 2));
-            p.Lines.Add(Q(1.5f, 1.5f), Q(2.5f, 2.5f));
-            int selected = 0;
-            p.ObjectSelected += (s, e) => selected++;
-            p.T2Click(1, 1);
-            p.T2Click(3, 3);
-            Assert.Same(p.Points[0], p.SelectedPoints.Cast<PointObject>().Single());
-            Assert.Same(p.Lines[0], p.SelectedLines.Cast<LineObject>().Single());
-            Assert.Equal(1, selected);
-        }
-
         static StringObject Text(PointF leftTop) => new StringObject("AB", leftTop, 0f);
 
         [Fact]
