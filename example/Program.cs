@@ -23,7 +23,13 @@ namespace SYRALIO.Example
             ToolStripComboBox mode = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
             mode.Items.AddRange(Array.ConvertAll((ModeEnum[])Enum.GetValues(typeof(ModeEnum)), m => (object)m));
             mode.SelectedItem = m_Panel.Mode;
-            mode.SelectedIndexChanged += (s, e) => { m_Panel.Mode = (ModeEnum)mode.SelectedItem; mode.SelectedItem = m_Panel.Mode; };
+            // A refused choice is put back to the panel's mode; that change of the list is left alone.
+            mode.SelectedIndexChanged += (s, e) =>
+            {
+                if ((ModeEnum)mode.SelectedItem == m_Panel.Mode) return;
+                m_Panel.Mode = (ModeEnum)mode.SelectedItem;
+                mode.SelectedItem = m_Panel.Mode;
+            };
             ToolStripComboBox select = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
             select.Items.AddRange(Array.ConvertAll((SelectModeEnum[])Enum.GetValues(typeof(SelectModeEnum)), m => (object)m));
             select.SelectedItem = m_Panel.SelectMode;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -974,6 +975,69 @@ namespace SYRALIO
                                     if (d == minDis) index = i;
                                 }
                             }
+                        }
+                    }
+                }
+            }
+            return index;
+        }
+
+        /// <summary>
+        /// method for finding a selected circle by point object
+        /// </summary>
+        /// <param name="point">pointf object</param>
+        /// <returns>index</returns>
+        private int GetSelectedCircleIndex(PointF point)
+        {
+            // A circle's distance is that of its outline: |distance to the centre - radius|.
+            int index = -1;
+            if (m_Circles.Visible && m_Circles.Enabled)
+            {
+                float minDis = float.MaxValue;
+                for (int i = 0; i < m_Circles.Count; i++)
+                {
+                    CircleObject ci = m_Circles[i];
+                    if (ci.Visible && ci.Enabled)
+                    {
+                        float d = Math.Abs(GetDistanceFromPointToPoint(point, ci.Center) - ci.Radius);
+                        if (d < m_MaxDistance && d < minDis)
+                        {
+                            minDis = d;
+                            index = i;
+                        }
+                    }
+                }
+            }
+            return index;
+        }
+        /// <summary>
+        /// method for finding a selected arc by point object
+        /// </summary>
+        /// <param name="point">pointf object</param>
+        /// <returns>index</returns>
+        private int GetSelectedArcIndex(PointF point)
+        {
+            // As for a circle, but only the span that DrawArcs draws counts: counter-clockwise from
+            // StartAngle to EndAngle.
+            int index = -1;
+            if (m_Arcs.Visible && m_Arcs.Enabled)
+            {
+                float minDis = float.MaxValue;
+                for (int i = 0; i < m_Arcs.Count; i++)
+                {
+                    ArcObject ar = m_Arcs[i];
+                    if (ar.Visible && ar.Enabled)
+                    {
+                        float angle = (float)(Math.Atan2(point.Y - ar.Cy, point.X - ar.Cx) * 180 / Math.PI);
+                        float offset = ((angle - ar.StartAngle) % 360f + 360f) % 360f;
+                        float sweep = ar.EndAngle - ar.StartAngle;
+                        if (sweep < 0) sweep += 360f;
+                        if (offset > sweep) continue;
+                        float d = Math.Abs(GetDistanceFromPointToPoint(point, ar.Center) - ar.Radius);
+                        if (d < m_MaxDistance && d < minDis)
+                        {
+                            minDis = d;
+                            index = i;
                         }
                     }
                 }

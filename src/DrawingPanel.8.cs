@@ -505,7 +505,7 @@ namespace SYRALIO
                                     {
                                         // A window whose corners share an X or a Y has no area and
                                         // is not accepted.
-                                        if (mp.Equals(m_PointBuffer[0].Point) || mp.X == m_PointBuffer[0].Point.X || mp.Y == m_PointBuffer[0].Point.Y) return;
+                                        if (wp.Equals(m_PointBuffer[0].Point) || wp.X == m_PointBuffer[0].Point.X || wp.Y == m_PointBuffer[0].Point.Y) return;
                                         m_RectRubberBand.Erase();
                                         m_PointBuffer.Add(ConvertToWcs(p));
                                         RectangleF r = GetRectangle(m_PointBuffer[0].Point, m_PointBuffer[1].Point);
@@ -554,8 +554,9 @@ namespace SYRALIO
                                     else if (line0.IsVertical) crossPoint.X = line0.Sx;
                                     if (line1.IsHorizontal) crossPoint.Y = line1.Sy;
                                     else if (line1.IsVertical) crossPoint.X = line1.Sx;
-                                    // NaN is taken here as the signal that the lines do not cross.
-                                    if (!crossPoint.X.Equals(float.NaN))
+                                    // NaN in either coordinate is taken here as the signal that
+                                    // the lines do not cross.
+                                    if (!crossPoint.X.Equals(float.NaN) && !crossPoint.Y.Equals(float.NaN))
                                     {
                                         // If the crossing lies on line0, the half farther from the
                                         // click is cut off; d1 < d2 means the click is nearer the
@@ -766,7 +767,7 @@ namespace SYRALIO
                                 {
                                     // A stretch window needs non-zero width and height, same as
                                     // the selection window.
-                                    if (mp.Equals(m_PointBuffer[0].Point) || mp.X == m_PointBuffer[0].Point.X || mp.Y == m_PointBuffer[0].Point.Y) return;
+                                    if (wp.Equals(m_PointBuffer[0].Point) || wp.X == m_PointBuffer[0].Point.X || wp.Y == m_PointBuffer[0].Point.Y) return;
                                     m_StretchPoints.Clear();
                                     m_RectRubberBand.Erase();
                                     m_PointBuffer.Add(ConvertToWcs(p));
@@ -1601,6 +1602,26 @@ namespace SYRALIO
                                     Invalidate();
                                     OnPolylineSelected(selectedIndex);
                                 }
+                            }
+                            break;
+                        case ModeEnum.SelectCircle:
+                            if (!m_Circles.Visible || !m_Circles.Enabled) return;
+                            selectedIndex = GetSelectedCircleIndex(ConvertToWcs(p));
+                            if (selectedIndex >= 0)
+                            {
+                                m_SelectedCircles.Add(m_Circles[selectedIndex]);
+                                Invalidate();
+                                OnCircleSelected(selectedIndex);
+                            }
+                            break;
+                        case ModeEnum.SelectArc:
+                            if (!m_Arcs.Visible || !m_Arcs.Enabled) return;
+                            selectedIndex = GetSelectedArcIndex(ConvertToWcs(p));
+                            if (selectedIndex >= 0)
+                            {
+                                m_SelectedArcs.Add(m_Arcs[selectedIndex]);
+                                Invalidate();
+                                OnArcSelected(selectedIndex);
                             }
                             break;
                         case ModeEnum.DrawRectangle:

@@ -3,6 +3,7 @@ using System.Data.Common;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
+using System.Linq;
 using System.IO.Compression;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.ApplicationServices;
@@ -877,7 +878,7 @@ namespace SYRALIO
         /// 방사형, 수평, 수직 기준선 그리기
         /// </summary>
         /// <param name="g">Graphics 객체</param>
-        private void DrawBaseLines(Graphics g)
+        private void DrawBaseLines(Graphics g, string[] layer = null)
         {
             if (m_BaseLines.Count == 0 || !m_BaseLines.Visible) return;
 
@@ -907,7 +908,7 @@ namespace SYRALIO
                 m_DashDotPattern != null && m_DashDotDotPattern != null ? true : false);
             for (int i = 0; i < m_BaseLines.Count; i++)
             {
-                if (m_BaseLines[i].Visible)
+                if (m_BaseLines[i].Visible && (layer == null || layer.Contains(m_BaseLines[i].Layer)))
                 {
                     LineObject p = m_BaseLines[i];
                     // Each base line is drawn between its extended left and right points, not its

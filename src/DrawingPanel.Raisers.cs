@@ -187,6 +187,14 @@ namespace SYRALIO
         {
             if (PolylineSelected != null) PolylineSelected(this, new ObjectSelectedEventArgs(index));
         }
+        protected virtual void OnCircleSelected(int index)
+        {
+            if (CircleSelected != null) CircleSelected(this, new ObjectSelectedEventArgs(index));
+        }
+        protected virtual void OnArcSelected(int index)
+        {
+            if (ArcSelected != null) ArcSelected(this, new ObjectSelectedEventArgs(index));
+        }
         protected virtual void OnRectangleSelected(int index)
         {
             if (RectangleSelected != null) RectangleSelected(this, new ObjectSelectedEventArgs(index));

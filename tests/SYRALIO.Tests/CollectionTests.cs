@@ -70,8 +70,9 @@ namespace SYRALIO.Tests
         }
 
         /// <summary>
-        /// A filled rectangle is painted under the lines, unless its layer is listed in
-        /// LastDrawRectangleLayers: then it is painted again over everything.
+        /// A filled rectangle and a base line are painted under the lines, unless their layer is
+        /// listed in LastDrawRectangleLayers or LastDrawBaseLineLayers: then they are painted again
+        /// over everything.
         /// </summary>
         [Fact]
         public void LastDrawLayersArePaintedOverTheOthers()
@@ -81,8 +82,16 @@ namespace SYRALIO.Tests
             p.Lines.Add(new PointF(0, 5000), new PointF(20000, 5000), "", Color.Red, 3, DashStyle.Solid, "");
             Assert.Equal(Color.Red.ToArgb(), p.T3PaintedAt(10000, 5000).ToArgb());
 
+            p.BaseLines.Color = Color.Blue;
+            p.BaseLines.Style = DashStyle.Solid;
+            p.BaseLines.Add(new PointF(19000, 0), new PointF(19000, 10000), "");
+
             p.LastDrawRectangleLayers = new[] { "Top" };
             Assert.Equal(Color.Green.ToArgb(), p.T3PaintedAt(10000, 5000).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), p.T3PaintedAt(19000, 5000).ToArgb());
+
+            p.LastDrawBaseLineLayers = new[] { p.BaseLines.Layer };
+            Assert.Equal(Color.Blue.ToArgb(), p.T3PaintedAt(19000, 5000).ToArgb());
         }
 
         [Fact]

@@ -28,6 +28,7 @@ namespace SYRALIO.Tests
             PointSelected += s("Point"); LineSelected += s("Line"); BaseLineSelected += s("BaseLine");
             PolylineSelected += s("Polyline"); PolygonSelected += s("Polygon"); RectangleSelected += s("Rectangle");
             DimensionSelected += s("Dimension"); StringSelected += s("String"); TableSelected += s("Table");
+            CircleSelected += s("Circle"); ArcSelected += s("Arc");
             GridLineSelected += s("GridLine"); ObjectSelected += s("Objects");
             ObjectLineSelected += (o, e) => log.Add("ObjectLine " + T1Text(e.Line.Start, e.Line.End));
             return log;

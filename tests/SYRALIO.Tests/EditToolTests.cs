@@ -254,18 +254,23 @@ namespace SYRALIO.Tests
             Assert.Equal(new[] { Q(5, b0), Q(5, b1) }.OrderBy(v => v.Y), Shape(p, "Line", 1).OrderBy(v => v.Y));
         }
 
-        [Fact]
-        public void LTrim_ParallelLinesAreLeftAlone()
+        // Horizontal, vertical, and one vertical line picked twice.
+        [Theory]
+        [InlineData(false, 3f)]
+        [InlineData(true, 3f)]
+        [InlineData(true, 1f)]
+        public void LTrim_ParallelLinesAreLeftAlone(bool vertical, float second)
         {
             var p = TestPanel.T2Fine(ModeEnum.LTrim);
-            p.Lines.Add(Q(1, 1), Q(3, 1));
-            p.Lines.Add(Q(1, 3), Q(3, 3));
+            PointF R(float a, float b) => vertical ? Q(b, a) : Q(a, b);
+            p.Lines.Add(R(1, 1), R(3, 1));
+            p.Lines.Add(R(1, 3), R(3, 3));
             bool done = false;
             p.FinishTrimming += (s, e) => done = true;
-            p.T2Click(2, 1);
-            p.T2Click(2, 3);
+            foreach (PointF c in new[] { R(2, 1), R(2, second) }) p.Click(c.X, c.Y);
             Assert.False(done);
-            Assert.Equal(new[] { Q(1, 1), Q(3, 1) }, Shape(p, "Line", 0));
+            Assert.Equal(new[] { R(1, 1), R(3, 1) }, Shape(p, "Line", 0));
+            Assert.Equal(new[] { R(1, 3), R(3, 3) }, Shape(p, "Line", 1));
         }
 
         [Fact]

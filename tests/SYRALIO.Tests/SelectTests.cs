@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -68,6 +69,31 @@ namespace SYRALIO.Tests
             Assert.Equal(1, SelectedCount(p));
         }
 
+        // Circles and arcs are picked by their outline; an arc only on the span it draws, here
+        // counter-clockwise from 300 through 0 to 30 degrees.
+        [Theory]
+        [InlineData(ModeEnum.SelectCircle, 3640, 910)]
+        [InlineData(ModeEnum.SelectArc, 2730, 910)]
+        public void CircleAndArcSelectionTakesTheOutlineUnderTheClick(ModeEnum mode, float missX, float missY)
+        {
+            var p = new TestPanel().T1Fine();
+            foreach (float x in new float[] { 910, 3640 })
+            {
+                p.Circles.Add(new CircleObject(new PointF(x, 910), 910, "", Color.Black, 1, DashStyle.Solid, ""));
+                p.Arcs.Add(new PointF(x, 910), 910, 300, 30);
+            }
+            p.Mode = mode;
+            var log = p.T1Events();
+            p.Click(missX, missY);
+            Assert.Empty(log);
+            p.Click(4550, 910);
+            Assert.Equal(new[] { (mode == ModeEnum.SelectCircle ? "Circle" : "Arc") + " 1" }, log);
+            IList all = mode == ModeEnum.SelectCircle ? (IList)p.Circles : p.Arcs;
+            IList sel = mode == ModeEnum.SelectCircle ? (IList)p.SelectedCircles : p.SelectedArcs;
+            Assert.Same(all[1], Assert.Single(sel));
+            Assert.Equal(1, SelectedCount(p));
+        }
+
         // Points and lines toggle: a second click drops them. Their events are raised only in
         // Single selection.
         [Theory]
@@ -88,7 +114,8 @@ namespace SYRALIO.Tests
         }
 
         // A window of two clicks takes the objects wholly inside it; touching selection also takes
-        // those that cross its edge.
+        // those that cross its edge. A click straight below the first corner makes no window and
+        // leaves that corner pending.
         [Theory]
         [InlineData(SelectModeEnum.Single, 1)]
         [InlineData(SelectModeEnum.AreaTouch, 2)]
@@ -100,7 +127,7 @@ namespace SYRALIO.Tests
             p.Mode = ModeEnum.SelectEntities;
             p.SelectMode = how;
             var log = p.T1Events();
-            p.T1Clicks(new float[] { 455, 227.5f, 1365, 682.5f });
+            p.T1Clicks(new float[] { 455, 227.5f, 455, 113.75f, 1365, 682.5f });
             Assert.Equal(p.Lines.Cast<LineObject>().Take(lines), p.SelectedLines.Cast<LineObject>());
             Assert.Equal(new[] { "Objects -1" }, log);
         }
