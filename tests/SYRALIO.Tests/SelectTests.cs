@@ -33,6 +33,8 @@ namespace SYRALIO.Tests
                 case ModeEnum.SelectPoint: return (p.Points, p.SelectedPoints);
                 case ModeEnum.SelectLine: return (p.Lines, p.SelectedLines);
                 case ModeEnum.SelectPolyline: return (p.Polylines, p.SelectedPolylines);
+                case ModeEnum.SelectCircle: return (p.Circles, p.SelectedCircles);
+                case ModeEnum.SelectArc: return (p.Arcs, p.SelectedArcs);
                 case ModeEnum.SelectRectangle: return (p.Rectangles, p.SelectedRectangles);
                 case ModeEnum.SelectPolygon: return (p.Polygons, p.SelectedPolygons);
                 case ModeEnum.SelectString: return (p.Strings, p.SelectedStrings);
@@ -88,8 +90,7 @@ namespace SYRALIO.Tests
             Assert.Empty(log);
             p.Click(4550, 910);
             Assert.Equal(new[] { (mode == ModeEnum.SelectCircle ? "Circle" : "Arc") + " 1" }, log);
-            IList all = mode == ModeEnum.SelectCircle ? (IList)p.Circles : p.Arcs;
-            IList sel = mode == ModeEnum.SelectCircle ? (IList)p.SelectedCircles : p.SelectedArcs;
+            var (all, sel) = Of(p, mode);
             Assert.Same(all[1], Assert.Single(sel));
             Assert.Equal(1, SelectedCount(p));
         }
