@@ -1028,8 +1028,8 @@ namespace SYRALIO
                     ArcObject ar = m_Arcs[i];
                     if (ar.Visible && ar.Enabled)
                     {
-                        float angle = (float)(Math.Atan2(point.Y - ar.Cy, point.X - ar.Cx) * 180 / Math.PI);
-                        float offset = ((angle - ar.StartAngle) % 360f + 360f) % 360f;
+                        float offset = new LineObject(ar.Center, point).GetAngle() - ar.StartAngle;
+                        if (offset < 0) offset += 360f;
                         float sweep = ar.EndAngle - ar.StartAngle;
                         if (sweep < 0) sweep += 360f;
                         if (offset > sweep) continue;
