@@ -399,9 +399,14 @@ namespace SYRALIO
         /// </summary>
         public HashtableEx Info
         {
-            // A table assigned here is not subscribed, so only the table created with the arc
-            // forwards its changes as DataChanged.
-            set { m_Info = value; }
+            // A table assigned here takes over the subscription, so its changes are forwarded as
+            // DataChanged.
+            set
+            {
+                if (m_Info != null) m_Info.DataChanged -= new EventHandler(m_Info_DataChanged);
+                m_Info = value;
+                if (m_Info != null) m_Info.DataChanged += new EventHandler(m_Info_DataChanged);
+            }
             get { return m_Info; }
         }
 
@@ -413,14 +418,15 @@ namespace SYRALIO
             get { return m_HighLight; }
             set
             {
+                bool wasHighLight = m_HighLight;
                 m_HighLight = value;
 
                 if (m_HighLight == true)
                 {
-                    // Colour and width are saved only when both differ from the highlight values,
-                    // so setting HighLight to true twice does not overwrite the saved originals
-                    // with the highlight colour and width.
-                    if (m_Color != m_HighLightColor && m_Width != m_HighLightWidth)
+                    // Colour and width are saved only when highlight was off before, so setting
+                    // HighLight to true twice does not overwrite the saved originals with the
+                    // highlight colour and width.
+                    if (!wasHighLight)
                     {
                         m_OriginalColor = m_Color;
                         m_OriginalWidth = m_Width;
@@ -516,9 +522,7 @@ namespace SYRALIO
             m_Layer = arc.Layer;
             m_Tag = arc.Tag;
             m_Locked = arc.Locked;
-            // The replaced Info table has no DataChanged handler attached here, so edits to it no
-            // longer reach this arc's DataChanged.
-            m_Info = arc.Info.Clone();
+            Info = arc.Info.Clone();
         }
 
         //移动
@@ -665,8 +669,9 @@ namespace SYRALIO
                 if (m_EndAngle > 360) m_EndAngle -= 360;
             }
 
-            // Only m_X and m_Y receive the mirrored centre. m_Center and the stored Start and End
+            // m_Center, m_X and m_Y receive the mirrored centre. The stored Start and End
             // points are not written here.
+            m_Center = new PointF(x, y);
             m_X = x;
             m_Y = y;
         }
