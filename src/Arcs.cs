@@ -335,7 +335,11 @@ namespace SYRALIO {
             if (x == 0.0F && y == 0.0F) return;
             for (int i = 0; i < this.Count; i++) {
                 ArcObject arc = (ArcObject)this[i];
-                if(isVisibleOnly == false || arc.Visible == true) arc.Center = new PointF(arc.Cx + x, arc.Cy + y);
+                if (isVisibleOnly == false || arc.Visible == true) {
+                    arc.Center = new PointF(arc.Cx + x, arc.Cy + y);
+                    arc.Start = new PointF(arc.Sx + x, arc.Sy + y);
+                    arc.End = new PointF(arc.Ex + x, arc.Ey + y);
+                }
             }
         }
 
