@@ -958,13 +958,12 @@ namespace SYRALIO
         /// <returns>ﾋｯﾄした図形群</returns>
         public Dimensions SearchByLayer(string layer)
         {
-            // The result shares the same DimensionObject instances. Add restyles them to the new
-            // collection's default fields, so the originals are restyled too. Add also attaches
-            // the new collection's handlers to each of them.
+            // The result shares the same DimensionObject instances. Their styles are kept, and
+            // the new collection's handlers are attached to each of them.
             Dimensions bufArcs = new Dimensions();
             for (int a = 0; a < this.Count; a++)
             {
-                if (this[a].Layer == layer) bufArcs.Add(this[a]);
+                if (this[a].Layer == layer) bufArcs.AddKeepStyle(this[a]);
             }
             return bufArcs;
         }
@@ -976,14 +975,24 @@ namespace SYRALIO
         /// <returns>ﾋｯﾄした図形群</returns>
         public Dimensions SearchByLayer(string[] layers)
         {
-            // If the same layer is given twice, its dimensions are added twice. Default restyling
-            // is applied again for each pass.
+            // If the same layer is given twice, its dimensions are added twice.
             Dimensions bufArcs = new Dimensions();
             for (int a = 0; a < layers.Length; a++)
             {
-                bufArcs.AddDimensions(SearchByLayer(layers[a]));
+                Dimensions hits = SearchByLayer(layers[a]);
+                for (int b = 0; b < hits.Count; b++) bufArcs.AddKeepStyle(hits[b]);
             }
             return bufArcs;
+        }
+
+        //寸法の書式を変えずにｺﾚｸｼｮﾝに追加する
+        private void AddKeepStyle(DimensionObject dim)
+        {
+            OnBeforeChange();
+            this.List.Add(dim);
+            OnChanged();
+            dim.BeforeDataChange += new EventHandler(BeforeDataChange);
+            dim.DataChanged += new EventHandler(DataChanged);
         }
 
         #endregion
@@ -996,9 +1005,8 @@ namespace SYRALIO
         /// <returns>指定の寸法ｺﾚｸｼｮﾝの複製</returns>
         public Dimensions Clone()
         {
-            // The style fields are set before any item is added, so Add restyles each clone with
-            // this collection's fields. The per-item values copied just below are then
-            // overwritten, except Name, Tag, Locked and Info, which are not styled by Add.
+            // The style fields are set as this collection's defaults. Each clone keeps the
+            // per-item values copied just below.
             Dimensions EcDim = new Dimensions();
             //フォント
             EcDim.Font = m_Font;
@@ -1039,7 +1047,7 @@ namespace SYRALIO
                 // Info.Clone on a Hashtable is shallow, so the clone and the original still share
                 // the stored value objects.
                 cloneDim.Info         = dim.Info.Clone();
-                EcDim.Add(cloneDim);
+                EcDim.AddKeepStyle(cloneDim);
             }
             return EcDim;
         }
