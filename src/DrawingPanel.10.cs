@@ -706,12 +706,12 @@ namespace SYRALIO
                                     // of the point's pen.
                                     if (rect.IsFill)
                                     {
-                                        SolidBrush fillbr = new SolidBrush(rect.FillColor);
+                                        using (SolidBrush fillbr = new SolidBrush(rect.FillColor))
                                         g.FillRectangle(fillbr, r1);
                                     }
                                     else
                                     {
-                                        Pen pen2 = new Pen(rect.Color, rect.Width);
+                                        using (Pen pen2 = new Pen(rect.Color, rect.Width))
                                         g.DrawRectangle(pen2, r1);
                                     }
                                 }
@@ -729,12 +729,12 @@ namespace SYRALIO
                                     Rectangle r2 = ConvertToUcs(rect.Rectangle);
                                     if (rect.IsFill)
                                     {
-                                        SolidBrush fillbr = new SolidBrush(rect.FillColor);
+                                        using (SolidBrush fillbr = new SolidBrush(rect.FillColor))
                                         g.FillRectangle(fillbr, r2);
                                     }
                                     else
                                     {
-                                        Pen pen2 = new Pen(rect.Color, rect.Width);
+                                        using (Pen pen2 = new Pen(rect.Color, rect.Width))
                                         g.DrawRectangle(pen2, r2);
                                     }
                                 }
