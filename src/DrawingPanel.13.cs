@@ -19,8 +19,8 @@ namespace SYRALIO
 
       System.Drawing.PointF Start = new System.Drawing.PointF();
       System.Drawing.PointF End = new System.Drawing.PointF();
-      // The pen starts with the collection's colour and width. Each line then overrides the dash
-      // style and width, but not the colour.
+      // The pen starts with the collection's colour and width. Each line then restores that
+      // colour and overrides the dash style and width.
       System.Drawing.Pen Pen = new System.Drawing.Pen(m_GuideLines.Color, m_GuideLines.Width);
 
       System.Drawing.SolidBrush Brush = new System.Drawing.SolidBrush(m_GuideLines.Color);
@@ -40,6 +40,7 @@ namespace SYRALIO
           // The dash style is set per line before any drawing, so a line never inherits the
           // previous line's dashes from the band code.
           Pen.DashStyle = m_GuideLines[i].Style;
+          Pen.Color = m_GuideLines.Color;
 
           // A RealWidth of 0 means Width is already a pen width. Otherwise RealWidth is scaled by
           // m_Ratio, so RealWidth 4 at ratio 0.5 gives 2.
@@ -686,6 +687,8 @@ namespace SYRALIO
                 }
               }
             }
+            Start = m_GuideLines[i].Start;
+            End = m_GuideLines[i].End;
           }
           else
           {
@@ -698,7 +701,7 @@ namespace SYRALIO
 
 
           // Markers are placed at the Start and End values left by the branch above. For bands
-          // these are the local layout points.
+          // these are the line's Start and End points.
           if (m_GuideLines[i].StartShape == LineEndShapeEnum.Circle)
           {
             position.X = Start.X - m_GuideLines[i].StartSize.Width / 2;
