@@ -245,6 +245,19 @@ namespace SYRALIO
                             int rIndex = 0;
                             int lIndex = 0;
 
+                            // A single segment has no joint, so its band is just the four offset corners.
+                            if (lines.Length == 1)
+                            {
+                                LineObject only = lines[0];
+                                float half = this.m_Polylines[j].Thickness / 2f;
+                                float onlyAngle = only.GetAngle(only.Start);
+                                float onlyLength = only.GetLength();
+                                ptsR[0] = GetRotatedPoint(new PointF(only.Sx, only.Sy + half), only.Start, onlyAngle);
+                                ptsR[1] = GetRotatedPoint(new PointF(only.Sx + onlyLength, only.Sy + half), only.Start, onlyAngle);
+                                ptsL[0] = GetRotatedPoint(new PointF(only.Sx, only.Sy - half), only.Start, onlyAngle);
+                                ptsL[1] = GetRotatedPoint(new PointF(only.Sx + onlyLength, only.Sy - half), only.Start, onlyAngle);
+                            }
+
                             for (int a = 0; a < lines.Length - 1; a++)
                             {
                                 float d = this.m_Polylines[j].Thickness;
@@ -255,10 +268,10 @@ namespace SYRALIO
                                 float lineLength1 = line1.GetLength();
                                 float lineLength2 = line2.GetLength();
                                 // This is the sign of a 2D cross product: it tells which way the
-                                // path turns from line1 to line2. The result decides which offset
+                                // path turns at its first joint. The result decides which offset
                                 // side counts as "right", so that the join points land on matching
                                 // sides of every segment.
-                                bool rs = (line1.Ex - line1.Sx) * (line2.Ey - line1.Sy) < (line2.Ex - line1.Sx) * (line1.Ey - line1.Sy);
+                                bool rs = (lines[0].Ex - lines[0].Sx) * (lines[1].Ey - lines[0].Sy) < (lines[1].Ex - lines[0].Sx) * (lines[0].Ey - lines[0].Sy);
                                 // Both segments are first laid flat along +X from their own start
                                 // with the same length. The ±d/2 corners are then simple vertical
                                 // offsets before being rotated back.
