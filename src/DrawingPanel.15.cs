@@ -557,13 +557,13 @@ namespace SYRALIO
                 aa3 = new Point(ConvertToUcs((tobj1.Start + tobj1.Length)),
                   -ConvertToUcs(thick / 2f));
                 Point[] openp = { aa0, aa1, aa2, aa3 };
-                // A filled opening changes tbr.Color to the opening's FillColor. Other fills in
-                // this call use tbr as they find it, and only the hook branches set it back to
-                // m_SelectedColor.
+                // A filled opening changes tbr.Color to the opening's FillColor, then sets it back
+                // to m_SelectedColor for the fills that follow.
                 if (tobj1.IsFill == true)
                 {
                   tbr.Color = tobj1.FillColor;
                   g.FillPolygon(tbr, openp);
+                  tbr.Color = m_SelectedColor;
                 }
                 else
                 {
@@ -580,6 +580,8 @@ namespace SYRALIO
               g.ResetTransform();
             }
             }
+            p1 = m_SelectedLines[i].Start;
+            p2 = m_SelectedLines[i].End;
           }//Thick
           else
           {
@@ -591,7 +593,7 @@ namespace SYRALIO
 
           }
           // End markers are placed at p1 and p2 as left by the branch above. For strips, these are
-          // the local-frame origin points, not the extended ends.
+          // the line's Start and End points, not the extended ends.
           if (m_SelectedLines[i].StartShape == LineEndShapeEnum.Circle)
           {
             tp4.X = p1.X - m_SelectedLines[i].StartSize.Width / 2;
