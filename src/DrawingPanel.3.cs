@@ -849,9 +849,9 @@ namespace SYRALIO
 
                 // 一時zipﾌｧｲﾙ保存
                 string tmpZip = folder + "\\tmp.zip";
-                // ZipArchiveMode.Update opens tmp.zip if it already exists in the target folder,
-                // so entries left over from an earlier run stay in the new archive alongside
-                // tmp.xml.
+                // Any tmp.zip left in the target folder by an earlier run is deleted first, so the
+                // new archive holds only tmp.xml.
+                if (File.Exists(tmpZip)) File.Delete(tmpZip);
                 using (ZipArchive archive = ZipFile.Open(tmpZip, ZipArchiveMode.Update))
                 {
                     // tmp.xml is stored under the plain name "tmp.xml", whatever name the target
@@ -911,6 +911,8 @@ namespace SYRALIO
                 string tmpZip = folder + "\\tmp.zip";
                 // Each source file is deleted right after it has been archived. If a later file
                 // fails, the earlier sources are already gone and tmp.zip remains in the folder.
+                // Such a leftover tmp.zip is deleted first, so the new archive holds only files.
+                if (File.Exists(tmpZip)) File.Delete(tmpZip);
                 for (int i = 0; i < files.Length; i++)
                 {
                     // ﾃﾞﾌｫﾙﾄﾌｩｲﾙ名
