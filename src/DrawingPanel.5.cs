@@ -129,7 +129,7 @@ namespace SYRALIO
 					if (!(line.Visible && line.Enabled)) continue;
 					
 					//移動並行線
-					if (onlyParallel && line.IsHorizontal != isParallelY && line.IsVertical != isParallelX)
+					if (onlyParallel && !(line.IsHorizontal && isParallelY || line.IsVertical && isParallelX))
 					{
 						// Both ends selected means the line moves rigidly and keeps its slope.
 						if (!(m_StretchPoints.Contains(line.Start) && m_StretchPoints.Contains(line.End))) continue;
@@ -165,7 +165,7 @@ namespace SYRALIO
 					if (!(line.Visible && line.Enabled)) continue;
 					
 					//移動並行線
-					if (onlyParallel && line.IsHorizontal != isParallelY && line.IsVertical != isParallelX)
+					if (onlyParallel && !(line.IsHorizontal && isParallelY || line.IsVertical && isParallelX))
 					{
 						if (!(m_StretchPoints.Contains(line.Start) && m_StretchPoints.Contains(line.End))) continue;
 					}
@@ -229,7 +229,7 @@ namespace SYRALIO
 					if (!(line.Visible && line.Enabled)) continue;
 					
 					//移動並行線
-					if (onlyParallel && line.IsHorizontal != isParallelY && line.IsVertical != isParallelX)
+					if (onlyParallel && !(line.IsHorizontal && isParallelY || line.IsVertical && isParallelX))
 					{
 						if (!(m_StretchPoints.Contains(line.Start) && m_StretchPoints.Contains(line.End))) continue;
 					}
@@ -326,7 +326,7 @@ namespace SYRALIO
     							// when its end is also selected; otherwise the whole shape is left
     							// unchanged this call, though sides already processed keep their
     							// moved points.
-    							if (!(l.IsHorizontal != isParallelY && l.IsVertical != isParallelX) || m_StretchPoints.Contains(l.End))
+    							if ((l.IsHorizontal && isParallelY || l.IsVertical && isParallelX) || m_StretchPoints.Contains(l.End))
     							{
 		    						float x = l.Start.X + dx;
 		    						float y = l.Start.Y + dy;
@@ -343,7 +343,7 @@ namespace SYRALIO
     						{
     							// A slanted side moves its end only when both ends are selected;
     							// for a horizontal or vertical side the end moves freely.
-    							if (!(l.IsHorizontal != isParallelY && l.IsVertical != isParallelX) || m_StretchPoints.Contains(l.Start) && m_StretchPoints.Contains(l.End))
+    							if ((l.IsHorizontal && isParallelY || l.IsVertical && isParallelX) || m_StretchPoints.Contains(l.Start) && m_StretchPoints.Contains(l.End))
     							{
 		    						float x = l.End.X + dx;
 		    						float y = l.End.Y + dy;
@@ -467,7 +467,7 @@ namespace SYRALIO
     						//始点の移動
     						if (m_StretchPoints.FindAll(v => v.Equals(l.Start)).Count > 0)
     						{
-    							if (!(l.IsHorizontal != isParallelY && l.IsVertical != isParallelX) || m_StretchPoints.Contains(l.End))
+    							if ((l.IsHorizontal && isParallelY || l.IsVertical && isParallelX) || m_StretchPoints.Contains(l.End))
     							{
 		    						float x = l.Start.X + dx;
 		    						float y = l.Start.Y + dy;
@@ -482,7 +482,7 @@ namespace SYRALIO
     						//終点の移動
     						if (m_StretchPoints.FindAll(v => v.Equals(l.End)).Count > 0)
     						{
-    							if (!(l.IsHorizontal != isParallelY && l.IsVertical != isParallelX) || m_StretchPoints.Contains(l.Start) && m_StretchPoints.Contains(l.End))
+    							if ((l.IsHorizontal && isParallelY || l.IsVertical && isParallelX) || m_StretchPoints.Contains(l.Start) && m_StretchPoints.Contains(l.End))
     							{
 		    						float x = l.End.X + dx;
 		    						float y = l.End.Y + dy;
@@ -558,7 +558,7 @@ namespace SYRALIO
     						//始点の移動
     						if (m_StretchPoints.FindAll(v => v.Equals(l.Start)).Count > 0)
     						{
-    							if (!(l.IsHorizontal != isParallelY && l.IsVertical != isParallelX) || m_StretchPoints.Contains(l.End))
+    							if ((l.IsHorizontal && isParallelY || l.IsVertical && isParallelX) || m_StretchPoints.Contains(l.End))
     							{
 		    						float x = l.Start.X + dx;
 		    						float y = l.Start.Y + dy;
@@ -573,7 +573,7 @@ namespace SYRALIO
     						//終点の移動
     						if (m_StretchPoints.FindAll(v => v.Equals(l.End)).Count > 0)
     						{
-    							if (!(l.IsHorizontal != isParallelY && l.IsVertical != isParallelX) || m_StretchPoints.Contains(l.Start) && m_StretchPoints.Contains(l.End))
+    							if ((l.IsHorizontal && isParallelY || l.IsVertical && isParallelX) || m_StretchPoints.Contains(l.Start) && m_StretchPoints.Contains(l.End))
     							{
 		    						float x = l.End.X + dx;
 		    						float y = l.End.Y + dy;
@@ -686,7 +686,9 @@ namespace SYRALIO
 				if (ratio < 0f)
 				{
 					ratio = -ratio;
-					rate = ratio;
+					// Without a drawing scale the extents below follow the current view, so the ratio
+					// is the change itself; with one, the ratio is absolute.
+					rate = m_DrawingRatio == 0 || m_DrawingScale == 0 ? ratio : ratio / m_ZoomingRatio;
 					m_XMax = (this.Width - m_LeftMargin - m_RightMargin) / (ratio * m_Ratio);
 					m_YMax = (this.Height - m_TopMargin - m_BottomMargin) / (ratio * m_Ratio);
 				}
@@ -716,9 +718,9 @@ namespace SYRALIO
 			    // Y grows upward from the bottom margin, so screen Y is flipped against Height.
 			    m_Origin = new Point(m_LeftMargin + x,this.Height - m_BottomMargin - y);
 	 
+			    m_ZoomingRatio = ratio;
 			    m_X = m_OffsetX + ConvertToWcs(x);
 			    m_Y = m_OffsetY + ConvertToWcs(y);
-			    m_ZoomingRatio = ratio;
 			}
 			OnZoomed();
 		    Invalidate();
@@ -736,8 +738,8 @@ namespace SYRALIO
 			
 			// The origin is recomputed from the shifted world offset so the screen and world
 			// coordinates stay in step.
-			int xx = ConvertToUcs(m_X);
-			int yy = ConvertToUcs(m_Y);
+			int xx = ConvertToUcs(m_X - m_OffsetX);
+			int yy = ConvertToUcs(m_Y - m_OffsetY);
 			m_Origin = new Point(m_LeftMargin + xx,this.Height - m_BottomMargin - yy);
 		
             Invalidate();
