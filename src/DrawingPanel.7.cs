@@ -34,6 +34,7 @@ namespace SYRALIO
 					// A null entry is allowed. The collection simply becomes null, and no settings
 					// are copied or handlers attached.
 					if(m_GridLines != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						// Display settings are copied from the collection just pushed to undo, not
 						// taken from the redone one. Redo restores the drawn objects but keeps the
 						// panel's current appearance.
@@ -43,6 +44,7 @@ namespace SYRALIO
 						m_GridLines.Style = ((GridLines)m_UndoStack[m_UndoStack.Count - 1]).Style;
 						m_GridLines.Visible = ((GridLines)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_GridLines.Enabled = ((GridLines)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
+						}
 						// The restored instance is subscribed again so later edits to it raise the
 						// panel's change events.
 						m_GridLines.BeforeChange += new EventHandler(m_GridLines_BeforeChange);
@@ -54,6 +56,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_BaseLines);
 					m_BaseLines = (BaseLines)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_BaseLines != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_BaseLines.Color = ((BaseLines)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_BaseLines.Width = ((BaseLines)m_UndoStack[m_UndoStack.Count - 1]).Width;
 						m_BaseLines.Style = ((BaseLines)m_UndoStack[m_UndoStack.Count - 1]).Style;
@@ -62,6 +65,7 @@ namespace SYRALIO
 						m_BaseLines.Visible = ((BaseLines)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_BaseLines.Enabled = ((BaseLines)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
 						m_BaseLines.ShowName = ((BaseLines)m_UndoStack[m_UndoStack.Count - 1]).ShowName;
+						}
 						m_BaseLines.BeforeChange += new EventHandler(m_BaseLines_BeforeChange);
 						m_BaseLines.Changed += new EventHandler(m_BaseLines_Changed);
 					}
@@ -71,6 +75,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Points);
 					m_Points = (Points)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Points != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Points.Shape = ((Points)m_UndoStack[m_UndoStack.Count - 1]).Shape;
 						m_Points.Size = ((Points)m_UndoStack[m_UndoStack.Count - 1]).Size;
 						m_Points.Color = ((Points)m_UndoStack[m_UndoStack.Count - 1]).Color;
@@ -80,6 +85,7 @@ namespace SYRALIO
 						m_Points.IsFill = ((Points)m_UndoStack[m_UndoStack.Count - 1]).IsFill;
 						m_Points.Visible = ((Points)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_Points.Enabled = ((Points)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
+						}
 						m_Points.BeforeChange += new EventHandler(m_Points_BeforeChange);
 						m_Points.Changed += new EventHandler(m_Points_Changed);
 					}
@@ -89,6 +95,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Lines);
 					m_Lines = (Lines)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Lines != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Lines.Color = ((Lines)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_Lines.Width = ((Lines)m_UndoStack[m_UndoStack.Count - 1]).Width;
 						m_Lines.Style = ((Lines)m_UndoStack[m_UndoStack.Count - 1]).Style;
@@ -107,6 +114,7 @@ namespace SYRALIO
 						m_Lines.EndFill = ((Lines)m_UndoStack[m_UndoStack.Count - 1]).EndFill;
 						m_Lines.StartWidth = ((Lines)m_UndoStack[m_UndoStack.Count - 1]).StartWidth;
 						m_Lines.EndWidth = ((Lines)m_UndoStack[m_UndoStack.Count - 1]).EndWidth;
+						}
 						m_Lines.BeforeChange += new EventHandler(m_Lines_BeforeChange);
 						m_Lines.Changed += new EventHandler(m_Lines_Changed);
 					}
@@ -116,6 +124,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Polylines);
 					m_Polylines = (Polylines)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Polylines != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Polylines.Color = ((Polylines)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_Polylines.Width = ((Polylines)m_UndoStack[m_UndoStack.Count - 1]).Width;
 						m_Polylines.Style = ((Polylines)m_UndoStack[m_UndoStack.Count - 1]).Style;
@@ -132,6 +141,7 @@ namespace SYRALIO
 						m_Polylines.EndFill = ((Polylines)m_UndoStack[m_UndoStack.Count - 1]).EndFill;
 						m_Polylines.StartWidth = ((Polylines)m_UndoStack[m_UndoStack.Count - 1]).StartWidth;
 						m_Polylines.EndWidth = ((Polylines)m_UndoStack[m_UndoStack.Count - 1]).EndWidth;
+						}
 						m_Polylines.BeforeChange += new EventHandler(m_Polylines_BeforeChange);
 						m_Polylines.Changed += new EventHandler(m_Polylines_Changed);
 					}
@@ -141,12 +151,14 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Circles);
 					m_Circles = (Circles)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Circles != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Circles.Color = ((Circles)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_Circles.Width = ((Circles)m_UndoStack[m_UndoStack.Count - 1]).Width;
 						m_Circles.Style = ((Circles)m_UndoStack[m_UndoStack.Count - 1]).Style;
 						m_Circles.Layer = ((Circles)m_UndoStack[m_UndoStack.Count - 1]).Layer;
 						m_Circles.Visible = ((Circles)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_Circles.Enabled = ((Circles)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
+						}
 						m_Circles.BeforeChange += new EventHandler(m_Circles_BeforeChange);
 						m_Circles.Changed += new EventHandler(m_Circles_Changed);
 					}
@@ -156,12 +168,14 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Arcs);
 					m_Arcs = (Arcs)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Arcs != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Arcs.Color = ((Arcs)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_Arcs.Width = ((Arcs)m_UndoStack[m_UndoStack.Count - 1]).Width;
 						m_Arcs.Style = ((Arcs)m_UndoStack[m_UndoStack.Count - 1]).Style;
 						m_Arcs.Layer = ((Arcs)m_UndoStack[m_UndoStack.Count - 1]).Layer;
 						m_Arcs.Visible = ((Arcs)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_Arcs.Enabled = ((Arcs)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
+						}
 						m_Arcs.BeforeChange += new EventHandler(m_Arcs_BeforeChange);
 						m_Arcs.Changed += new EventHandler(m_Arcs_Changed);
 					}
@@ -171,6 +185,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Rectangles);
 					m_Rectangles = (Rectangles)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Rectangles != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Rectangles.Color = ((Rectangles)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_Rectangles.Width = ((Rectangles)m_UndoStack[m_UndoStack.Count - 1]).Width;
 						m_Rectangles.Style = ((Rectangles)m_UndoStack[m_UndoStack.Count - 1]).Style;
@@ -191,6 +206,7 @@ namespace SYRALIO
 						m_Rectangles.TestudinalColor = ((Rectangles)m_UndoStack[m_UndoStack.Count - 1]).TestudinalColor;
 						m_Rectangles.TestudinalWidth = ((Rectangles)m_UndoStack[m_UndoStack.Count - 1]).TestudinalWidth;
 						m_Rectangles.TestudinalStyle = ((Rectangles)m_UndoStack[m_UndoStack.Count - 1]).TestudinalStyle;
+						}
 						m_Rectangles.BeforeChange += new EventHandler(m_Rectangles_BeforeChange);
 						m_Rectangles.Changed += new EventHandler(m_Rectangles_Changed);
 					}
@@ -200,6 +216,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Polygons);
 					m_Polygons = (Polygons)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Polygons != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Polygons.Color = ((Polygons)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_Polygons.Width = ((Polygons)m_UndoStack[m_UndoStack.Count - 1]).Width;
 						m_Polygons.Style = ((Polygons)m_UndoStack[m_UndoStack.Count - 1]).Style;
@@ -212,6 +229,7 @@ namespace SYRALIO
 						m_Polygons.CrossColor = ((Polygons)m_UndoStack[m_UndoStack.Count - 1]).CrossColor;
 						m_Polygons.CrossWidth = ((Polygons)m_UndoStack[m_UndoStack.Count - 1]).CrossWidth;
 						m_Polygons.CrossStyle = ((Polygons)m_UndoStack[m_UndoStack.Count - 1]).CrossStyle;
+						}
 						m_Polygons.BeforeChange += new EventHandler(m_Polygons_BeforeChange);
 						m_Polygons.Changed += new EventHandler(m_Polygons_Changed);
 					}
@@ -221,11 +239,13 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Strings);
 					m_Strings = (Strings)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Strings != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Strings.Font = ((Strings)m_UndoStack[m_UndoStack.Count - 1]).Font;
 						m_Strings.Color = ((Strings)m_UndoStack[m_UndoStack.Count - 1]).Color;
 						m_Strings.Layer = ((Strings)m_UndoStack[m_UndoStack.Count - 1]).Layer;
 						m_Strings.Visible = ((Strings)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_Strings.Enabled = ((Strings)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
+						}
 						m_Strings.BeforeChange += new EventHandler(m_Strings_BeforeChange);
 						m_Strings.Changed += new EventHandler(m_Strings_Changed);
 					}
@@ -235,6 +255,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Dimensions);
 					m_Dimensions = (Dimensions)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Dimensions != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Dimensions.Layout = ((Dimensions)m_UndoStack[m_UndoStack.Count - 1]).Layout;
 						m_Dimensions.TextLocation = ((Dimensions)m_UndoStack[m_UndoStack.Count - 1]).TextLocation;
 						m_Dimensions.Offset = ((Dimensions)m_UndoStack[m_UndoStack.Count - 1]).Offset;
@@ -251,6 +272,7 @@ namespace SYRALIO
 						m_Dimensions.Format = ((Dimensions)m_UndoStack[m_UndoStack.Count - 1]).Format;
 						m_Dimensions.Visible = ((Dimensions)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_Dimensions.Enabled = ((Dimensions)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
+						}
 						m_Dimensions.BeforeChange += new EventHandler(m_Dimensions_BeforeChange);
 						m_Dimensions.Changed += new EventHandler(m_Dimensions_Changed);
 					}
@@ -260,6 +282,7 @@ namespace SYRALIO
 					m_UndoStack.Add(m_Tables);
 					m_Tables = (Tables)m_RedoStack[m_RedoStack.Count - 1];
 					if(m_Tables != null) {
+						if(m_UndoStack[m_UndoStack.Count - 1] != null) {
 						m_Tables.Layer = ((Tables)m_UndoStack[m_UndoStack.Count - 1]).Layer;
 						m_Tables.HeaderTextAlign = ((Tables)m_UndoStack[m_UndoStack.Count - 1]).HeaderTextAlign;
 						m_Tables.TextAlign = ((Tables)m_UndoStack[m_UndoStack.Count - 1]).TextAlign;
@@ -271,6 +294,7 @@ namespace SYRALIO
 						m_Tables.Font = ((Tables)m_UndoStack[m_UndoStack.Count - 1]).Font;
 						m_Tables.Visible = ((Tables)m_UndoStack[m_UndoStack.Count - 1]).Visible;
 						m_Tables.Enabled = ((Tables)m_UndoStack[m_UndoStack.Count - 1]).Enabled;
+						}
 						m_Tables.BeforeChange += new EventHandler(m_Tables_BeforeChange);
 						m_Tables.Changed += new EventHandler(m_Tables_Changed);
 					}
