@@ -796,13 +796,13 @@ namespace SYRALIO
                         // only when IsFill is false.
                         if (r.IsFill)
                         {
-                            SolidBrush fillPen = new SolidBrush(r.FillColor);
-                            g.FillRectangle(fillPen, rect1);
+                            using (SolidBrush fillPen = new SolidBrush(r.FillColor))
+                                g.FillRectangle(fillPen, rect1);
                         }
                         else
                         {
-                            Pen borderPen = new Pen(r.Color, r.Width);
-                            g.DrawRectangle(borderPen, rect1);
+                            using (Pen borderPen = new Pen(r.Color, r.Width))
+                                g.DrawRectangle(borderPen, rect1);
                         }
 
                     }
@@ -819,13 +819,13 @@ namespace SYRALIO
                         Rectangle rect1 = ConvertToUcs(r.Rectangle);
                         if (r.IsFill)
                         {
-                            SolidBrush fillPen = new SolidBrush(r.FillColor);
-                            g.FillRectangle(fillPen, rect1);
+                            using (SolidBrush fillPen = new SolidBrush(r.FillColor))
+                                g.FillRectangle(fillPen, rect1);
                         }
                         else
                         {
-                            Pen borderPen = new Pen(r.Color, r.Width);
-                            g.DrawRectangle(borderPen, rect1);
+                            using (Pen borderPen = new Pen(r.Color, r.Width))
+                                g.DrawRectangle(borderPen, rect1);
                         }
                     }
                 }
