@@ -236,10 +236,10 @@ namespace SYRALIO
                             float an = ln.GetAngle(ln.Start);
                             float len_lo = lo.GetLength();
                             float len_ln = ln.GetLength();
-                            // This cross-product sign test tells which way the path turns. The
+                            // This cross-product sign test tells which way the path turns at its first joint. The
                             // branch below swaps the +w/2 and -w/2 offsets, so that p1 and p2 each
                             // stay on one consistent side of the path.
-                            bool dAngle = (lo.Ex - lo.Sx) * (ln.Ey - lo.Sy) < (ln.Ex - lo.Sx) * (lo.Ey - lo.Sy);
+                            bool dAngle = (lx[0].Ex - lx[0].Sx) * (lx[1].Ey - lx[0].Sy) < (lx[1].Ex - lx[0].Sx) * (lx[0].Ey - lx[0].Sy);
                             // Each segment is laid out horizontally from its start. Its offset
                             // edge points are then rotated back by the segment's own angle.
                             LineObject o = new LineObject(lo.Start, new PointF(lo.Sx + len_lo, lo.Sy));
@@ -311,6 +311,27 @@ namespace SYRALIO
                                 p2[n] = n2r;
                                 m++;
                                 n++;
+                            }
+                        }
+
+                        // A single segment has no joints, so its two offset edges are built directly.
+                        if (lx.Length == 1)
+                        {
+                            float w = m_SelectedPolylines[i].Thickness;
+                            LineObject lo = lx[0];
+                            float ag = lo.GetAngle(lo.Start);
+                            float len_lo = lo.GetLength();
+                            p1[0] = new PointF(lo.Sx, lo.Sy + w / 2);
+                            p1[1] = new PointF(lo.Sx + len_lo, lo.Sy + w / 2);
+                            p2[0] = new PointF(lo.Sx, lo.Sy - w / 2);
+                            p2[1] = new PointF(lo.Sx + len_lo, lo.Sy - w / 2);
+                            if (ag != 0)
+                            {
+                                for (int j = 0; j < 2; j++)
+                                {
+                                    p1[j] = GetRotatedPoint(p1[j], lo.Start, ag);
+                                    p2[j] = GetRotatedPoint(p2[j], lo.Start, ag);
+                                }
                             }
                         }
 
