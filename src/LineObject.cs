@@ -282,7 +282,12 @@ namespace SYRALIO
         public HashtableEx Info
         {
             get { return m_Info; }
-            set { m_Info = value; }
+            set
+            {
+                if (m_Info != null) m_Info.DataChanged -= m_Info_DataChanged;
+                m_Info = value;
+                if (m_Info != null) m_Info.DataChanged += m_Info_DataChanged;
+            }
         }
         public LineLocationEnum Location
         {
@@ -1371,7 +1376,7 @@ namespace SYRALIO
                 if (m_HighLight)
                 {
                     //현재 상태가 하이라이트색상과 다를 경우에만 원색상값을 대입
-                    if (m_Color != m_HighLightColor && m_Width != m_HighLightWidth)
+                    if (m_Color != m_HighLightColor || m_Width != m_HighLightWidth)
                     {
                         m_OriginalColor = m_Color;
                         m_OriginalWidth = m_Width;
@@ -1614,11 +1619,11 @@ namespace SYRALIO
         }
         public PointF ThirdPoint
         {
-            get { return new PointF((m_Start.X + m_End.X) / 3, (m_Start.Y + m_End.Y) / 3); }
+            get { return new PointF(m_Start.X + (m_End.X - m_Start.X) / 3, m_Start.Y + (m_End.Y - m_Start.Y) / 3); }
         }
         public PointF QuarterPoint
         {
-            get { return new PointF((m_Start.X + m_End.X) / 4, (m_Start.Y + m_End.Y) / 4); }
+            get { return new PointF(m_Start.X + (m_End.X - m_Start.X) / 4, m_Start.Y + (m_End.Y - m_Start.Y) / 4); }
         }
 
         public float Xmin
@@ -1729,7 +1734,7 @@ namespace SYRALIO
 
             if (m_Info.ContainsKey("StartEnd"))
             {
-                string[] lines = m_Info.ToString().Split('|');
+                string[] lines = m_Info["StartEnd"].ToString().Split('|');
                 if (lines.Length == 2)
                 {
                     string[] starts = lines[0].Split(',');
@@ -1772,6 +1777,8 @@ namespace SYRALIO
             line.Thickness = m_Thickness;
             line.IsFill = m_IsFill;
             line.FillColor = m_FillColor;
+            line.ExtLeftTopLength = m_ExtLeftTopLength;
+            line.ExtRightBottomLength = m_ExtRightBottomLength;
             line.ExtLeftLength = m_ExtLeftLength;
             line.ExtRightLength = m_ExtRightLength; 
 
@@ -1879,7 +1886,7 @@ namespace SYRALIO
             m_Tag = line.Tag;
             m_SubLayer = line.SubLayer;
             m_Locked = line.Locked;
-            m_Info = line.Info.Clone();
+            Info = line.Info.Clone();
         }
         /// <summary>
         /// Distance from Bottom (isLeft) or Top to the point. It is negative when the point lies on
