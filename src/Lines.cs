@@ -3191,8 +3191,8 @@ namespace SYRALIO {
             newLines.Thickness = m_Thickness;
             newLines.IsFill = m_IsFill;
             newLines.FillColor = m_FillColor;
-            // ExtLeftTopLength and ExtRightBottomLength are not copied, either for the collection
-            // or for each line. Hatching settings are not copied at the collection level.
+            // ExtLeftTopLength and ExtRightBottomLength are not copied for the collection.
+            // Hatching settings are not copied at the collection level.
             newLines.ExtLeftLength = m_ExtLeftLength;
             newLines.ExtRightLength = m_ExtRightLength;
             newLines.MaxLength = m_MaxLength;
@@ -3218,6 +3218,8 @@ namespace SYRALIO {
                 line.Thickness = source.Thickness;
                 line.IsFill = source.IsFill;
                 line.FillColor = source.FillColor;
+                line.ExtLeftTopLength = source.ExtLeftTopLength;
+                line.ExtRightBottomLength = source.ExtRightBottomLength;
                 line.ExtLeftLength = source.ExtLeftLength;
                 line.ExtRightLength = source.ExtRightLength;
                 line.StartShape = source.StartShape;
