@@ -701,13 +701,18 @@ namespace SYRALIO
         }
 
         /// <summary>
-        /// Replacing the table does not subscribe this point to the new table's DataChanged. Clone
+        /// Replacing the table moves this point's DataChanged subscription to the new table. Clone
         /// and CopyData assign a cloned table this way.
         /// </summary>
         public HashtableEx Info
         {
             get { return m_Info; }
-            set { m_Info = value; }
+            set
+            {
+                if (m_Info != null) m_Info.DataChanged -= new EventHandler(this.m_Info_DataChanged);
+                m_Info = value;
+                if (m_Info != null) m_Info.DataChanged += new EventHandler(this.m_Info_DataChanged);
+            }
         }
 
         /// <summary>
@@ -722,10 +727,10 @@ namespace SYRALIO
                 m_HighLight = value;
                 if (m_HighLight) // highlight true
                 {
-                    // The current colour and width are saved only when both differ from the
+                    // The current colour and width are saved unless both already equal the
                     // highlight values. Otherwise the values saved earlier are kept and restored
                     // when the highlight is turned off.
-                    if (m_Color != m_HighLightColor && m_Width != m_HighLightWidth)
+                    if (m_Color != m_HighLightColor || m_Width != m_HighLightWidth)
                     {
                         m_OriginalColor = m_Color;
                         m_OriginalWidth = m_Width;
@@ -975,13 +980,13 @@ namespace SYRALIO
                     }
                     else if (225 < this.m_Angle && this.m_Angle <= 315)
                     {
-                        cX = this.m_Size.Width / 2;
+                        cX = -this.m_Size.Width / 2;
                         cY = -this.m_Size.Height / 2;
                     }
                     else
                     {
                         cX = -this.m_Size.Width / 2;
-                        cY = -this.m_Size.Height / 2;
+                        cY = this.m_Size.Height / 2;
                     }
                 }
 
@@ -1123,7 +1128,7 @@ namespace SYRALIO
             this.m_RectEast2 = point.RectEast2;
             this.m_RectWest2 = point.RectWest2;
             this.m_Locked = point.Locked;
-            this.m_Info = point.Info.Clone();
+            this.Info = point.Info.Clone();
         }
 
         /// <summary>
