@@ -1606,9 +1606,10 @@ namespace SYRALIO
 							// such points are skipped.
 							float dSlope = (point.Y - line.Sy) / (point.X - line.Sx);
 							float lineSlope = (line.Ey - line.Sy) / (line.Ex - line.Sx);
-							// Exact float equality of slopes, so only points lying exactly on the
-							// line's extension pass; a point that is off by rounding is left out.
-							if (dSlope == lineSlope)
+							// Exact float equality of slopes (of X for a vertical line), so only points
+							// lying exactly on the line's extension pass; a point that is off by
+							// rounding is left out.
+							if (line.IsVertical ? point.X == line.Sx : dSlope == lineSlope)
 							{
 								if (!line.IsVertical)
 								{
@@ -1659,7 +1660,7 @@ namespace SYRALIO
 
 							float dSlope = (point.Y - line.Sy) / (point.X - line.Sx);
 							float lineSlope = (line.Ey - line.Sy) / (line.Ex - line.Sx);
-							if (dSlope == lineSlope)
+							if (line.IsVertical ? point.X == line.Sx : dSlope == lineSlope)
 							{
 								if (!line.IsVertical)
 								{
