@@ -378,9 +378,10 @@ namespace SYRALIO
                 //イベントが定義されていれば発生させる
                 if (BeforeDataChange != null) BeforeDataChange(this, EventArgs.Empty);
 
-                // The array is stored by reference and m_Side is not rebuilt here. Methods that
-                // read m_Side directly see the old sides until SetSide or the Side property runs.
+                // The array is stored by reference and m_Side is rebuilt from it here. Later
+                // in-place edits to the array are not seen until SetSide or the Side property runs.
                 m_Points = value;
+                if (m_Points != null) SetSide();
 
                 //ハイライト2重掛け防止
                 if (m_HighLight) HighLight = false;
@@ -738,7 +739,12 @@ namespace SYRALIO
         public HashtableEx Info
         {
             get { return m_Info; }
-            set { m_Info = value; }
+            set
+            {
+                if (m_Info != null) m_Info.DataChanged -= new EventHandler(m_Info_DataChanged);
+                m_Info = value;
+                if (m_Info != null) m_Info.DataChanged += new EventHandler(m_Info_DataChanged);
+            }
         }
 
         //bool HighLightプロパティ
@@ -752,14 +758,15 @@ namespace SYRALIO
             {
                 // This setter raises no events, so toggling the highlight does not count as a data
                 // change.
+                bool wasHighLight = m_HighLight;
                 m_HighLight = value;
 
                 if (m_HighLight)
                 {
-                    // The original colour and width are saved only when both differ from the
-                    // highlight values. Setting true twice therefore does not overwrite the saved
-                    // originals with the highlight values.
-                    if (m_Color != m_HighLightColor && m_Width != m_HighLightWidth)
+                    // The original colour and width are saved only when the highlight was off.
+                    // Setting true twice therefore does not overwrite the saved originals with
+                    // the highlight values.
+                    if (!wasHighLight)
                     {
                         //ハイライト解除時用に色、太さを記憶しておく
                         m_OriginalColor = m_Color;
@@ -2621,15 +2628,21 @@ namespace SYRALIO
         /// <param name="max">最大距離</param>
         public LineObject GetNearSide(PointF point, float max = 200f)
         {
+            LineObject nearLine = null;
+            float min = max;
+
             for (int i = 0; i < m_Side.Length; i++)
             {
                 float m = DrawingPanel.GetDistanceFromPtoL(point, m_Side[i]);
-                // This returns the first side in side order that is closer than max, not the
-                // nearest side.
-                if (m < max) return m_Side[i];
+                // This returns the nearest side among those closer than max.
+                if (m < min)
+                {
+                    min = m;
+                    nearLine = m_Side[i];
+                }
             }
 
-            return null;
+            return nearLine;
         }
 
         /// <summary>
@@ -4785,7 +4798,7 @@ namespace SYRALIO
             this.m_Locked = polygon.Locked;
 
             // Shape and highlight state are not copied, and no change events are raised.
-            this.m_Info = polygon.Info.Clone();
+            this.Info = polygon.Info.Clone();
         }
         #endregion
 
