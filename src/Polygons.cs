@@ -630,12 +630,13 @@ namespace SYRALIO
 				PolygonObject polygon = this[i];
 				// When isVisibleOnly is true, hidden polygons keep their position.
 				if (isVisibleOnly && !polygon.Visible) continue;
-				// Points are overwritten in place through the returned array. No SetSide call and
-				// no change events happen here, unlike Move.
+				// Points are overwritten in place through the returned array. No change events
+				// happen here, unlike Move.
 				for(int j = 0; j < polygon.Points.Length; j++)
 				{
 					polygon.Points[j] = new System.Drawing.PointF(polygon.Points[j].X + x, polygon.Points[j].Y + y);
 				}
+				polygon.SetSide();
 			}
 		}
 		#endregion
