@@ -61,8 +61,8 @@ namespace SYRALIO
         private HashtableEx m_Info = new HashtableEx();
         /// <summary>
         /// Cached edges, indexed 0 bottom, 1 right, 2 top, 3 left, which TopSide, BottomSide,
-        /// LeftSide and RightSide rely on. Only the constructors, SetSide and the LeftTop and Size
-        /// setters rebuild them.
+        /// LeftSide and RightSide rely on. The constructors, SetSide and every member that moves or
+        /// resizes the rectangle rebuild them.
         /// </summary>
         private LineObject[] m_Side = null;    // 4 side
 
@@ -351,12 +351,13 @@ namespace SYRALIO
             }
             set
             {
-                // This setter writes the fields directly and does not call SetSide.
+                // This setter writes the fields directly and then rebuilds the sides.
                 if (BeforeDataChange != null)
                     BeforeDataChange(this, EventArgs.Empty);
 
                 m_LeftTop = value.Location;
                 m_Size = value.Size;
+                SetSide();
 
                 // Highlight is cleared after the change and before DataChanged, so listeners see
                 // the normal color and width. The same order is used by every setter that clears
@@ -423,6 +424,7 @@ namespace SYRALIO
                         // In Y-up coordinates maxY is the top edge, so it becomes LeftTop.Y.
                         m_LeftTop = new System.Drawing.PointF(minX, maxY);
                         m_Size = new System.Drawing.SizeF(maxX - minX, maxY - minY);
+                        SetSide();
 
                         if (m_HighLight)
                             HighLight = false;
@@ -1492,7 +1494,11 @@ namespace SYRALIO
             }
             set
             {
+                if (m_Info != null)
+                    m_Info.DataChanged -= new EventHandler(m_Info_DataChanged);
                 m_Info = value;
+                if (m_Info != null)
+                    m_Info.DataChanged += new EventHandler(m_Info_DataChanged);
             }
         }
 
@@ -1512,11 +1518,11 @@ namespace SYRALIO
 
                 if (m_HighLight)
                 {
-                    // The original color and width are captured only when both differ from the
+                    // The original color and width are captured unless both already equal the
                     // highlight values, so setting true a second time does not overwrite them with
                     // the highlight look. Turning highlight off restores the captured pair, which
                     // is Black and 1.0 if nothing was captured. This setter raises no events.
-                    if (m_Color != m_HighLightColor &&
+                    if (m_Color != m_HighLightColor ||
                         m_Width != m_HighLightWidth)
                     {
                         m_OriginalColor = m_Color;
@@ -2339,7 +2345,7 @@ namespace SYRALIO
             m_TestudinalStyle = rect.TestudinalStyle;
             m_Tag = rect.Tag;
             m_Locked = rect.Locked;
-            m_Info = rect.Info.Clone();
+            Info = rect.Info.Clone();
         }
 
         //--------------------------------------------------------------
@@ -2356,6 +2362,7 @@ namespace SYRALIO
                 // The field is written directly, so no change events fire and highlight is left as
                 // it is.
                 m_LeftTop = new PointF(m_LeftTop.X + x, m_LeftTop.Y + y);
+                SetSide();
             }
         }
 
@@ -2438,6 +2445,7 @@ namespace SYRALIO
                 x = x + line.Start.X;
             }
             m_LeftTop = new PointF(x, y);
+            SetSide();
         }
 
         //--------------------------------------------------------------
