@@ -36,11 +36,21 @@ namespace SYRALIO
 
 			set
 			{
-				// OnBeforeChange and OnChanged wrap the replace; the incoming object is not wired
-				// to the child change events the Add overloads set up, and the replaced one stays
-				// subscribed.
+				// OnBeforeChange and OnChanged wrap the replace; the replaced object is unwired
+				// from the child change events and the incoming one is wired as in the Add overloads.
 				OnBeforeChange();
+				RectangleObject old = (RectangleObject)List[index];
+				if(old != null)
+				{
+					old.BeforeDataChange	-= new EventHandler(BeforeDataChange);
+					old.DataChanged			-= new EventHandler(DataChanged);
+				}
 				List[index] = value;
+				if(value != null)
+				{
+					value.BeforeDataChange	+= new EventHandler(BeforeDataChange);
+					value.DataChanged		+= new EventHandler(DataChanged);
+				}
 				OnChanged();
 			}
 		}
@@ -2340,10 +2350,9 @@ namespace SYRALIO
 							row["Width"]				= obj.Size.Width;
 							row["Height"]				= obj.Size.Height;
 							row["Name"]					= obj.Name;
-							// The line colour is written through ToWin32 even in the ARGB branch,
-							// so its alpha is dropped here while the fill, hatching, cross and
-							// horizontal-line colours below keep theirs through ToArgb.
-							row["Color"]				= System.Drawing.ColorTranslator.ToWin32(obj.Color);
+							// The line colour is written through ToArgb in the ARGB branch, like
+							// the fill, hatching, cross and horizontal-line colours below.
+							row["Color"]				= obj.Color.ToArgb();
 							row["LineWidth"]			= obj.Width;
 							row["LineStyle"]			= obj.Style;
 							row["Layer"]				= obj.Layer;
