@@ -98,6 +98,7 @@ namespace SYRALIO
             m_Point = point;
             m_Location = location;
             m_Angle = angle;
+            m_Info.DataChanged += m_Info_DataChanged;
         }
 
         public StringObject(string text, Font font, float angle)
@@ -254,7 +255,12 @@ namespace SYRALIO
         public HashtableEx Info
         {
             get { return m_Info; }
-            set { m_Info = value; }
+            set
+            {
+                if (m_Info != null) m_Info.DataChanged -= m_Info_DataChanged;
+                m_Info = value;
+                if (m_Info != null) m_Info.DataChanged += m_Info_DataChanged;
+            }
         }
 
         /// <summary>
@@ -361,7 +367,7 @@ namespace SYRALIO
             // The copy keeps Id at -1, does not copy Point, and starts with highlight off. Tag and
             // Locked go through their setters, which raise events on the new object before anyone
             // has subscribed.
-            StringObject sobj = new StringObject(m_Text, m_LeftTop, m_Angle, m_Font, m_Color, m_Layer, m_Visible, m_Enabled);
+            StringObject sobj = new StringObject(m_Text, m_LeftTop, m_Angle, m_Font, m_HighLight ? m_OriginalColor : m_Color, m_Layer, m_Visible, m_Enabled);
             sobj.Location = m_Location;
             sobj.Tag = m_Tag;
             sobj.Locked = m_Locked;
@@ -385,7 +391,7 @@ namespace SYRALIO
             m_Layer = s.Layer;
             m_Tag = s.Tag;
             m_Locked = s.Locked;
-            m_Info = s.Info.Clone();
+            Info = s.Info.Clone();
         }
 
         // 回転
