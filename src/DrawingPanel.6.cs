@@ -61,8 +61,10 @@ namespace SYRALIO
                             // Only the figures come back from the undo entry. Display settings are
                             // copied from the collection being replaced. For example, if the grid
                             // is red now and was blue when the entry was saved, it stays red after
-                            // Undo. The current collection must be non-null, because its settings
-                            // are read back through the redo top.
+                            // Undo. If the current collection is null, the restored one keeps its
+                            // own settings.
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_GridLines.Color = ((GridLines)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_GridLines.ShadowColor = ((GridLines)m_RedoStack[m_RedoStack.Count - 1]).ShadowColor;
                             m_GridLines.Width = ((GridLines)m_RedoStack[m_RedoStack.Count - 1]).Width;
@@ -71,6 +73,7 @@ namespace SYRALIO
                             // figure that is hidden now stays hidden after Undo.
                             m_GridLines.Visible = ((GridLines)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_GridLines.Enabled = ((GridLines)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
+                            }
                             // This panel's BeforeChange and Changed handlers are attached to the
                             // restored object. Edits made to it after Undo then reach the panel
                             // like edits to the collection it replaced.
@@ -87,6 +90,8 @@ namespace SYRALIO
                         m_BaseLines = (BaseLines)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_BaseLines != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_BaseLines.Color = ((BaseLines)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_BaseLines.Width = ((BaseLines)m_RedoStack[m_RedoStack.Count - 1]).Width;
                             m_BaseLines.Style = ((BaseLines)m_RedoStack[m_RedoStack.Count - 1]).Style;
@@ -95,6 +100,7 @@ namespace SYRALIO
                             m_BaseLines.Visible = ((BaseLines)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_BaseLines.Enabled = ((BaseLines)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
                             m_BaseLines.ShowName = ((BaseLines)m_RedoStack[m_RedoStack.Count - 1]).ShowName;
+                            }
                             m_BaseLines.BeforeChange += new EventHandler(this.m_BaseLines_BeforeChange);   //イベント処理関数をデリゲート
                             m_BaseLines.Changed += new EventHandler(this.m_BaseLines_Changed);
                         }
@@ -105,6 +111,8 @@ namespace SYRALIO
                         m_Points = (Points)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Points != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Points.Shape = ((Points)m_RedoStack[m_RedoStack.Count - 1]).Shape;            //元の値に戻す
                             m_Points.Size = ((Points)m_RedoStack[m_RedoStack.Count - 1]).Size;
                             m_Points.Color = ((Points)m_RedoStack[m_RedoStack.Count - 1]).Color;
@@ -114,6 +122,7 @@ namespace SYRALIO
                             m_Points.Layer = ((Points)m_RedoStack[m_RedoStack.Count - 1]).Layer;
                             m_Points.Visible = ((Points)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_Points.Enabled = ((Points)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
+                            }
                             m_Points.BeforeChange += new EventHandler(this.m_Points_BeforeChange);   //イベント処理関数をデリゲート
                             m_Points.Changed += new EventHandler(this.m_Points_Changed);
                         }
@@ -124,6 +133,8 @@ namespace SYRALIO
                         m_Lines = (Lines)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Lines != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Lines.Color = ((Lines)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_Lines.Width = ((Lines)m_RedoStack[m_RedoStack.Count - 1]).Width;
                             m_Lines.Style = ((Lines)m_RedoStack[m_RedoStack.Count - 1]).Style;
@@ -145,6 +156,7 @@ namespace SYRALIO
                             m_Lines.EndFill = ((Lines)m_RedoStack[m_RedoStack.Count - 1]).EndFill;
                             m_Lines.StartWidth = ((Lines)m_RedoStack[m_RedoStack.Count - 1]).StartWidth;
                             m_Lines.EndWidth = ((Lines)m_RedoStack[m_RedoStack.Count - 1]).EndWidth;
+                            }
                             m_Lines.BeforeChange += new EventHandler(this.m_Lines_BeforeChange);   //イベント処理関数をデリゲート
                             m_Lines.Changed += new EventHandler(this.m_Lines_Changed);
                         }
@@ -155,6 +167,8 @@ namespace SYRALIO
                         m_Polylines = (Polylines)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Polylines != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Polylines.Color = ((Polylines)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_Polylines.Width = ((Polylines)m_RedoStack[m_RedoStack.Count - 1]).Width;
                             m_Polylines.Style = ((Polylines)m_RedoStack[m_RedoStack.Count - 1]).Style;
@@ -171,6 +185,7 @@ namespace SYRALIO
                             m_Polylines.EndFill = ((Polylines)m_RedoStack[m_RedoStack.Count - 1]).EndFill;
                             m_Polylines.StartWidth = ((Polylines)m_RedoStack[m_RedoStack.Count - 1]).StartWidth;
                             m_Polylines.EndWidth = ((Polylines)m_RedoStack[m_RedoStack.Count - 1]).EndWidth;
+                            }
                             m_Polylines.BeforeChange += new EventHandler(this.m_Polylines_BeforeChange);   //イベント処理関数をデリゲート
                             m_Polylines.Changed += new EventHandler(this.m_Polylines_Changed);
                         }
@@ -181,12 +196,15 @@ namespace SYRALIO
                         m_Circles = (Circles)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Circles != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Circles.Color = ((Circles)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_Circles.Width = ((Circles)m_RedoStack[m_RedoStack.Count - 1]).Width;
                             m_Circles.Style = ((Circles)m_RedoStack[m_RedoStack.Count - 1]).Style;
                             m_Circles.Layer = ((Circles)m_RedoStack[m_RedoStack.Count - 1]).Layer;
                             m_Circles.Visible = ((Circles)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_Circles.Enabled = ((Circles)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
+                            }
                             m_Circles.BeforeChange += new EventHandler(this.m_Circles_BeforeChange);   //イベント処理関数をデリゲート
                             m_Circles.Changed += new EventHandler(this.m_Circles_Changed);
                         }
@@ -197,12 +215,15 @@ namespace SYRALIO
                         m_Arcs = (Arcs)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Arcs != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Arcs.Color = ((Arcs)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_Arcs.Width = ((Arcs)m_RedoStack[m_RedoStack.Count - 1]).Width;
                             m_Arcs.Style = ((Arcs)m_RedoStack[m_RedoStack.Count - 1]).Style;
                             m_Arcs.Layer = ((Arcs)m_RedoStack[m_RedoStack.Count - 1]).Layer;
                             m_Arcs.Visible = ((Arcs)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_Arcs.Enabled = ((Arcs)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
+                            }
                             m_Arcs.BeforeChange += new EventHandler(this.m_Arcs_BeforeChange);   //イベント処理関数をデリゲート
                             m_Arcs.Changed += new EventHandler(this.m_Arcs_Changed);
                         }
@@ -213,6 +234,8 @@ namespace SYRALIO
                         m_Rectangles = (Rectangles)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Rectangles != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Rectangles.Color = ((Rectangles)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_Rectangles.Width = ((Rectangles)m_RedoStack[m_RedoStack.Count - 1]).Width;
                             m_Rectangles.Style = ((Rectangles)m_RedoStack[m_RedoStack.Count - 1]).Style;
@@ -235,6 +258,7 @@ namespace SYRALIO
                             m_Rectangles.TestudinalColor = ((Rectangles)m_RedoStack[m_RedoStack.Count - 1]).TestudinalColor;
                             m_Rectangles.TestudinalWidth = ((Rectangles)m_RedoStack[m_RedoStack.Count - 1]).TestudinalWidth;
                             m_Rectangles.TestudinalStyle = ((Rectangles)m_RedoStack[m_RedoStack.Count - 1]).TestudinalStyle;
+                            }
                             m_Rectangles.BeforeChange += new EventHandler(this.m_Rectangles_BeforeChange);   //イベント処理関数をデリゲート
                             m_Rectangles.Changed += new EventHandler(this.m_Rectangles_Changed);
                         }
@@ -245,6 +269,8 @@ namespace SYRALIO
                         m_Polygons = (Polygons)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Polygons != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Polygons.Color = ((Polygons)m_RedoStack[m_RedoStack.Count - 1]).Color;            //元の値に戻す
                             m_Polygons.Width = ((Polygons)m_RedoStack[m_RedoStack.Count - 1]).Width;
                             m_Polygons.Style = ((Polygons)m_RedoStack[m_RedoStack.Count - 1]).Style;
@@ -257,6 +283,7 @@ namespace SYRALIO
                             m_Polygons.CrossColor = ((Polygons)m_RedoStack[m_RedoStack.Count - 1]).CrossColor;
                             m_Polygons.CrossWidth = ((Polygons)m_RedoStack[m_RedoStack.Count - 1]).CrossWidth;
                             m_Polygons.CrossStyle = ((Polygons)m_RedoStack[m_RedoStack.Count - 1]).CrossStyle;
+                            }
                             m_Polygons.BeforeChange += new EventHandler(this.m_Polygons_BeforeChange);   //イベント処理関数をデリゲート
                             m_Polygons.Changed += new EventHandler(this.m_Polygons_Changed);
                         }
@@ -267,11 +294,14 @@ namespace SYRALIO
                         m_Strings = (Strings)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Strings != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Strings.Font = ((Strings)m_RedoStack[m_RedoStack.Count - 1]).Font;          //元の値に戻す
                             m_Strings.Color = ((Strings)m_RedoStack[m_RedoStack.Count - 1]).Color;
                             m_Strings.Layer = ((Strings)m_RedoStack[m_RedoStack.Count - 1]).Layer;
                             m_Strings.Visible = ((Strings)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_Strings.Enabled = ((Strings)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
+                            }
                             m_Strings.BeforeChange += new EventHandler(this.m_Strings_BeforeChange);    //イベント処理関数をデリゲート
                             m_Strings.Changed += new EventHandler(this.m_Strings_Changed);
                         }
@@ -285,6 +315,8 @@ namespace SYRALIO
                             // Layout, text location, offset, extension length and number format
                             // stay as currently set. Only the dimension figures come from the
                             // entry.
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Dimensions.Layout = ((Dimensions)m_RedoStack[m_RedoStack.Count - 1]).Layout;            //元の値に戻す
                             m_Dimensions.TextLocation = ((Dimensions)m_RedoStack[m_RedoStack.Count - 1]).TextLocation;
                             m_Dimensions.Offset = ((Dimensions)m_RedoStack[m_RedoStack.Count - 1]).Offset;
@@ -301,6 +333,7 @@ namespace SYRALIO
                             m_Dimensions.Format = ((Dimensions)m_RedoStack[m_RedoStack.Count - 1]).Format;
                             m_Dimensions.Visible = ((Dimensions)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_Dimensions.Enabled = ((Dimensions)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
+                            }
                             m_Dimensions.BeforeChange += new EventHandler(this.m_Dimensions_BeforeChange);   //イベント処理関数をデリゲート
                             m_Dimensions.Changed += new EventHandler(this.m_Dimensions_Changed);
                         }
@@ -311,6 +344,8 @@ namespace SYRALIO
                         m_Tables = (Tables)m_UndoStack[m_UndoStack.Count - 1];
                         if (m_Tables != null)
                         {
+                            if (m_RedoStack[m_RedoStack.Count - 1] != null)
+                            {
                             m_Tables.Layer = ((Tables)m_RedoStack[m_RedoStack.Count - 1]).Layer;             //元の値に戻す
                             m_Tables.HeaderTextAlign = ((Tables)m_RedoStack[m_RedoStack.Count - 1]).HeaderTextAlign;
                             m_Tables.TextAlign = ((Tables)m_RedoStack[m_RedoStack.Count - 1]).TextAlign;
@@ -322,6 +357,7 @@ namespace SYRALIO
                             m_Tables.Font = ((Tables)m_RedoStack[m_RedoStack.Count - 1]).Font;
                             m_Tables.Visible = ((Tables)m_RedoStack[m_RedoStack.Count - 1]).Visible;
                             m_Tables.Enabled = ((Tables)m_RedoStack[m_RedoStack.Count - 1]).Enabled;
+                            }
                             m_Tables.BeforeChange += new EventHandler(this.m_Tables_BeforeChange);   //イベント処理関数をデリゲート
                             m_Tables.Changed += new EventHandler(this.m_Tables_Changed);
                         }
