@@ -215,11 +215,16 @@ namespace SYRALIO
         }
 
         /// <summary>
-        /// User data. A table assigned here is not subscribed, as in ArcObject.
+        /// User data. A table assigned here takes over the subscription, as in ArcObject.
         /// </summary>
         public HashtableEx Info
         {
-            set { m_Info = value; }
+            set
+            {
+                if (m_Info != null) m_Info.DataChanged -= new EventHandler(m_Info_DataChanged);
+                m_Info = value;
+                if (m_Info != null) m_Info.DataChanged += new EventHandler(m_Info_DataChanged);
+            }
             get { return m_Info; }
         }
 

@@ -659,7 +659,12 @@ namespace SYRALIO
         public HashtableEx Info
         {
             get { return this.m_Info; }
-            set { this.m_Info = value; }
+            set
+            {
+                if (this.m_Info != null) this.m_Info.DataChanged -= this.m_Info_DataChanged;
+                this.m_Info = value;
+                if (this.m_Info != null) this.m_Info.DataChanged += this.m_Info_DataChanged;
+            }
         }
 
         public bool HighLight
@@ -872,9 +877,7 @@ namespace SYRALIO
             this.m_Name = dim.Name;
             this.m_Tag = dim.Tag;
             this.m_Locked = dim.Locked;
-            // Info is replaced by a clone, and no DataChanged handler is attached to the new
-            // table, so later changes to it do not raise this object's DataChanged.
-            this.m_Info = dim.Info.Clone();
+            this.Info = dim.Info.Clone();
         }
 
         //回転

@@ -222,7 +222,12 @@ namespace SYRALIO
         public HashtableEx Info
         {
             get { return m_Info; }
-            set { m_Info = value; }
+            set
+            {
+                if (m_Info != null) m_Info.DataChanged -= m_Info_DataChanged;
+                m_Info = value;
+                if (m_Info != null) m_Info.DataChanged += m_Info_DataChanged;
+            }
         }
         /// <summary>
         /// Greater than 0: the polyline is drawn as a band of this width (drawing units).
