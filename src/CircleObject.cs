@@ -237,9 +237,9 @@ namespace SYRALIO
 
                 if (m_HighLight == true)
                 {
-                    // The originals are saved only when both differ from the highlight values,
+                    // The originals are saved unless both already equal the highlight values,
                     // so a second HighLight = true keeps them.
-                    if (m_Color != m_HighLightColor && m_Width != m_HighLightWidth)
+                    if (m_Color != m_HighLightColor || m_Width != m_HighLightWidth)
                     {
                         m_OriginalColor = m_Color;
                         m_OriginalWidth = m_Width;

@@ -675,11 +675,10 @@ namespace SYRALIO
                 this.m_HighLight = value;
                 if (this.m_HighLight)
                 {
-                    // Original color and width are saved only when both differ from the highlight
+                    // Original color and width are saved unless both already equal the highlight
                     // values, so a second HighLight = true does not overwrite the saved values
-                    // with the highlight ones. If only one of them already matches, the previously
-                    // saved values are kept.
-                    if ((this.m_Color != this.m_HighLightColor) && (this.m_Width != this.m_HighLightWidth))
+                    // with the highlight ones.
+                    if ((this.m_Color != this.m_HighLightColor) || (this.m_Width != this.m_HighLightWidth))
                     {
                         this.m_OriginalColor = this.m_Color;
                         this.m_OriginalWidth = this.m_Width;

@@ -387,7 +387,7 @@ namespace SYRALIO
 
                 if (m_HighLight)
                 {
-                    if (m_Color != m_HighLightColor && m_Width != m_HighLightWidth)
+                    if (m_Color != m_HighLightColor || m_Width != m_HighLightWidth)
                     {
                         m_OriginalColor = m_Color;
                         m_OriginalWidth = m_Width;
