@@ -391,16 +391,18 @@ namespace SYRALIO.Tests
 
         [Theory]
         [InlineData(false, 4f)]
-        [InlineData(true, 3f)]   // a vertical line with one end picked does not follow a horizontal stretch
-        public void Stretch_OnlyParallelKeepsCrossingLinesWithOneEndPicked(bool onlyParallel, float verticalX)
+        [InlineData(true, 3f)]   // a vertical or slanted line with one end picked does not follow a horizontal stretch
+        public void Stretch_OnlyParallelKeepsCrossingLinesWithOneEndPicked(bool onlyParallel, float crossingX)
         {
             var p = TestPanel.T2Fine(ModeEnum.Neutral);
             p.Lines.Add(Q(1, 1), Q(3, 1));
             p.Lines.Add(Q(3, 1), Q(3, 3));
+            p.Lines.Add(Q(3, 1), Q(4, 3));
             Assert.Equal(1, p.AddStretchPoints(new RectangleObject(Q(2.5f, 1.5f), new SizeF(Q(1, 1)))));
             p.Stretch(TestPanel.T2Q, 0, onlyParallel);
             Assert.Equal(new[] { Q(1, 1), Q(4, 1) }, Shape(p, "Line", 0));
-            Assert.Equal(new[] { Q(verticalX, 1), Q(3, 3) }, Shape(p, "Line", 1));
+            Assert.Equal(new[] { Q(crossingX, 1), Q(3, 3) }, Shape(p, "Line", 1));
+            Assert.Equal(new[] { Q(crossingX, 1), Q(4, 3) }, Shape(p, "Line", 2));
         }
 
         [Fact]

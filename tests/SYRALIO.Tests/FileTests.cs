@@ -93,15 +93,17 @@ namespace SYRALIO.Tests
             return rows.ToArray();
         }
 
-        [Fact]
-        public void SaveThenLoadRestoresEveryKindOfObject()
+        [Theory]
+        [InlineData(false)]   // colours as Win32 values
+        [InlineData(true)]    // colours as ARGB values
+        public void SaveThenLoadRestoresEveryKindOfObject(bool isArgb)
         {
             var saved = T3Drawing();
             string file = PathOf("drawing.xml");
-            saved.Save(file);
+            saved.Save(file, false, isArgb);
 
             var loaded = new TestPanel();
-            loaded.Load(file);
+            loaded.Load(file, false, isArgb);
 
             Assert.Equal(T3Describe(saved), T3Describe(loaded));
         }
@@ -140,8 +142,9 @@ namespace SYRALIO.Tests
         {
             var saved = T3Drawing();
             string zip = PathOf("drawing.zip");
-            // An older file of that name is replaced.
+            // An older file of that name is replaced, and so is a tmp.zip left by a failed save.
             File.WriteAllText(zip, "old");
+            File.WriteAllText(PathOf("tmp.zip"), "left over");
 
             saved.SaveZip(zip);
             var loaded = new TestPanel();

@@ -113,6 +113,23 @@ namespace SYRALIO.Tests
             Assert.Single(p.Tables[0].AddedTables);
         }
 
+        /// <summary>
+        /// The undo snapshot of the dimensions (Dimensions.Clone) must keep each dimension's own
+        /// style, not the collection's defaults.
+        /// </summary>
+        [Fact]
+        public void UndoOfADimensionEditKeepsItsOwnColour()
+        {
+            var p = new TestPanel();
+            p.Dimensions.Add(new PointF(0, 500), new PointF(4000, 500), "4000", DimLayoutEnum.Above, DimTextLocationEnum.Above, 300, 200, "D");
+            p.Dimensions[0].Color = Color.Red;
+            p.Dimensions[0].Text = "4";
+
+            p.Undo();
+            Assert.Equal("4000", p.Dimensions[0].Text);
+            Assert.Equal(Color.Red.ToArgb(), p.Dimensions[0].Color.ToArgb());
+        }
+
         private static string[] Names(Circles circles)
         {
             var names = new string[circles.Count];

@@ -110,5 +110,28 @@ namespace SYRALIO.Tests
             using (var bmp = p.T1Paint())
                 Assert.True(Has(bmp, p.SelectedLines.Color));
         }
+
+        /// <summary>A thick polyline of one segment is a band along it, drawn and selected.</summary>
+        [Fact]
+        public void AThickPolylineOfOneSegmentIsDrawnAsABand()
+        {
+            var p = new TestPanel().T1Fine();
+            p.DrawingMode = DrawingModeEnum.Default;
+            p.GridLines.Visible = false;
+            p.Polylines.Add(new[] { new PointF(455, 455), new PointF(1365, 455) });
+            p.Polylines[0].Thickness = 200;
+            Point edge = p.Px(910, 555);
+            bool Has(Bitmap bmp, Color c)
+            {
+                for (int y = edge.Y - 1; y <= edge.Y + 1; y++)
+                    if (bmp.GetPixel(edge.X, y).ToArgb() == c.ToArgb()) return true;
+                return false;
+            }
+            using (var bmp = p.T1Paint())
+                Assert.True(Has(bmp, p.Polylines[0].Color));
+            p.SelectedPolylines.Add(p.Polylines[0]);
+            using (var bmp = p.T1Paint())
+                Assert.True(Has(bmp, p.SelectedPolylines.Color));
+        }
     }
 }

@@ -102,15 +102,21 @@ namespace SYRALIO.Tests
             Near(new Point(40, 20), p.ConvertToUcs(under));
         }
 
-        [Fact]
-        public void Zoom_ANegativeRatioSetsTheMagnificationAboutTheCentre()
+        [Theory]
+        [InlineData(false)]   // the view fits the extents
+        [InlineData(true)]    // a drawing scale is set
+        public void Zoom_ANegativeRatioSetsTheMagnificationAboutTheCentre(bool scaled)
         {
             var p = new TestPanel();
+            if (scaled) p.T1Fine();
             PointF a = p.ConvertToWcs(new Point(0, 0)), b = p.ConvertToWcs(new Point(100, 50));
             PointF under = p.ConvertToWcs(new Point(60, 30));
             p.Zoom(new Point(60, 30), -2f);
             Assert.Equal(2f, p.ZoomingRatio);
             Assert.InRange(Span(p, a, b).Width, 199, 201);
+            Near(new Point(60, 30), p.ConvertToUcs(under));
+            // A second zoom, from a ratio other than one, keeps the point under the centre too.
+            p.Zoom(new Point(60, 30), -3f);
             Near(new Point(60, 30), p.ConvertToUcs(under));
         }
 
