@@ -54,7 +54,7 @@ namespace SYRALIO
 
         /// <summary>
         /// A two-point polyline running from the line's Start to its End. Only the geometry is
-        /// taken (GetPolyline, DrawingPanel.7.cs).
+        /// taken (GetPolyline, DrawingPanel.RedoAndMerge.cs).
         /// </summary>
         public PolylineObject(LineObject line)
             : this(new PointF[] { line.Start, line.End })
