@@ -10,14 +10,14 @@ namespace SYRALIO.Tests
     public partial class TestPanel
     {
         /// <summary>Paints the panel on a Graphics as the screen would.</summary>
-        public void T3Paint(Graphics g) => OnPaint(new PaintEventArgs(g, ClientRectangle));
+        public void PaintOn(Graphics g) => OnPaint(new PaintEventArgs(g, ClientRectangle));
 
         /// <summary>The colour OnPaint gives the pixel of a world point.</summary>
-        public Color T3PaintedAt(float x, float y)
+        public Color PaintedAt(float x, float y)
         {
             using (var bitmap = new Bitmap(Width, Height))
             {
-                using (Graphics g = Graphics.FromImage(bitmap)) T3Paint(g);
+                using (Graphics g = Graphics.FromImage(bitmap)) PaintOn(g);
                 Point p = Px(x, y);
                 return bitmap.GetPixel(p.X, p.Y);
             }
@@ -43,11 +43,11 @@ namespace SYRALIO.Tests
 
             p.Lines.HideLayer("WALLS");
             Assert.Equal(1, raised);
-            Assert.NotEqual(Color.Red.ToArgb(), p.T3PaintedAt(10000, 5000).ToArgb());
+            Assert.NotEqual(Color.Red.ToArgb(), p.PaintedAt(10000, 5000).ToArgb());
 
             p.Lines.ShowLayer("walls");
             Assert.Equal(2, raised);
-            Assert.Equal(Color.Red.ToArgb(), p.T3PaintedAt(10000, 5000).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), p.PaintedAt(10000, 5000).ToArgb());
         }
 
         [Fact]
@@ -80,18 +80,18 @@ namespace SYRALIO.Tests
             var p = new TestPanel();
             p.Rectangles.Add(new RectangleF(2000, 9000, 16000, 6000), "R", Color.Green, 1, DashStyle.Solid, true, Color.Green, "Top");
             p.Lines.Add(new PointF(0, 5000), new PointF(20000, 5000), "", Color.Red, 3, DashStyle.Solid, "");
-            Assert.Equal(Color.Red.ToArgb(), p.T3PaintedAt(10000, 5000).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), p.PaintedAt(10000, 5000).ToArgb());
 
             p.BaseLines.Color = Color.Blue;
             p.BaseLines.Style = DashStyle.Solid;
             p.BaseLines.Add(new PointF(19000, 0), new PointF(19000, 10000), "");
 
             p.LastDrawRectangleLayers = new[] { "Top" };
-            Assert.Equal(Color.Green.ToArgb(), p.T3PaintedAt(10000, 5000).ToArgb());
-            Assert.Equal(Color.Red.ToArgb(), p.T3PaintedAt(19000, 5000).ToArgb());
+            Assert.Equal(Color.Green.ToArgb(), p.PaintedAt(10000, 5000).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), p.PaintedAt(19000, 5000).ToArgb());
 
             p.LastDrawBaseLineLayers = new[] { p.BaseLines.Layer };
-            Assert.Equal(Color.Blue.ToArgb(), p.T3PaintedAt(19000, 5000).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), p.PaintedAt(19000, 5000).ToArgb());
         }
 
         [Fact]
@@ -152,7 +152,7 @@ namespace SYRALIO.Tests
             circles.Add(Circle("C", 100));
             circles[0].Info.Set("k", "v");
             var tables = new Tables();
-            tables.Add(FileTests.T3Table());
+            tables.Add(FileTests.TableWithAddedTable());
 
             Lines lineClone = lines.Clone();
             Polylines polylineClone = polylines.Clone();
@@ -229,7 +229,7 @@ namespace SYRALIO.Tests
             circles.Add(new CircleObject(new PointF(10, 20), 30, "C", Color.FromArgb(1, 2, 3), 1, DashStyle.Solid, "A"));
             circles[0].Info.Set("k", "v");
             var tables = new Tables();
-            tables.Add(FileTests.T3Table());
+            tables.Add(FileTests.TableWithAddedTable());
 
             DataRow win32 = circles.GetProperties().Rows[0];
             Assert.Equal(new object[] { 10f, 20f, 30f, "C", "A" }, new[] { win32["X"], win32["Y"], win32["Radius"], win32["Name"], win32["Layer"] });

@@ -11,13 +11,13 @@ namespace SYRALIO.Tests
     public partial class TestPanel
     {
         /// <summary>Clicks the world points given as x, y pairs, in order.</summary>
-        public void T1Clicks(float[] xy, MouseButtons button = MouseButtons.Left)
+        public void ClickAll(float[] xy, MouseButtons button = MouseButtons.Left)
         {
             for (int i = 0; i < xy.Length; i += 2) Click(xy[i], xy[i + 1], button);
         }
 
         /// <summary>Writes "Kind index" to the log for every drawn and selected event.</summary>
-        public List<string> T1Events()
+        public List<string> LogEvents()
         {
             var log = new List<string>();
             ObjectDrawnEventHandler d(string kind) => (s, e) => log.Add(kind + " " + e.Index);
@@ -30,15 +30,15 @@ namespace SYRALIO.Tests
             DimensionSelected += s("Dimension"); StringSelected += s("String"); TableSelected += s("Table");
             CircleSelected += s("Circle"); ArcSelected += s("Arc");
             GridLineSelected += s("GridLine"); ObjectSelected += s("Objects");
-            ObjectLineSelected += (o, e) => log.Add("ObjectLine " + T1Text(e.Line.Start, e.Line.End));
+            ObjectLineSelected += (o, e) => log.Add("ObjectLine " + PointsText(e.Line.Start, e.Line.End));
             return log;
         }
 
-        public static string T1Text(params PointF[] pts) =>
+        public static string PointsText(params PointF[] pts) =>
             string.Join(" ", pts.Select(q => FormattableString.Invariant($"{q.X},{q.Y}")));
 
         /// <summary>A one-column table as a host prepares it for DrawTable.</summary>
-        public static TableObject T1Table(PointF leftTop)
+        public static TableObject OneColumnTable(PointF leftTop)
         {
             var dt = new DataTable();
             dt.Columns.Add("Head");
@@ -65,12 +65,12 @@ namespace SYRALIO.Tests
         [InlineData(ModeEnum.DrawTable, new float[] { 900, 440 }, "Table 0", "900,440")]
         public void MouseToolsDrawEachKindAndReportItsIndex(ModeEnum mode, float[] clicks, string drawn, string shape)
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Mode = mode;
             p.StringBuffer.Add(new StringObject("A", PointF.Empty, 0));
-            p.TableTemp = TestPanel.T1Table(PointF.Empty);
-            var log = p.T1Events();
-            p.T1Clicks(clicks);
+            p.TableTemp = TestPanel.OneColumnTable(PointF.Empty);
+            var log = p.LogEvents();
+            p.ClickAll(clicks);
             Assert.Equal(new[] { drawn }, log);
             Assert.Equal(shape, Shape(p, mode));
             Assert.True(p.IsPointBufferEmpty);
@@ -80,20 +80,20 @@ namespace SYRALIO.Tests
         {
             switch (mode)
             {
-                case ModeEnum.DrawPoint: return TestPanel.T1Text(p.Points.Cast<PointObject>().Select(o => o.Point).ToArray());
+                case ModeEnum.DrawPoint: return TestPanel.PointsText(p.Points.Cast<PointObject>().Select(o => o.Point).ToArray());
                 case ModeEnum.DrawLine:
-                case ModeEnum.DrawCrossLine: return TestPanel.T1Text(p.Lines.Cast<LineObject>().SelectMany(l => new[] { l.Start, l.End }).ToArray());
-                case ModeEnum.DrawBaseLine: return TestPanel.T1Text(p.BaseLines.Cast<LineObject>().SelectMany(l => new[] { l.Start, l.End }).ToArray());
-                case ModeEnum.DrawPolyline: return TestPanel.T1Text(p.Polylines.Cast<PolylineObject>().Single().Points);
-                case ModeEnum.DrawPolygon: return TestPanel.T1Text(p.Polygons.Cast<PolygonObject>().Single().Points);
+                case ModeEnum.DrawCrossLine: return TestPanel.PointsText(p.Lines.Cast<LineObject>().SelectMany(l => new[] { l.Start, l.End }).ToArray());
+                case ModeEnum.DrawBaseLine: return TestPanel.PointsText(p.BaseLines.Cast<LineObject>().SelectMany(l => new[] { l.Start, l.End }).ToArray());
+                case ModeEnum.DrawPolyline: return TestPanel.PointsText(p.Polylines.Cast<PolylineObject>().Single().Points);
+                case ModeEnum.DrawPolygon: return TestPanel.PointsText(p.Polygons.Cast<PolygonObject>().Single().Points);
                 case ModeEnum.DrawRectangle:
                     RectangleF r = p.Rectangles.Cast<RectangleObject>().Single().Rectangle;
-                    return TestPanel.T1Text(r.Location, new PointF(r.Width, r.Height));
+                    return TestPanel.PointsText(r.Location, new PointF(r.Width, r.Height));
                 case ModeEnum.DrawDimension:
                     DimensionObject d = p.Dimensions.Cast<DimensionObject>().Single();
-                    return TestPanel.T1Text(d.Start, d.End);
-                case ModeEnum.DrawString: return TestPanel.T1Text(p.Strings.Cast<StringObject>().Single().LeftTop);
-                case ModeEnum.DrawTable: return TestPanel.T1Text(p.Tables.Cast<TableObject>().Single().LeftTop);
+                    return TestPanel.PointsText(d.Start, d.End);
+                case ModeEnum.DrawString: return TestPanel.PointsText(p.Strings.Cast<StringObject>().Single().LeftTop);
+                case ModeEnum.DrawTable: return TestPanel.PointsText(p.Tables.Cast<TableObject>().Single().LeftTop);
             }
             return null;
         }
@@ -105,11 +105,11 @@ namespace SYRALIO.Tests
         [InlineData(1365, 500)]
         public void LineToolRefusesZeroLengthAndOverlongLines(float x2, float maxLength)
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Mode = ModeEnum.DrawLine;
             p.Lines.MaxLength = maxLength;
-            var log = p.T1Events();
-            p.T1Clicks(new float[] { 455, 455, x2, 455 });
+            var log = p.LogEvents();
+            p.ClickAll(new float[] { 455, 455, x2, 455 });
             Assert.Empty(p.Lines);
             Assert.Empty(log);
             Assert.False(p.IsPointBufferEmpty);
@@ -121,10 +121,10 @@ namespace SYRALIO.Tests
         [InlineData(ModeEnum.DrawTable)]
         public void RightClickCancelsAPendingPlacement(ModeEnum mode)
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Mode = mode;
             p.StringBuffer.Add(new StringObject("A", PointF.Empty, 0));
-            p.TableTemp = TestPanel.T1Table(PointF.Empty);
+            p.TableTemp = TestPanel.OneColumnTable(PointF.Empty);
             p.Click(900, 440, MouseButtons.Right);
             p.Click(900, 440);
             Assert.Empty(p.Strings);

@@ -10,13 +10,13 @@ namespace SYRALIO.Tests
     public partial class TestPanel
     {
         /// <summary>A quarter of the grid pitch: the default snap lands on its multiples.</summary>
-        public const float T2Q = 113.75f;
+        public const float QuarterGrid = 113.75f;
 
         /// <summary>
         /// A panel at 10 world units a pixel (a 1000 x 500 view), fine enough for a click to snap
         /// to the quarter-grid point it aims at.
         /// </summary>
-        public static TestPanel T2Fine(ModeEnum mode)
+        public static TestPanel TenUnitsAPixel(ModeEnum mode)
         {
             var p = new TestPanel { DrawingRatio = 10, DrawingScale = 1 };
             p.Mode = mode;
@@ -24,19 +24,19 @@ namespace SYRALIO.Tests
         }
 
         /// <summary>A click at (x, y) quarter-grid steps.</summary>
-        public void T2Click(float x, float y, MouseButtons button = MouseButtons.Left) => Click(x * T2Q, y * T2Q, button);
+        public void ClickQuarters(float x, float y, MouseButtons button = MouseButtons.Left) => Click(x * QuarterGrid, y * QuarterGrid, button);
 
         /// <summary>Press, drag and release between two quarter-grid points.</summary>
-        public void T2Drag(float x0, float y0, float x1, float y1) => Drag(x0 * T2Q, y0 * T2Q, x1 * T2Q, y1 * T2Q);
+        public void DragQuarters(float x0, float y0, float x1, float y1) => Drag(x0 * QuarterGrid, y0 * QuarterGrid, x1 * QuarterGrid, y1 * QuarterGrid);
 
         /// <summary>The world point a click at (x, y) quarter-grid steps reads before any snap.</summary>
-        public PointF T2Raw(float x, float y) => ConvertToWcs(Px(x * T2Q, y * T2Q));
+        public PointF RawAtQuarters(float x, float y) => ConvertToWcs(Px(x * QuarterGrid, y * QuarterGrid));
     }
 
     /// <summary>Moving, copying, trimming, measuring, stretch and deform, driven by the mouse.</summary>
     public class EditToolTests
     {
-        static PointF Q(float x, float y) => new PointF(x * TestPanel.T2Q, y * TestPanel.T2Q);
+        static PointF Q(float x, float y) => new PointF(x * TestPanel.QuarterGrid, y * TestPanel.QuarterGrid);
 
         static PointF[] Shape(TestPanel p, string kind, int i)
         {
@@ -54,13 +54,13 @@ namespace SYRALIO.Tests
         [Fact]
         public void PMovePoint_PicksThenPlacesThePoint()
         {
-            var p = TestPanel.T2Fine(ModeEnum.PMovePoint);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.PMovePoint);
             p.Points.Add(Q(1, 1));
             p.Points.Add(Q(6, 1));
             int moved = -1;
             p.PointMoved += (s, e) => moved = e.Index;
-            p.T2Click(6, 1);
-            p.T2Click(4, 3);
+            p.ClickQuarters(6, 1);
+            p.ClickQuarters(4, 3);
             Assert.Equal(new[] { Q(1, 1), Q(4, 3) }, p.Points.Cast<PointObject>().Select(o => o.Point));
             Assert.Equal(1, moved);
         }
@@ -68,15 +68,15 @@ namespace SYRALIO.Tests
         [Fact]
         public void PCopyPoint_CopiesOnEachClickUntilARightClick()
         {
-            var p = TestPanel.T2Fine(ModeEnum.PCopyPoint);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.PCopyPoint);
             p.Points.Add(Q(1, 1));
             var copied = new List<int>();
             p.PointCopied += (s, e) => copied.Add(e.Index);
-            p.T2Click(1, 1);
-            p.T2Click(3, 1);
-            p.T2Click(3, 3);
-            p.T2Click(0, 0, MouseButtons.Right);
-            p.T2Click(5, 3);   // nothing picked any more
+            p.ClickQuarters(1, 1);
+            p.ClickQuarters(3, 1);
+            p.ClickQuarters(3, 3);
+            p.ClickQuarters(0, 0, MouseButtons.Right);
+            p.ClickQuarters(5, 3);   // nothing picked any more
             Assert.Equal(new[] { Q(1, 1), Q(3, 1), Q(3, 3) }, p.Points.Cast<PointObject>().Select(o => o.Point));
             Assert.Equal(new[] { 1, 2 }, copied);
         }
@@ -84,15 +84,15 @@ namespace SYRALIO.Tests
         [Fact]
         public void PMoveLine_TakesANewStartAndEnd_ARepeatedStartIsDropped()
         {
-            var p = TestPanel.T2Fine(ModeEnum.PMoveLine);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.PMoveLine);
             p.Lines.Add(Q(1, 1), Q(3, 1));
             ObjectMovedEventArgs moved = null;
             p.LineMoved += (s, e) => moved = e;
-            p.T2Click(2, 1);
-            p.T2Click(5, 3);
-            p.T2Click(5, 3);   // the same spot drops the new start
-            p.T2Click(6, 2);
-            p.T2Click(4, 2);
+            p.ClickQuarters(2, 1);
+            p.ClickQuarters(5, 3);
+            p.ClickQuarters(5, 3);   // the same spot drops the new start
+            p.ClickQuarters(6, 2);
+            p.ClickQuarters(4, 2);
             Assert.Equal(new[] { Q(6, 2), Q(4, 2) }, Shape(p, "Line", 0));
             Assert.Equal(0, moved.Index);
             Assert.Equal(new[] { Q(1, 1), Q(3, 1) }, moved.OldEnds);
@@ -102,15 +102,15 @@ namespace SYRALIO.Tests
         [Fact]
         public void PCopyLine_PlacesACopyForEachPairOfClicks()
         {
-            var p = TestPanel.T2Fine(ModeEnum.PCopyLine);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.PCopyLine);
             p.Lines.Add(Q(1, 1), Q(3, 1));
             var copied = new List<int>();
             p.LineCopied += (s, e) => copied.Add(e.Index);
-            p.T2Click(2, 1);
-            p.T2Click(1, 2);
-            p.T2Click(4, 2);
-            p.T2Click(1, 3);
-            p.T2Click(4, 3);
+            p.ClickQuarters(2, 1);
+            p.ClickQuarters(1, 2);
+            p.ClickQuarters(4, 2);
+            p.ClickQuarters(1, 3);
+            p.ClickQuarters(4, 3);
             Assert.Equal(3, p.Lines.Count);
             Assert.Equal(new[] { Q(1, 1), Q(3, 1) }, Shape(p, "Line", 0));
             Assert.Equal(new[] { Q(1, 2), Q(4, 2) }, Shape(p, "Line", 1));
@@ -129,7 +129,7 @@ namespace SYRALIO.Tests
         [InlineData(ModeEnum.DCopyPolygon)]
         public void DragTools_MoveOrCopyTheGrabbedObjectByTheDrag(ModeEnum mode)
         {
-            var p = TestPanel.T2Fine(mode);
+            var p = TestPanel.TenUnitsAPixel(mode);
             string kind = mode.ToString().Substring(5);
             bool copy = mode.ToString().StartsWith("DCopy");
             switch (kind)
@@ -146,7 +146,7 @@ namespace SYRALIO.Tests
             p.PointMoved += m; p.LineMoved += m; p.RectangleMoved += m; p.PolygonMoved += m;
             p.PointCopied += c; p.LineCopied += c; p.RectangleCopied += c; p.PolygonCopied += c;
 
-            p.T2Drag(2, 2, 4, 3);
+            p.DragQuarters(2, 2, 4, 3);
 
             int i = copy ? 1 : 0;
             Assert.Equal(i + 1, CountOf(p, kind));
@@ -161,11 +161,11 @@ namespace SYRALIO.Tests
         [Fact]
         public void DragTool_PressedAwayFromAnyObject_MovesNothing()
         {
-            var p = TestPanel.T2Fine(ModeEnum.DMovePoint);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.DMovePoint);
             p.Points.Add(Q(2, 2));
             bool moved = false;
             p.PointMoved += (s, e) => moved = true;
-            p.T2Drag(6, 3, 4, 3);
+            p.DragQuarters(6, 3, 4, 3);
             Assert.Equal(Q(2, 2), p.Points[0].Point);
             Assert.False(moved);
         }
@@ -175,28 +175,28 @@ namespace SYRALIO.Tests
         [Fact]
         public void MoveString_PicksThenPlacesTheText()
         {
-            var p = TestPanel.T2Fine(ModeEnum.MoveString);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MoveString);
             p.Strings.Add(Text(Q(1, 4)));
             int selected = -1;
             p.StringSelected += (s, e) => selected = e.Index;
             p.Click(Q(1, 4).X + 30, Q(1, 4).Y - 30);
-            p.T2Click(5, 2);
+            p.ClickQuarters(5, 2);
             Assert.Equal(0, selected);
-            Assert.Equal(p.T2Raw(5, 2), p.Strings[0].LeftTop);
+            Assert.Equal(p.RawAtQuarters(5, 2), p.Strings[0].LeftTop);
             Assert.Single(p.Strings);
         }
 
         [Fact]
         public void CopyString_AddsACopyForEachClickUntilARightClick()
         {
-            var p = TestPanel.T2Fine(ModeEnum.CopyString);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.CopyString);
             p.Strings.Add(Text(Q(1, 4)));
             p.Click(Q(1, 4).X + 30, Q(1, 4).Y - 30);
-            p.T2Click(5, 2);
-            p.T2Click(5, 3);
-            p.T2Click(0, 0, MouseButtons.Right);
-            p.T2Click(6, 1);   // nothing picked any more
-            Assert.Equal(new[] { Q(1, 4), p.T2Raw(5, 2), p.T2Raw(5, 3) }, p.Strings.Cast<StringObject>().Select(o => o.LeftTop));
+            p.ClickQuarters(5, 2);
+            p.ClickQuarters(5, 3);
+            p.ClickQuarters(0, 0, MouseButtons.Right);
+            p.ClickQuarters(6, 1);   // nothing picked any more
+            Assert.Equal(new[] { Q(1, 4), p.RawAtQuarters(5, 2), p.RawAtQuarters(5, 3) }, p.Strings.Cast<StringObject>().Select(o => o.LeftTop));
             Assert.Equal("AB", p.Strings[2].Text);
         }
 
@@ -213,12 +213,12 @@ namespace SYRALIO.Tests
         [InlineData(true)]
         public void MoveTable_PicksThenPlacesTheTable_ARightClickCancels(bool cancel)
         {
-            var p = TestPanel.T2Fine(ModeEnum.MoveTable);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MoveTable);
             p.Tables.Add(Table(Q(1, 4)));
             p.Click(Q(1, 4).X + 50, Q(1, 4).Y - 50);
-            if (cancel) p.T2Click(0, 0, MouseButtons.Right);
-            p.T2Click(5, 2);
-            Assert.Equal(cancel ? Q(1, 4) : p.T2Raw(5, 2), p.Tables[0].LeftTop);
+            if (cancel) p.ClickQuarters(0, 0, MouseButtons.Right);
+            p.ClickQuarters(5, 2);
+            Assert.Equal(cancel ? Q(1, 4) : p.RawAtQuarters(5, 2), p.Tables[0].LeftTop);
         }
 
         // ---- 5. trimming ----
@@ -226,13 +226,13 @@ namespace SYRALIO.Tests
         [Fact]
         public void LTrim_ExtendsTwoLinesToTheirCrossing()
         {
-            var p = TestPanel.T2Fine(ModeEnum.LTrim);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.LTrim);
             p.Lines.Add(Q(1, 1), Q(3, 1));
             p.Lines.Add(Q(5, 2), Q(5, 4));
             FinishTrimmingEventArgs done = null;
             p.FinishTrimming += (s, e) => done = e;
-            p.T2Click(2, 1);
-            p.T2Click(5, 3);
+            p.ClickQuarters(2, 1);
+            p.ClickQuarters(5, 3);
             Assert.Equal(new[] { Q(1, 1), Q(5, 1) }, Shape(p, "Line", 0));
             Assert.Equal(new[] { Q(5, 1), Q(5, 4) }, Shape(p, "Line", 1));
             Assert.Same(p.Lines[0], done.Line0);
@@ -245,11 +245,11 @@ namespace SYRALIO.Tests
         [InlineData(7f, 1.5f, 5f, 8f, 1f, 2f)]   // right and lower parts clicked
         public void LTrim_KeepsTheClickedPartOfCrossingLines(float ax, float by, float a0, float a1, float b0, float b1)
         {
-            var p = TestPanel.T2Fine(ModeEnum.LTrim);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.LTrim);
             p.Lines.Add(Q(1, 2), Q(8, 2));
             p.Lines.Add(Q(5, 1), Q(5, 4));
-            p.T2Click(ax, 2);
-            p.T2Click(5, by);
+            p.ClickQuarters(ax, 2);
+            p.ClickQuarters(5, by);
             Assert.Equal(new[] { Q(a0, 2), Q(a1, 2) }.OrderBy(v => v.X), Shape(p, "Line", 0).OrderBy(v => v.X));
             Assert.Equal(new[] { Q(5, b0), Q(5, b1) }.OrderBy(v => v.Y), Shape(p, "Line", 1).OrderBy(v => v.Y));
         }
@@ -261,7 +261,7 @@ namespace SYRALIO.Tests
         [InlineData(true, 1f)]
         public void LTrim_ParallelLinesAreLeftAlone(bool vertical, float second)
         {
-            var p = TestPanel.T2Fine(ModeEnum.LTrim);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.LTrim);
             PointF R(float a, float b) => vertical ? Q(b, a) : Q(a, b);
             p.Lines.Add(R(1, 1), R(3, 1));
             p.Lines.Add(R(1, 3), R(3, 3));
@@ -276,32 +276,32 @@ namespace SYRALIO.Tests
         [Fact]
         public void RTrim_FilletsTheCornerWithAnArcOfRadiusTrimR()
         {
-            var p = TestPanel.T2Fine(ModeEnum.RTrim);
-            p.TrimR = TestPanel.T2Q;
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.RTrim);
+            p.TrimR = TestPanel.QuarterGrid;
             p.Lines.Add(Q(1, 1), Q(6, 1));
             p.Lines.Add(Q(1, 1), Q(1, 4));
             FinishTrimmingEventArgs done = null;
             p.FinishTrimming += (s, e) => done = e;
-            p.T2Click(4, 1);
-            p.T2Click(1, 3);
+            p.ClickQuarters(4, 1);
+            p.ClickQuarters(1, 3);
             Assert.Equal(new[] { Q(2, 1), Q(6, 1) }, Shape(p, "Line", 0));
             Assert.Equal(new[] { Q(1, 2), Q(1, 4) }, Shape(p, "Line", 1));
             ArcObject arc = p.Arcs[0];
             Assert.Same(arc, done.Arc);
             Assert.Equal(Q(2, 2).X, arc.Center.X, 2);
             Assert.Equal(Q(2, 2).Y, arc.Center.Y, 2);
-            Assert.Equal(TestPanel.T2Q, arc.Radius);
+            Assert.Equal(TestPanel.QuarterGrid, arc.Radius);
         }
 
         [Fact]
         public void RTrim_RemovesALineTheFilletUsesUp()
         {
-            var p = TestPanel.T2Fine(ModeEnum.RTrim);
-            p.TrimR = TestPanel.T2Q;
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.RTrim);
+            p.TrimR = TestPanel.QuarterGrid;
             p.Lines.Add(Q(1, 1), Q(2, 1));
             p.Lines.Add(Q(1, 1), Q(1, 4));
-            p.T2Click(1.5f, 1);
-            p.T2Click(1, 3);
+            p.ClickQuarters(1.5f, 1);
+            p.ClickQuarters(1, 3);
             Assert.Equal(new[] { Q(1, 2), Q(1, 4) }, Shape(p, "Line", 0));
             Assert.Single(p.Lines);
             Assert.Single(p.Arcs);
@@ -313,24 +313,24 @@ namespace SYRALIO.Tests
         {
             float value = float.NaN;
             p.FinishMeasuring += (s, e) => value = e.Value;
-            foreach (PointF c in clicks) p.T2Click(c.X, c.Y);
+            foreach (PointF c in clicks) p.ClickQuarters(c.X, c.Y);
             return value;
         }
 
         [Fact]
         public void MeasuringPtoP_GivesTheDistanceOfTwoSnappedPoints()
         {
-            var p = TestPanel.T2Fine(ModeEnum.MeasuringPtoP);
-            Assert.Equal(5 * TestPanel.T2Q, Measure(p, new PointF(1, 0), new PointF(4, 4)), 2);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MeasuringPtoP);
+            Assert.Equal(5 * TestPanel.QuarterGrid, Measure(p, new PointF(1, 0), new PointF(4, 4)), 2);
         }
 
         [Fact]
         public void MeasuringLtoL_GivesTheDistanceOfTwoLines()
         {
-            var p = TestPanel.T2Fine(ModeEnum.MeasuringLtoL);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MeasuringLtoL);
             p.Lines.Add(Q(1, 1), Q(5, 1));
             p.Lines.Add(Q(1, 3), Q(5, 3));
-            Assert.Equal(2 * TestPanel.T2Q, Measure(p, new PointF(3, 1), new PointF(3, 3)), 2);
+            Assert.Equal(2 * TestPanel.QuarterGrid, Measure(p, new PointF(3, 1), new PointF(3, 3)), 2);
         }
 
         [Theory]
@@ -338,7 +338,7 @@ namespace SYRALIO.Tests
         [InlineData(2f, 135f)]   // left part: the obtuse one
         public void MeasuringAngle_TakesTheClickedPartsOfTheLines(float ax, float angle)
         {
-            var p = TestPanel.T2Fine(ModeEnum.MeasuringAngle);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MeasuringAngle);
             p.Lines.Add(Q(1, 2), Q(8, 2));
             p.Lines.Add(Q(3, 0), Q(7, 4));
             Assert.Equal(angle, Measure(p, new PointF(ax, 2), new PointF(6, 3)), 2);
@@ -347,7 +347,7 @@ namespace SYRALIO.Tests
         [Fact]
         public void MeasuringAngle_ParallelLinesGiveZero()
         {
-            var p = TestPanel.T2Fine(ModeEnum.MeasuringAngle);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MeasuringAngle);
             p.Lines.Add(Q(1, 1), Q(5, 1));
             p.Lines.Add(Q(1, 3), Q(5, 3));
             Assert.Equal(0f, Measure(p, new PointF(3, 1), new PointF(3, 3)));
@@ -356,9 +356,9 @@ namespace SYRALIO.Tests
         [Fact]
         public void MeasuringArea_ClosesOnTheFirstVertex()
         {
-            var p = TestPanel.T2Fine(ModeEnum.MeasuringArea);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MeasuringArea);
             float a = Measure(p, new PointF(1, 1), new PointF(5, 1), new PointF(5, 4), new PointF(1, 4), new PointF(1, 1));
-            Assert.Equal(12 * TestPanel.T2Q * TestPanel.T2Q, a, 0);
+            Assert.Equal(12 * TestPanel.QuarterGrid * TestPanel.QuarterGrid, a, 0);
         }
 
         [Theory]
@@ -366,7 +366,7 @@ namespace SYRALIO.Tests
         [InlineData(4f, 4f, 1f, 1f)]   // drawn the other way: still measured from the left end
         public void MeasuringSlope_GivesTheAngleFromTheLeftEnd(float x0, float y0, float x1, float y1)
         {
-            var p = TestPanel.T2Fine(ModeEnum.MeasuringSlope);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.MeasuringSlope);
             p.Lines.Add(Q(x0, y0), Q(x1, y1));
             Assert.Equal(45f, Measure(p, new PointF(2, 2)), 2);
         }
@@ -376,12 +376,12 @@ namespace SYRALIO.Tests
         [Fact]
         public void Stretch_TheWindowPicksEndsThatStretchThenMoves()
         {
-            var p = TestPanel.T2Fine(ModeEnum.Stretch);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.Stretch);
             p.Lines.Add(Q(1, 1), Q(3, 1));
             int selected = 0;
             p.ObjectSelected += (s, e) => selected++;
-            p.T2Click(2, 0.5f);
-            p.T2Click(4, 2);
+            p.ClickQuarters(2, 0.5f);
+            p.ClickQuarters(4, 2);
             Assert.Equal(1, selected);
             Assert.Equal(Q(3, 1), p.SelectedPoints[0].Point);   // the stretch marker
             var changed = p.Stretch(Q(2, 1).X, Q(2, 1).Y);
@@ -394,12 +394,12 @@ namespace SYRALIO.Tests
         [InlineData(true, 3f)]   // a vertical or slanted line with one end picked does not follow a horizontal stretch
         public void Stretch_OnlyParallelKeepsCrossingLinesWithOneEndPicked(bool onlyParallel, float crossingX)
         {
-            var p = TestPanel.T2Fine(ModeEnum.Neutral);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.Neutral);
             p.Lines.Add(Q(1, 1), Q(3, 1));
             p.Lines.Add(Q(3, 1), Q(3, 3));
             p.Lines.Add(Q(3, 1), Q(4, 3));
             Assert.Equal(1, p.AddStretchPoints(new RectangleObject(Q(2.5f, 1.5f), new SizeF(Q(1, 1)))));
-            p.Stretch(TestPanel.T2Q, 0, onlyParallel);
+            p.Stretch(TestPanel.QuarterGrid, 0, onlyParallel);
             Assert.Equal(new[] { Q(1, 1), Q(4, 1) }, Shape(p, "Line", 0));
             Assert.Equal(new[] { Q(crossingX, 1), Q(3, 3) }, Shape(p, "Line", 1));
             Assert.Equal(new[] { Q(crossingX, 1), Q(4, 3) }, Shape(p, "Line", 2));
@@ -408,10 +408,10 @@ namespace SYRALIO.Tests
         [Fact]
         public void Stretch_AnOpenPolylineKeepsItsLastVertex()
         {
-            var p = TestPanel.T2Fine(ModeEnum.Neutral);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.Neutral);
             p.Polylines.Add(new[] { Q(1, 1), Q(3, 1), Q(3, 3) });
             Assert.Equal(1, p.AddStretchPoints(new RectangleObject(Q(2.5f, 3.5f), new SizeF(Q(1, 1)))));
-            p.Stretch(TestPanel.T2Q, 0);
+            p.Stretch(TestPanel.QuarterGrid, 0);
             Assert.Equal(new[] { Q(1, 1), Q(3, 1), Q(4, 3) }, p.Polylines[0].Points);
         }
 
@@ -421,14 +421,14 @@ namespace SYRALIO.Tests
         [Fact]
         public void DeformPartial_PushesOutThePickedPartOfASide()
         {
-            var p = TestPanel.T2Fine(ModeEnum.DeformPartial);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.DeformPartial);
             p.Polygons.Add(Square);
             int[] deformed = null;
             p.PolygonDeformed += (s, e) => deformed = e.Indexes;
-            p.T2Click(5, 2);
-            p.T2Click(5, 3);
-            p.T2Click(5, 2);
-            p.T2Click(6, 2);
+            p.ClickQuarters(5, 2);
+            p.ClickQuarters(5, 3);
+            p.ClickQuarters(5, 2);
+            p.ClickQuarters(6, 2);
             Assert.Equal(new[] { 0 }, deformed);
             Assert.Equal(8, p.Polygons[0].Points.Length);
             Assert.Contains(Q(6, 2), p.Polygons[0].Points);
@@ -438,15 +438,15 @@ namespace SYRALIO.Tests
         [Fact]
         public void DeformPartial_AZeroMoveCancels()
         {
-            var p = TestPanel.T2Fine(ModeEnum.DeformPartial);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.DeformPartial);
             p.Polygons.Add(Square);
             bool deformed = false;
             p.PolygonDeformed += (s, e) => deformed = true;
-            p.T2Click(5, 2);
-            p.T2Click(5, 3);
-            p.T2Click(5, 2);
-            p.T2Click(5, 2);
-            p.T2Click(6, 2);   // starts a new side, deforms nothing
+            p.ClickQuarters(5, 2);
+            p.ClickQuarters(5, 3);
+            p.ClickQuarters(5, 2);
+            p.ClickQuarters(5, 2);
+            p.ClickQuarters(6, 2);   // starts a new side, deforms nothing
             Assert.False(deformed);
             Assert.Equal(Square, p.Polygons[0].Points);
         }
@@ -454,12 +454,12 @@ namespace SYRALIO.Tests
         [Fact]
         public void Deform_DragShiftsTheSideNearestThePressInEveryPolygonThere()
         {
-            var p = TestPanel.T2Fine(ModeEnum.Deform);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.Deform);
             p.Polygons.Add(Square);
             p.Polygons.Add(new[] { Q(5, 1), Q(8, 1), Q(8, 4), Q(5, 4) });
             int[] deformed = null;
             p.PolygonDeformed += (s, e) => deformed = e.Indexes;
-            p.T2Drag(5, 2, 6, 2);
+            p.DragQuarters(5, 2, 6, 2);
             Assert.Equal(new[] { 0, 1 }, deformed);
             Assert.Equal(new[] { Q(1, 1), Q(6, 1), Q(6, 4), Q(1, 4) }, p.Polygons[0].Points);
             Assert.Equal(new[] { Q(6, 1), Q(8, 1), Q(8, 4), Q(6, 4) }, p.Polygons[1].Points);
@@ -473,13 +473,13 @@ namespace SYRALIO.Tests
         [Fact]
         public void Deform_AReleaseInPlaceWaitsForTheNextClick()
         {
-            var p = TestPanel.T2Fine(ModeEnum.Deform);
+            var p = TestPanel.TenUnitsAPixel(ModeEnum.Deform);
             p.Polygons.Add(Square);
             int[] deformed = null;
             p.PolygonDeformed += (s, e) => deformed = e.Indexes;
-            p.T2Click(5, 2);
+            p.ClickQuarters(5, 2);
             Assert.Equal(Square, p.Polygons[0].Points);
-            p.T2Click(6, 2);
+            p.ClickQuarters(6, 2);
             Assert.Equal(new[] { 0 }, deformed);
             Assert.Equal(new[] { Q(1, 1), Q(6, 1), Q(6, 4), Q(1, 4) }, p.Polygons[0].Points);
         }

@@ -15,7 +15,7 @@ namespace SYRALIO.Tests
     /// </summary>
     public class FileTests : IDisposable
     {
-        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "syralio-t3-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "syralio-files-" + Guid.NewGuid().ToString("N"));
 
         public FileTests() { Directory.CreateDirectory(m_Dir); }
 
@@ -24,7 +24,7 @@ namespace SYRALIO.Tests
         private string PathOf(string name) => Path.Combine(m_Dir, name);
 
         /// <summary>A drawing holding every kind of object, added through the collections.</summary>
-        internal static TestPanel T3Drawing()
+        internal static TestPanel EveryKindDrawing()
         {
             var p = new TestPanel();
             p.JobInfo.Add("Job", "J-1");
@@ -43,12 +43,12 @@ namespace SYRALIO.Tests
             p.Polygons.Add(new[] { new PointF(7000, 0), new PointF(9000, 0), new PointF(8000, 2000) }, "PG1", Color.Navy, 1, DashStyle.Solid, "C");
             p.Strings.Add("Hello", new PointF(500, 8000), 30, new Font("Arial", 12), Color.Teal, "D");
             p.Dimensions.Add(new PointF(0, 500), new PointF(4000, 500), "4000", DimLayoutEnum.Above, DimTextLocationEnum.Above, 300, 200, "D");
-            p.Tables.Add(T3Table());
+            p.Tables.Add(TableWithAddedTable());
             return p;
         }
 
         /// <summary>A 2 x 2 table with one header line, and a one-cell table added under it.</summary>
-        internal static TableObject T3Table()
+        internal static TableObject TableWithAddedTable()
         {
             var dt = new DataTable();
             dt.Columns.Add("A");
@@ -70,7 +70,7 @@ namespace SYRALIO.Tests
         private static string Cells(string[,] cells) => cells == null ? "" : string.Join("|", cells.Cast<string>());
 
         /// <summary>Every kind of object, one text line per object, as a reader compares them.</summary>
-        internal static string[] T3Describe(DrawingPanel p)
+        internal static string[] Describe(DrawingPanel p)
         {
             var rows = new System.Collections.Generic.List<string>();
             foreach (DictionaryEntry e in p.JobInfo) rows.Add("job " + e.Key + "=" + e.Value);
@@ -98,21 +98,21 @@ namespace SYRALIO.Tests
         [InlineData(true)]    // colours as ARGB values
         public void SaveThenLoadRestoresEveryKindOfObject(bool isArgb)
         {
-            var saved = T3Drawing();
+            var saved = EveryKindDrawing();
             string file = PathOf("drawing.xml");
             saved.Save(file, false, isArgb);
 
             var loaded = new TestPanel();
             loaded.Load(file, false, isArgb);
 
-            Assert.Equal(T3Describe(saved), T3Describe(loaded));
+            Assert.Equal(Describe(saved), Describe(loaded));
         }
 
         [Fact]
         public void GetJobInfoReadsTheJobInfoOfASavedFile()
         {
             string file = PathOf("job.xml");
-            T3Drawing().Save(file);
+            EveryKindDrawing().Save(file);
 
             HashtableEx info = new TestPanel().GetJobInfo(file);
 
@@ -129,18 +129,18 @@ namespace SYRALIO.Tests
         {
             string file = PathOf("other.xml");
             File.WriteAllText(file, "<DrawingPanel><JobInfo><Key>Job</Key><Value>X</Value></JobInfo></DrawingPanel>");
-            var p = T3Drawing();
-            string[] before = T3Describe(p);
+            var p = EveryKindDrawing();
+            string[] before = Describe(p);
 
             Assert.Throws<ApplicationException>(() => p.GetJobInfo(file));
             Assert.Throws<ApplicationException>(() => p.Load(file));
-            Assert.Equal(before, T3Describe(p));
+            Assert.Equal(before, Describe(p));
         }
 
         [Fact]
         public void SaveZipThenLoadZipRestoresTheDrawing()
         {
-            var saved = T3Drawing();
+            var saved = EveryKindDrawing();
             string zip = PathOf("drawing.zip");
             // An older file of that name is replaced, and so is a tmp.zip left by a failed save.
             File.WriteAllText(zip, "old");
@@ -150,7 +150,7 @@ namespace SYRALIO.Tests
             var loaded = new TestPanel();
             loaded.LoadZip(zip);
 
-            Assert.Equal(T3Describe(saved), T3Describe(loaded));
+            Assert.Equal(Describe(saved), Describe(loaded));
             // Only the archive stays: the xml written and extracted on the way is deleted.
             Assert.Equal(new[] { zip }, Directory.GetFiles(m_Dir));
         }
@@ -183,20 +183,20 @@ namespace SYRALIO.Tests
         [Fact]
         public void CloneOfAPanelCopiesItsDrawing()
         {
-            var source = T3Drawing();
+            var source = EveryKindDrawing();
             source.Tag = "S";
 
             DrawingPanel clone = new TestPanel().Clone(source);
-            Assert.Equal(T3Describe(source), T3Describe(clone));
+            Assert.Equal(Describe(source), Describe(clone));
             Assert.Equal("S", clone.Tag);
 
-            string[] before = T3Describe(source);
+            string[] before = Describe(source);
             clone.JobInfo["Job"] = "J-2";
             clone.Lines[0].Start = new PointF(1, 1);
             clone.Polylines[0].Points[0] = new PointF(1, 1);
             clone.Circles[0].Radius = 1;
             clone.Tables[0].LeftTop = new PointF(1, 1);
-            Assert.Equal(before, T3Describe(source));
+            Assert.Equal(before, Describe(source));
         }
     }
 }

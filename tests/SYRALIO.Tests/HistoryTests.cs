@@ -105,7 +105,7 @@ namespace SYRALIO.Tests
         public void UndoOfATableEditKeepsItsAddedTable()
         {
             var p = new TestPanel();
-            p.Tables.Add(FileTests.T3Table());
+            p.Tables.Add(FileTests.TableWithAddedTable());
             p.Tables[0].Name = "T2";
 
             p.Undo();

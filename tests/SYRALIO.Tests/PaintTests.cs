@@ -9,7 +9,7 @@ namespace SYRALIO.Tests
     public partial class TestPanel
     {
         /// <summary>A finer view: 20 world units a pixel, so (0..2000, 20..1000) is on screen.</summary>
-        public TestPanel T1Fine()
+        public TestPanel TwentyUnitsAPixel()
         {
             DrawingRatio = 1;
             DrawingScale = 20;
@@ -17,7 +17,7 @@ namespace SYRALIO.Tests
         }
 
         /// <summary>Paints the panel as the screen would, onto a new bitmap of its size.</summary>
-        public Bitmap T1Paint()
+        public Bitmap PaintBitmap()
         {
             var bmp = new Bitmap(Width, Height);
             using (Graphics g = Graphics.FromImage(bmp))
@@ -26,7 +26,7 @@ namespace SYRALIO.Tests
         }
 
         /// <summary>One object of the given kind around the middle of the fine view.</summary>
-        public void T1Add(string kind)
+        public void AddOne(string kind)
         {
             PointF a = new PointF(455, 455), b = new PointF(1365, 455), c = new PointF(910, 910);
             switch (kind)
@@ -77,13 +77,13 @@ namespace SYRALIO.Tests
         [InlineData("table")]
         public void GetImageShowsTheGridAndEachKindOfObject(string kind)
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             // Every case but the grid's own starts from a blank bitmap.
             if (kind != "grid")
             {
                 p.GridLines.Visible = false;
                 using (var blank = p.GetImage()) Assert.Equal(0, Painted(blank));
-                p.T1Add(kind);
+                p.AddOne(kind);
             }
             using (var img = p.GetImage()) Assert.NotEqual(0, Painted(img));
         }
@@ -91,9 +91,9 @@ namespace SYRALIO.Tests
         [Fact]
         public void OnPaintShowsTheObjectsAndTheSelection()
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.DrawingMode = DrawingModeEnum.Default; // no anti-aliasing: plain colours
-            p.T1Add("line");
+            p.AddOne("line");
             Point mid = p.Px(910, 455);
             bool Has(Bitmap bmp, Color c)
             {
@@ -101,13 +101,13 @@ namespace SYRALIO.Tests
                     if (bmp.GetPixel(mid.X, y).ToArgb() == c.ToArgb()) return true;
                 return false;
             }
-            using (var bmp = p.T1Paint())
+            using (var bmp = p.PaintBitmap())
             {
                 Assert.True(Has(bmp, p.Lines[0].Color));
                 Assert.False(Has(bmp, p.SelectedLines.Color));
             }
             p.SelectedLines.Add(p.Lines[0]);
-            using (var bmp = p.T1Paint())
+            using (var bmp = p.PaintBitmap())
                 Assert.True(Has(bmp, p.SelectedLines.Color));
         }
 
@@ -115,7 +115,7 @@ namespace SYRALIO.Tests
         [Fact]
         public void AThickPolylineOfOneSegmentIsDrawnAsABand()
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.DrawingMode = DrawingModeEnum.Default;
             p.GridLines.Visible = false;
             p.Polylines.Add(new[] { new PointF(455, 455), new PointF(1365, 455) });
@@ -127,10 +127,10 @@ namespace SYRALIO.Tests
                     if (bmp.GetPixel(edge.X, y).ToArgb() == c.ToArgb()) return true;
                 return false;
             }
-            using (var bmp = p.T1Paint())
+            using (var bmp = p.PaintBitmap())
                 Assert.True(Has(bmp, p.Polylines[0].Color));
             p.SelectedPolylines.Add(p.Polylines[0]);
-            using (var bmp = p.T1Paint())
+            using (var bmp = p.PaintBitmap())
                 Assert.True(Has(bmp, p.SelectedPolylines.Color));
         }
     }

@@ -12,7 +12,7 @@ namespace SYRALIO.Tests
         /// <summary>One object of every kind, each under the point (910, 455).</summary>
         private static TestPanel Scene()
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             PointF a = new PointF(455, 455), b = new PointF(1365, 455), c = new PointF(910, 455);
             p.Points.Add(c);
             p.Lines.Add(a, b);
@@ -21,7 +21,7 @@ namespace SYRALIO.Tests
             p.Polygons.Add(new[] { new PointF(455, 227.5f), new PointF(910, 910), new PointF(1365, 227.5f) });
             p.Strings.Add("ABC", new PointF(850, 500), 0);
             p.Dimensions.Add(a, b, "910", DimLayoutEnum.None, DimTextLocationEnum.Above, 0, 0, "");
-            p.Tables.Add(TestPanel.T1Table(new PointF(800, 600)));
+            p.Tables.Add(TestPanel.OneColumnTable(new PointF(800, 600)));
             p.BaseLines.Add(a, b, "X1");
             return p;
         }
@@ -63,7 +63,7 @@ namespace SYRALIO.Tests
         {
             var p = Scene();
             p.Mode = mode;
-            var log = p.T1Events();
+            var log = p.LogEvents();
             p.Click(910, 455);
             Assert.Equal(new[] { selected }, log);
             var (all, sel) = Of(p, mode);
@@ -78,14 +78,14 @@ namespace SYRALIO.Tests
         [InlineData(ModeEnum.SelectArc, 2730, 910)]
         public void CircleAndArcSelectionTakesTheOutlineUnderTheClick(ModeEnum mode, float missX, float missY)
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             foreach (float x in new float[] { 910, 3640 })
             {
                 p.Circles.Add(new CircleObject(new PointF(x, 910), 910, "", Color.Black, 1, DashStyle.Solid, ""));
                 p.Arcs.Add(new PointF(x, 910), 910, 300, 30);
             }
             p.Mode = mode;
-            var log = p.T1Events();
+            var log = p.LogEvents();
             p.Click(missX, missY);
             Assert.Empty(log);
             p.Click(4550, 910);
@@ -105,7 +105,7 @@ namespace SYRALIO.Tests
             var p = Scene();
             p.Mode = mode;
             p.SelectMode = how;
-            var log = p.T1Events();
+            var log = p.LogEvents();
             var (all, sel) = Of(p, mode);
             p.Click(910, 455);
             Assert.Same(all[0], Assert.Single(sel));
@@ -122,13 +122,13 @@ namespace SYRALIO.Tests
         [InlineData(SelectModeEnum.AreaTouch, 2)]
         public void EntityWindowTakesInsideOrTouchingObjects(SelectModeEnum how, int lines)
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Lines.Add(new PointF(682.5f, 455), new PointF(1137.5f, 455));   // inside
             p.Lines.Add(new PointF(910, 341.25f), new PointF(910, 910));       // crosses the top
             p.Mode = ModeEnum.SelectEntities;
             p.SelectMode = how;
-            var log = p.T1Events();
-            p.T1Clicks(new float[] { 455, 227.5f, 455, 113.75f, 1365, 682.5f });
+            var log = p.LogEvents();
+            p.ClickAll(new float[] { 455, 227.5f, 455, 113.75f, 1365, 682.5f });
             Assert.Equal(p.Lines.Cast<LineObject>().Take(lines), p.SelectedLines.Cast<LineObject>());
             Assert.Equal(new[] { "Objects -1" }, log);
         }
@@ -136,13 +136,13 @@ namespace SYRALIO.Tests
         [Fact]
         public void MultiEntitySelectionTogglesEachClickAndReportsOnRightClick()
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Points.Add(new PointF(455, 455));
             p.Lines.Add(new PointF(910, 682.5f), new PointF(1365, 682.5f));
             p.Mode = ModeEnum.SelectEntities;
             p.SelectMode = SelectModeEnum.Multi;
-            var log = p.T1Events();
-            p.T1Clicks(new float[] { 455, 455, 1137.5f, 682.5f });
+            var log = p.LogEvents();
+            p.ClickAll(new float[] { 455, 455, 1137.5f, 682.5f });
             Assert.Same(p.Points[0], Assert.Single(p.SelectedPoints));
             Assert.Same(p.Lines[0], Assert.Single(p.SelectedLines));
             p.Click(455, 455);
@@ -156,12 +156,12 @@ namespace SYRALIO.Tests
         [Fact]
         public void AreaSelectionPrefersTheRectangle()
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Rectangles.Add(new RectangleF(455, 910, 455, 455));
             p.Polygons.Add(new[] { new PointF(682.5f, 227.5f), new PointF(1365, 227.5f), new PointF(1365, 800), new PointF(682.5f, 800) });
             p.Mode = ModeEnum.SelectArea;
-            var log = p.T1Events();
-            p.T1Clicks(new float[] { 796.25f, 682.5f, 1137.5f, 341.25f });
+            var log = p.LogEvents();
+            p.ClickAll(new float[] { 796.25f, 682.5f, 1137.5f, 341.25f });
             Assert.Equal(new[] { "Rectangle 0", "Polygon 0" }, log);
             Assert.Same(p.Rectangles[0], Assert.Single(p.SelectedRectangles));
             Assert.Same(p.Polygons[0], Assert.Single(p.SelectedPolygons));
@@ -170,22 +170,22 @@ namespace SYRALIO.Tests
         [Fact]
         public void ObjectLineSelectionTakesTheNearestSideOfAShape()
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Rectangles.Add(new RectangleF(455, 910, 455, 455));
             p.Mode = ModeEnum.SelectObjectLine;
-            var log = p.T1Events();
+            var log = p.LogEvents();
             p.Click(682.5f, 455);
             LineObject side = Assert.Single(p.SelectedLines.Cast<LineObject>());
-            Assert.Equal(new[] { "ObjectLine " + TestPanel.T1Text(side.Start, side.End) }, log);
+            Assert.Equal(new[] { "ObjectLine " + TestPanel.PointsText(side.Start, side.End) }, log);
             Assert.Equal(new[] { 455f, 455f }, new[] { side.Sy, side.Ey });
         }
 
         [Fact]
         public void AssignBaseLineTakesTheClickedGridLine()
         {
-            var p = new TestPanel().T1Fine();
+            var p = new TestPanel().TwentyUnitsAPixel();
             p.Mode = ModeEnum.AssignBaseLine;
-            var log = p.T1Events();
+            var log = p.LogEvents();
             p.Click(910, 341.25f);
             LineObject grid = Assert.Single(p.SelectedBaseLines.Cast<LineObject>());
             Assert.True(grid.IsVertical && grid.Sx == 910);

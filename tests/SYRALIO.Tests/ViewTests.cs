@@ -8,19 +8,10 @@ namespace SYRALIO.Tests
     public partial class TestPanel
     {
         /// <summary>A click at a pixel.</summary>
-        public void T2ClickPx(int x, int y, MouseButtons button = MouseButtons.Left)
+        public void ClickPx(int x, int y, MouseButtons button = MouseButtons.Left)
         {
             Down(new Point(x, y), button);
             Up(new Point(x, y), button);
-        }
-
-        /// <summary>What the panel's own paint handler draws, on a bitmap of the panel's size.</summary>
-        public Bitmap T2Paint()
-        {
-            var bmp = new Bitmap(Width, Height);
-            using (Graphics g = Graphics.FromImage(bmp))
-                OnPaint(new PaintEventArgs(g, ClientRectangle));
-            return bmp;
         }
     }
 
@@ -58,8 +49,8 @@ namespace SYRALIO.Tests
             }
             else
             {
-                p.T2ClickPx(10, 10);
-                p.T2ClickPx(30, 20);
+                p.ClickPx(10, 10);
+                p.ClickPx(30, 20);
             }
             Assert.Equal(1, zoomed);
             Assert.False(p.AreaZoom);   // either way the area zoom ends with the zoom
@@ -78,9 +69,9 @@ namespace SYRALIO.Tests
             int zoomed = 0;
             p.Zoomed += (s, e) => zoomed++;
             p.AreaZoom = true;
-            p.T2ClickPx(10, 10);
-            p.T2ClickPx(10, 10, MouseButtons.Right);
-            p.T2ClickPx(30, 20);
+            p.ClickPx(10, 10);
+            p.ClickPx(10, 10, MouseButtons.Right);
+            p.ClickPx(30, 20);
             Assert.False(p.AreaZoom);
             Assert.Equal(0, zoomed);
         }
@@ -108,7 +99,7 @@ namespace SYRALIO.Tests
         public void Zoom_ANegativeRatioSetsTheMagnificationAboutTheCentre(bool scaled)
         {
             var p = new TestPanel();
-            if (scaled) p.T1Fine();
+            if (scaled) p.TwentyUnitsAPixel();
             PointF a = p.ConvertToWcs(new Point(0, 0)), b = p.ConvertToWcs(new Point(100, 50));
             PointF under = p.ConvertToWcs(new Point(60, 30));
             p.Zoom(new Point(60, 30), -2f);
@@ -171,9 +162,9 @@ namespace SYRALIO.Tests
             else p.Mode = ModeEnum.DrawLine;
             p.Click(910, 910);
             Point start = p.Px(910, 910), end = new Point(70, 10);
-            Bitmap before = p.T2Paint();
+            Bitmap before = p.PaintBitmap();
             p.Move(end);
-            Bitmap during = p.T2Paint();
+            Bitmap during = p.PaintBitmap();
             var band = Rectangle.FromLTRB(start.X, end.Y, end.X, start.Y);
             band.Inflate(3, 3);
             int changed = 0;
