@@ -879,7 +879,7 @@ namespace SYRALIO {
                 data.Locked = line.Locked;
                 // Hashtable.Clone is shallow. The copy has its own key set, but values that are
                 // reference types are still shared with the source.
-                data.Info = (HashtableEx)line.Info.Clone();
+                data.Info = line.Info.Clone();
                 // Going through Add subscribes the new line, widens the extent and raises the
                 // change events.
                 this.Add(data);
@@ -944,7 +944,7 @@ namespace SYRALIO {
             line.SubLayer = source.SubLayer;
             line.Locked = source.Locked;
             // This is a shallow copy of Info, as in Copy(int,...).
-            line.Info = (HashtableEx)source.Info.Clone();
+            line.Info = source.Info.Clone();
             this.Add(line);
         }
 
@@ -3246,7 +3246,7 @@ namespace SYRALIO {
                 line.SubLayer = source.SubLayer;
                 line.Locked = source.Locked;
                 // This is a shallow copy of Info, as in Copy.
-                line.Info = (HashtableEx)source.Info.Clone();
+                line.Info = source.Info.Clone();
                 newLines.Add(line);
             }
             return newLines;

@@ -610,7 +610,7 @@ namespace SYRALIO
 				tearPoint.Locked = source.Locked;
 				// The Info table is a shallow clone: its value objects are shared with the source
 				// point.
-				tearPoint.Info = (HashtableEx)source.Info.Clone();
+				tearPoint.Info = source.Info.Clone();
 				Add(tearPoint);
 			}
 			else
@@ -630,7 +630,7 @@ namespace SYRALIO
 			newPoint.Tag = source.Tag;
 			newPoint.SubLayer = source.SubLayer;
 			newPoint.Locked = source.Locked;
-			newPoint.Info = (HashtableEx)source.Info.Clone();
+			newPoint.Info = source.Info.Clone();
 			Add(newPoint);
 		}
 
@@ -1805,7 +1805,7 @@ namespace SYRALIO
 				newPoint.Tag = point.Tag;
 				newPoint.SubLayer = point.SubLayer;
 				newPoint.Locked = point.Locked;
-				newPoint.Info = (HashtableEx)point.Info.Clone();
+				newPoint.Info = point.Info.Clone();
 
 				newPoints.Add(newPoint);
 			}

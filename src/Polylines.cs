@@ -586,7 +586,7 @@ namespace SYRALIO
 				newPolyline.Locked = polyline.Locked;
 				// The Info table is cloned shallowly: the copy gets its own table, but the keys
 				// and values are the same object references.
-				newPolyline.Info = (HashtableEx)polyline.Info.Clone();
+				newPolyline.Info = polyline.Info.Clone();
 				// The copy is appended at the end, so the indexes of existing shapes do not
 				// change.
 				this.Add(newPolyline);
@@ -630,7 +630,7 @@ namespace SYRALIO
 			newPolyline.StartWidth = source.StartWidth;
 			newPolyline.EndWidth = source.EndWidth;
 			newPolyline.Locked = source.Locked;
-			newPolyline.Info = (HashtableEx)source.Info.Clone();
+			newPolyline.Info = source.Info.Clone();
 			this.Add(newPolyline);
 		}
 
@@ -1276,7 +1276,7 @@ namespace SYRALIO
 				newPolyline.StartWidth = polyline.StartWidth;
 				newPolyline.EndWidth = polyline.EndWidth;
 				newPolyline.Locked = polyline.Locked;
-				newPolyline.Info = (HashtableEx)polyline.Info.Clone();
+				newPolyline.Info = polyline.Info.Clone();
 				newPolylines.Add(newPolyline);
 			}
 			return newPolylines;

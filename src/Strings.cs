@@ -408,7 +408,7 @@ namespace SYRALIO
 				sNew.Locked = s.Locked;
 				// Info is cloned shallowly: keys added to or removed from the copy leave the
 				// source alone, but value objects are shared. Tag and Font are shared references.
-				sNew.Info = (HashtableEx)s.Info.Clone();
+				sNew.Info = s.Info.Clone();
 				Add(sNew);
 			}
 			else
@@ -432,7 +432,7 @@ namespace SYRALIO
 			s.Locked = source.Locked;
 			// Info is cloned shallowly: key changes stay separate, but value objects, Tag and Font
 			// are shared with the source.
-			s.Info = (HashtableEx)source.Info.Clone();
+			s.Info = source.Info.Clone();
 			Add(s);
 		}
 
@@ -1116,7 +1116,7 @@ namespace SYRALIO
 				sNew.TextSize = s.TextSize;
 				sNew.Tag = s.Tag;
 				sNew.Locked = s.Locked;
-				sNew.Info = (HashtableEx)s.Info.Clone();
+				sNew.Info = s.Info.Clone();
 				strings.Add(sNew);
 			}
 			return strings;
