@@ -627,10 +627,10 @@ namespace SYRALIO
             if ((index >= 0) && (index < this.Count))
             {
                 //ｲﾝﾃﾞｯｸｽからｵﾌﾞｼﾞｪｸﾄを取得
-                DimensionObject bufLine = (DimensionObject)this.List[index];
+                DimensionObject bufDim = (DimensionObject)this.List[index];
                 //移動
-                bufLine.Start = new PointF(bufLine.Start.X + x, bufLine.Start.Y + y);
-                bufLine.End   = new PointF(bufLine.End.X + x, bufLine.End.Y + y);
+                bufDim.Start = new PointF(bufDim.Start.X + x, bufDim.Start.Y + y);
+                bufDim.End   = new PointF(bufDim.End.X + x, bufDim.End.Y + y);
             }
             else
             {
@@ -651,14 +651,14 @@ namespace SYRALIO
             //全てのラインを移動する
             for (int a = 0; a < this.Count; a++)
             {
-                DimensionObject bufLine = this[a];
+                DimensionObject bufDim = this[a];
                 // With isVisibleOnly true, hidden dimensions stay where they are, so visible and
                 // hidden items drift apart by (x, y).
-                if (isVisibleOnly == false || bufLine.Visible == true)
+                if (isVisibleOnly == false || bufDim.Visible == true)
                 {
                     //移動
-                    bufLine.Start = new PointF(bufLine.Sx + x, bufLine.Sy + y);
-                    bufLine.End = new PointF(bufLine.Ex + x, bufLine.Ey + y);
+                    bufDim.Start = new PointF(bufDim.Sx + x, bufDim.Sy + y);
+                    bufDim.End = new PointF(bufDim.Ex + x, bufDim.Ey + y);
                 }
             }
         }
@@ -960,12 +960,12 @@ namespace SYRALIO
         {
             // The result shares the same DimensionObject instances. Their styles are kept, and
             // the new collection's handlers are attached to each of them.
-            Dimensions bufArcs = new Dimensions();
+            Dimensions bufDims = new Dimensions();
             for (int a = 0; a < this.Count; a++)
             {
-                if (this[a].Layer == layer) bufArcs.AddKeepStyle(this[a]);
+                if (this[a].Layer == layer) bufDims.AddKeepStyle(this[a]);
             }
-            return bufArcs;
+            return bufDims;
         }
 
         /// <summary>
@@ -976,13 +976,13 @@ namespace SYRALIO
         public Dimensions SearchByLayer(string[] layers)
         {
             // If the same layer is given twice, its dimensions are added twice.
-            Dimensions bufArcs = new Dimensions();
+            Dimensions bufDims = new Dimensions();
             for (int a = 0; a < layers.Length; a++)
             {
                 Dimensions hits = SearchByLayer(layers[a]);
-                for (int b = 0; b < hits.Count; b++) bufArcs.AddKeepStyle(hits[b]);
+                for (int b = 0; b < hits.Count; b++) bufDims.AddKeepStyle(hits[b]);
             }
-            return bufArcs;
+            return bufDims;
         }
 
         //寸法の書式を変えずにｺﾚｸｼｮﾝに追加する
