@@ -4816,9 +4816,10 @@ namespace SYRALIO
                 for (int i = 0; i < m_Points.Length; i++)
                 {
                     // The array is changed in place. Callers that passed the array to a ctor see
-                    // the move, and m_Side stays stale until SetSide.
+                    // the move. The sides are rebuilt after it.
                     m_Points[i] = new PointF(m_Points[i].X + x, m_Points[i].Y + y);
                 }
+                SetSide();
             }
         }
 
@@ -4843,9 +4844,10 @@ namespace SYRALIO
         {
             for (int i = 0; i < m_Points.Length; i++)
             {
-                // Rotates in place without rebuilding the sides.
+                // Rotates in place; the sides are rebuilt after it.
                 m_Points[i] = DrawingPanel.GetRotatedPoint(m_Points[i], center, angle);
             }
+            SetSide();
         }
 
         /// <summary>
@@ -4886,6 +4888,7 @@ namespace SYRALIO
             {
                 m_Points[i] = new PointF(x[i], y[i]);
             }
+            SetSide();
         }
 
         /// <summary>
