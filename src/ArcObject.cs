@@ -231,16 +231,16 @@ namespace SYRALIO
         {
             get
             {
-                // The angle halfway between start and end is used. For start 0 and end 90 with r =
-                // 1, the result is about (0.707, 0.707), measured from the origin with no centre
-                // added.
-                float avgAngle = (m_StartAngle + m_EndAngle) / 2;
+                // The angle halfway along the counter-clockwise span from start to end is used,
+                // so an end below the start counts a turn further. For start 0 and end 90 with r =
+                // 1, the result is about (0.707, 0.707) from the centre.
+                float avgAngle = (m_StartAngle + m_EndAngle + (m_EndAngle < m_StartAngle ? 360 : 0)) / 2;
                 double avgArc = Math.PI * avgAngle / 180;
                 double sin = Math.Sin(avgArc);
                 double cos = Math.Cos(avgArc);
                 double dx = m_Radius * cos;
                 double dy = m_Radius * sin;
-                return new PointF((float)dx, (float)dy);
+                return new PointF(m_Center.X + (float)dx, m_Center.Y + (float)dy);
             }
         }
 

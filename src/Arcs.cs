@@ -805,7 +805,7 @@ namespace SYRALIO {
         public Arcs SearchByName(string name) {
             Arcs arcs = new Arcs();
             for (int i = 0; i < this.Count; i++) {
-                if (this[i].Name == name) arcs.Add(this[i]);
+                if (this[i].Name == name) arcs.List.Add(this[i]);
             }
             return arcs;
         }
@@ -829,7 +829,7 @@ namespace SYRALIO {
             Arcs arcs = new Arcs();
             for (int i = 0; i < this.Count; i++) {
                 if (layer.Contains(this[i].Layer)) {
-                    if (this[i].Name == name) arcs.Add(this[i]);
+                    if (this[i].Name == name) arcs.List.Add(this[i]);
                 }
             }
             return arcs;
@@ -852,7 +852,7 @@ namespace SYRALIO {
         public Arcs SearchByLayer(string layer) {
             Arcs arcs = new Arcs();
             for (int i = 0; i < this.Count; i++) {
-                if (this[i].Layer == layer) arcs.Add(this[i]);
+                if (this[i].Layer == layer) arcs.List.Add(this[i]);
             }
             return arcs;
         }
@@ -874,7 +874,7 @@ namespace SYRALIO {
         public Arcs SearchByLayer(string[] layers) {
             Arcs arcs = new Arcs();
             for (int i = 0; i < layers.Length; i++) {
-                arcs.AddArcs(this.SearchByLayer(layers[i]));
+                foreach (ArcObject found in this.SearchByLayer(layers[i])) arcs.List.Add(found);
             }
             return arcs;
         }
@@ -896,7 +896,7 @@ namespace SYRALIO {
         public Arcs SearchByTag(string tag) {
             Arcs arcs = new Arcs();
             for (int i = 0; i < this.Count; i++) {
-                if (this[i].Tag == tag) arcs.Add(this[i]);
+                if (this[i].Tag == tag) arcs.List.Add(this[i]);
             }
             return arcs;
         }
@@ -920,7 +920,7 @@ namespace SYRALIO {
             Arcs arcs = new Arcs();
             for (int i = 0; i < this.Count; i++) {
                 if (layer.Contains(this[i].Layer)) {
-                    if (this[i].Tag == tag) arcs.Add(this[i]);
+                    if (this[i].Tag == tag) arcs.List.Add(this[i]);
                 }
             }
             return arcs;
@@ -946,13 +946,13 @@ namespace SYRALIO {
             if (value != string.Empty) {
                 for (int i = 0; i < this.Count; i++) {
                     if (this[i].Info.ContainsKey(key)) {
-                        if (this[i].Info[key].ToString() == value) arcs.Add(this[i]);
+                        if (this[i].Info[key].ToString() == value) arcs.List.Add(this[i]);
                     }
                 }
             } else {
                 for (int i = 0; i < this.Count; i++) {
                     if (this[i].Info.ContainsKey(key)) {
-                        arcs.Add(this[i]);
+                        arcs.List.Add(this[i]);
                     }
                 }
             }
@@ -981,7 +981,7 @@ namespace SYRALIO {
                 for (int i = 0; i < this.Count; i++) {
                     if (layer.Contains(this[i].Layer)) {
                         if (this[i].Info.ContainsKey(key)) {
-                            if (this[i].Info[key].ToString() == value) arcs.Add(this[i]);
+                            if (this[i].Info[key].ToString() == value) arcs.List.Add(this[i]);
                         }
                     }
                 }
@@ -989,7 +989,7 @@ namespace SYRALIO {
                 for (int i = 0; i < this.Count; i++) {
                     if (layer.Contains(this[i].Layer)) {
                         if (this[i].Info.ContainsKey(key)) {
-                            arcs.Add(this[i]);
+                            arcs.List.Add(this[i]);
                         }
                     }
                 }

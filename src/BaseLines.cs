@@ -676,7 +676,7 @@ namespace SYRALIO
             Lines lines = new Lines();
             for (int i = 0; i < this.Count; i++) {
                 LineObject compare = this[i];
-                if (compare.HasCrossPoint(line, false, false)) lines.Add(compare);
+                if (compare.HasCrossPoint(line, false, false)) lines.AddFound(compare);
             }
             return lines;
         }
@@ -692,7 +692,7 @@ namespace SYRALIO
             for (int i = 0; i < this.Count; i++) {
                 LineObject compare = this[i];
                 if (hasName && compare.Name == string.Empty) continue;
-                if (compare.HasCrossPoint(line, false, false)) lines.Add(compare);
+                if (compare.HasCrossPoint(line, false, false)) lines.AddFound(compare);
             }
             return lines;
         }
@@ -708,7 +708,7 @@ namespace SYRALIO
             for (int i = 0; i < this.Count; i++) {
                 LineObject compare = this[i];
                 if (layers.Contains(compare.Layer)) {
-                    if (compare.HasCrossPoint(line, false, false)) lines.Add(compare);
+                    if (compare.HasCrossPoint(line, false, false)) lines.AddFound(compare);
                 }
             }
             return lines;
@@ -788,7 +788,7 @@ namespace SYRALIO
             Lines lines = new Lines();
             for (int i = 0; i < this.Count; i++) {
                 LineObject line = this[i];
-                if (line.Layer == layer) lines.Add(line);
+                if (line.Layer == layer) lines.AddFound(line);
             }
             return lines;
         }
@@ -801,7 +801,7 @@ namespace SYRALIO
         public Lines SearchByLayer(string[] layers) {
             Lines lines = new Lines();
             for (int i = 0; i < layers.Length; i++) {
-                lines.AddLines(this.SearchByLayer(layers[i]));
+                foreach (LineObject found in this.SearchByLayer(layers[i])) lines.AddFound(found);
             }
             return lines;
         }
@@ -817,7 +817,7 @@ namespace SYRALIO
             for (int i = 0; i < this.Count; i++) {
                 LineObject line = this[i];
                 if (hasName && line.Name == string.Empty) continue;
-                if (line.Layer == layer) lines.Add(line);
+                if (line.Layer == layer) lines.AddFound(line);
             }
             return lines;
         }
@@ -831,7 +831,7 @@ namespace SYRALIO
         public Lines SearchByLayer(string[] layers, bool hasName) {
             Lines lines = new Lines();
             for (int i = 0; i < layers.Length; i++) {
-                lines.AddLines(this.SearchByLayer(layers[i], hasName));
+                foreach (LineObject found in this.SearchByLayer(layers[i], hasName)) lines.AddFound(found);
             }
             return lines;
         }
@@ -960,10 +960,10 @@ namespace SYRALIO
                     // the lines actually meet.
                     if (line.IsHorizontal && this[i].IsVertical) {
                         if (line.Left.X <= this[i].Sx && this[i].Sx <= line.Right.X)
-                            res.Add(this[i]);
+                            res.AddFound(this[i]);
                     } else if (line.IsVertical && this[i].IsHorizontal) {
                         if (line.Bottom.Y <= this[i].Sy && this[i].Sy <= line.Top.Y)
-                            res.Add(this[i]);
+                            res.AddFound(this[i]);
                     }
                 }
             }

@@ -915,9 +915,9 @@ namespace SYRALIO
             //基本配置が上の場合（角度で設定する）
             if (this.m_Layout == DimLayoutEnum.Above)
             {
-                // The angle bands assume degrees in the range 0 to 360; an angle of 0 to 45, a
-                // negative angle, or one above 360 leaves Layout unchanged. For example, 90 turns
-                // Above into Left and 180 turns Above into Below.
+                // The angle bands assume degrees in the range 0 to 360; an angle of 0 to 45 or
+                // 315 to 360, a negative angle, or one above 360 leaves Layout unchanged. For
+                // example, 90 turns Above into Left and 180 turns Above into Below.
                 if ((45.0F < angle) && (angle <= 135.0F))
                 {
                     this.m_Layout = DimLayoutEnum.Left;
@@ -931,7 +931,7 @@ namespace SYRALIO
                     if (this.m_TextLocation == DimTextLocationEnum.Left || this.m_TextLocation == DimTextLocationEnum.BelowLeft) this.m_TextLocation = DimTextLocationEnum.Right;
                     else if(this.m_TextLocation == DimTextLocationEnum.Right || this.m_TextLocation == DimTextLocationEnum.BelowRight) this.m_TextLocation = DimTextLocationEnum.Left;
                 }
-                else if ((225.0F < angle) && (angle <= 360.0F))
+                else if ((225.0F < angle) && (angle <= 315.0F))
                 {
                     this.m_Layout = DimLayoutEnum.Right;
                     if (this.m_TextLocation == DimTextLocationEnum.Left || this.m_TextLocation == DimTextLocationEnum.BelowLeft) this.m_TextLocation = DimTextLocationEnum.Right;
@@ -952,7 +952,7 @@ namespace SYRALIO
                     if (this.m_TextLocation == DimTextLocationEnum.Left || this.m_TextLocation == DimTextLocationEnum.BelowLeft) this.m_TextLocation = DimTextLocationEnum.Right;
                     else if (this.m_TextLocation == DimTextLocationEnum.Right || this.m_TextLocation == DimTextLocationEnum.BelowRight) this.m_TextLocation = DimTextLocationEnum.Left;
                 }
-                else if ((225.0F < angle) && (angle <= 360.0F))
+                else if ((225.0F < angle) && (angle <= 315.0F))
                 {
                     this.m_Layout = DimLayoutEnum.Left;
                 }
@@ -971,7 +971,7 @@ namespace SYRALIO
                     if (this.m_TextLocation == DimTextLocationEnum.Left || this.m_TextLocation == DimTextLocationEnum.BelowLeft) this.m_TextLocation = DimTextLocationEnum.Right;
                     else if (this.m_TextLocation == DimTextLocationEnum.Right || this.m_TextLocation == DimTextLocationEnum.BelowRight) this.m_TextLocation = DimTextLocationEnum.Left;
                 }
-                else if ((225.0F < angle) && (angle <= 360.0F))
+                else if ((225.0F < angle) && (angle <= 315.0F))
                 {
                     this.m_Layout = DimLayoutEnum.Above;
                 }
@@ -990,7 +990,7 @@ namespace SYRALIO
                     if (this.m_TextLocation == DimTextLocationEnum.Left || this.m_TextLocation == DimTextLocationEnum.BelowLeft) this.m_TextLocation = DimTextLocationEnum.Right;
                     else if (this.m_TextLocation == DimTextLocationEnum.Right || this.m_TextLocation == DimTextLocationEnum.BelowRight) this.m_TextLocation = DimTextLocationEnum.Left;
                 }
-                else if ((225.0F < angle) && (angle <= 360.0F))
+                else if ((225.0F < angle) && (angle <= 315.0F))
                 {
                     this.m_Layout = DimLayoutEnum.Below;
                 }

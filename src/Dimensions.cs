@@ -959,11 +959,11 @@ namespace SYRALIO
         public Dimensions SearchByLayer(string layer)
         {
             // The result shares the same DimensionObject instances. Their styles are kept, and
-            // the new collection's handlers are attached to each of them.
+            // no handlers of the new collection are attached to them.
             Dimensions bufDims = new Dimensions();
             for (int a = 0; a < this.Count; a++)
             {
-                if (this[a].Layer == layer) bufDims.AddKeepStyle(this[a]);
+                if (this[a].Layer == layer) bufDims.List.Add(this[a]);
             }
             return bufDims;
         }
@@ -980,7 +980,7 @@ namespace SYRALIO
             for (int a = 0; a < layers.Length; a++)
             {
                 Dimensions hits = SearchByLayer(layers[a]);
-                for (int b = 0; b < hits.Count; b++) bufDims.AddKeepStyle(hits[b]);
+                for (int b = 0; b < hits.Count; b++) bufDims.List.Add(hits[b]);
             }
             return bufDims;
         }

@@ -106,11 +106,9 @@ namespace SYRALIO
             // off (m_AvoidUndo) are not recorded.
             if (m_IgnoreChangeEvent || m_AvoidUndo) return;
 
-            // A new edit after an undo clears the redo history. It also clears the whole undo
-            // history, not just the redo entries.
+            // A new edit after an undo clears the redo history. The undo history stays.
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -132,7 +130,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -150,7 +147,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -168,7 +164,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -186,7 +181,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -204,7 +198,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -222,7 +215,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -240,7 +232,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -258,7 +249,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -276,7 +266,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -294,7 +283,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 
@@ -312,7 +300,6 @@ namespace SYRALIO
 
             if (m_RedoStack.Count > 0)
             {
-                m_UndoStack.Clear();
                 m_RedoStack.Clear();
             }
 

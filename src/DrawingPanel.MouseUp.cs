@@ -236,12 +236,16 @@ namespace SYRALIO
                             m_DeformPolygons.AddRange(pgbuffer);
                             m_DeformSides.Add(dLine);
                             // The side is highlighted only when at least one polygon was found;
-                            // otherwise the buffers keep their two points and the next click is
-                            // taken as the reference point with nothing to deform.
+                            // otherwise it is dropped and the next click starts a new side.
                             if (m_DeformPolygons.Count > 0 && m_DeformSides.Count > 0)
                             {
                                 m_SelectedLines.Add(m_DeformSides[0]);
                                 Invalidate();
+                            }
+                            else
+                            {
+                                m_PointBuffer.Clear();
+                                m_DeformSides.Clear();
                             }
                         }
                         else

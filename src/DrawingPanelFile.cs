@@ -52,7 +52,7 @@ namespace SYRALIO {
                 // block always turns them back on, including when the load fails.
                 m_IgnoreChangeEvent = true;
 
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 xmlReader = new XmlTextReader(fileStream);
                 // With no resolver, external entities and DTDs named in the file are not fetched
                 // while reading.

@@ -482,7 +482,7 @@ namespace SYRALIO
                 // Each stored line tests itself against the argument. The third argument is passed
                 // as false, and its meaning is defined by HasCrossPoint.
                 if (this[index].HasCrossPoint(line, includeExt, false))
-                    retLines.Add(this[index]);
+                    retLines.AddFound(this[index]);
             }
 
             return retLines;

@@ -742,6 +742,21 @@ namespace SYRALIO {
         }
 
         /// <summary>
+        /// 検索結果にﾃﾞｰﾀを追加します
+        /// </summary>
+        /// <remarks>
+        /// Unlike Add, the line's events are not hooked, so a search result does not stay tied to
+        /// the lines it found. The extent grows as in Add.
+        /// </remarks>
+        internal void AddFound(LineObject line) {
+            this.List.Add(line);
+            if(line.Xmin < m_Xmin) m_Xmin = line.Xmin;
+            if(line.Ymin < m_Ymin) m_Ymin = line.Ymin;
+            if(line.Xmax > m_Xmax) m_Xmax = line.Xmax;
+            if(line.Ymax > m_Ymax) m_Ymax = line.Ymax;
+        }
+
+        /// <summary>
         /// 線属性の長さの総和を取得します
         /// </summary>
         /// <returns>長さ</returns>
@@ -1550,7 +1565,7 @@ namespace SYRALIO {
                         // (x, its own Y), so only lines that span that X are kept, endpoints
                         // included.
                         if(!x.Equals(float.NaN)) point = new System.Drawing.PointF(x, this[i].Sy);
-                        if(this[i].Contains(point, true)) lines.Add(this[i]);
+                        if(this[i].Contains(point, true)) lines.AddFound(this[i]);
                     }
                 }
             }
@@ -1571,7 +1586,7 @@ namespace SYRALIO {
                         // The same NaN test as SearchHorizontalLines. With y given, only vertical
                         // lines that span that Y, endpoints included, are kept.
                         if(!y.Equals(float.NaN)) point = new System.Drawing.PointF(this[i].Sx, y);
-                        if(this[i].Contains(point, true)) lines.Add(this[i]);
+                        if(this[i].Contains(point, true)) lines.AddFound(this[i]);
                     }
                 }
             }
@@ -1591,12 +1606,12 @@ namespace SYRALIO {
                         // With isAll, both upward and downward inclined lines are returned and
                         // isUpward is ignored. Horizontal and vertical lines are never returned.
                         if(isAll) {
-                            lines.Add(this[i]);
+                            lines.AddFound(this[i]);
                         } else {
                             if(isUpward) {
-                                if(this[i].IsUpward) lines.Add(this[i]);
+                                if(this[i].IsUpward) lines.AddFound(this[i]);
                             } else {
-                                if(this[i].IsDownward) lines.Add(this[i]);
+                                if(this[i].IsDownward) lines.AddFound(this[i]);
                             }
                         }
                     }
@@ -1615,7 +1630,7 @@ namespace SYRALIO {
             for(int i = 0; i < this.Count; i++) {
                 // The line passed in is itself returned if it is held here and IsDuplicate holds
                 // for it. The layered overload leaves it out.
-                if(this[i].IsDuplicate(line)) lines.Add(this[i]);
+                if(this[i].IsDuplicate(line)) lines.AddFound(this[i]);
             }
             return lines;
         }
@@ -1634,7 +1649,7 @@ namespace SYRALIO {
                         // The break stops at the first matching layer entry, so a line is added at
                         // most once even if its layer is listed twice.
                         if(!this[i].Equals(line) && this[i].Layer == layer[j]) {
-                            if(this[i].IsDuplicate(line)) lines.Add(this[i]);
+                            if(this[i].IsDuplicate(line)) lines.AddFound(this[i]);
                             break;
                         }
                     }
@@ -1665,8 +1680,8 @@ namespace SYRALIO {
                         float distance = DrawingPanel.GetDistanceFromLtoL(this[i], line);
                         LineObject upper = this[i].GetTranslated(distance);
                         LineObject lower = this[i].GetTranslated(-distance);
-                        if(line.IsDuplicate(upper)) lines.Add(this[i]);
-                        else if(line.IsDuplicate(lower)) lines.Add(this[i]);
+                        if(line.IsDuplicate(upper)) lines.AddFound(this[i]);
+                        else if(line.IsDuplicate(lower)) lines.AddFound(this[i]);
                     }
                 }
             }
@@ -1689,7 +1704,7 @@ namespace SYRALIO {
                 System.Collections.Generic.List<LineObject> l = list.FindAll(delegate(LineObject line) {
                     return line.IsDuplicate(side);
                 });
-                lines.AddLines(l);
+                foreach (LineObject found in l) lines.AddFound(found);
             }
             return lines;
         }
@@ -1745,7 +1760,7 @@ namespace SYRALIO {
             // Lines in any layer are considered. The rule is the one in HasCrossPoint.
             int[] indexes = SearchCrossLinesIndex(line);
             for(int i = 0; i < indexes.Length; i++) {
-                lines.Add(this[indexes[i]]);
+                lines.AddFound(this[indexes[i]]);
             }
             return lines;
         }
@@ -1761,7 +1776,7 @@ namespace SYRALIO {
             Lines lines = new Lines();
             int[] indexes = SearchCrossLinesIndex(layer, line);
             for(int i = 0; i < indexes.Length; i++) {
-                lines.Add(this[indexes[i]]);
+                lines.AddFound(this[indexes[i]]);
             }
             return lines;
         }
@@ -1780,12 +1795,12 @@ namespace SYRALIO {
                     // defined by LineObject, not by the private HasCrossPoint below.
                     if(this[i].HasCrossPoint(line, false, false)) {
                         if(includeEnd) {
-                            lines.Add(this[i]);
+                            lines.AddFound(this[i]);
                         } else {
                             // Without includeEnd, a crossing line is dropped when either endpoint
                             // of the given line lies on it, endpoints included. This removes
                             // joints where the given line only touches the other.
-                            if(!this[i].Contains(line.Start, true) && !this[i].Contains(line.End, true)) lines.Add(this[i]);
+                            if(!this[i].Contains(line.Start, true) && !this[i].Contains(line.End, true)) lines.AddFound(this[i]);
                         }
                     }
                 }
@@ -1807,7 +1822,7 @@ namespace SYRALIO {
                 LineObject target = this[indexes[i]];
                 // Of the crossing lines, only those with an endpoint exactly equal to the point
                 // are kept.
-                if(target.Start.Equals(point) || target.End.Equals(point)) lines.Add(this[indexes[i]]);
+                if(target.Start.Equals(point) || target.End.Equals(point)) lines.AddFound(this[indexes[i]]);
             }
             return lines;
         }
@@ -1824,7 +1839,7 @@ namespace SYRALIO {
             Lines lines = new Lines();
             int[] indexes = SearchCrossLinesIndex(layer, line, point, includeEnd);
             for(int i = 0; i < indexes.Length; i++) {
-                lines.Add(this[indexes[i]]);
+                lines.AddFound(this[indexes[i]]);
             }
             return lines;
         }
@@ -1845,7 +1860,7 @@ namespace SYRALIO {
                             // A line is kept when one of its endpoints lies strictly inside the
                             // given line, which is a T joint. Contains(..., false) excludes the
                             // given line's own endpoints, so corner joints are not counted.
-                            if(line.Contains(this[i].Start, false) || line.Contains(this[i].End, false)) lines.Add(this[i]);
+                            if(line.Contains(this[i].Start, false) || line.Contains(this[i].End, false)) lines.AddFound(this[i]);
                         }
                     }
                 }
@@ -1870,9 +1885,9 @@ namespace SYRALIO {
                         // crossing point, the line is kept only if one of its ends is inside, so
                         // lines that just touch from outside are dropped.
                         if(cp.Length == 2) {
-                            lines.Add(this[i]);
+                            lines.AddFound(this[i]);
                         } else if(cp.Length == 1) {
-                            if(polygon.IsInside(this[i].Start) || polygon.IsInside(this[i].End)) lines.Add(this[i]);
+                            if(polygon.IsInside(this[i].Start) || polygon.IsInside(this[i].End)) lines.AddFound(this[i]);
                         }
                     }
                 }
@@ -1982,22 +1997,22 @@ namespace SYRALIO {
             // B(2,2), P(0,2), Q(2,0) gives ab_p = 0*2 - 2*2 = -4 and ab_q = 2*2 - 0*2 = 4.
             float ab_q = qx * by - qy * bx;
             // A product above zero means P and Q lie strictly on the same side, so PQ cannot reach
-            // AB. A product of zero means P or Q lies on the line through A and B. That case
-            // passes on to the second test. In the example, -4 * 4 = -16, so the test continues.
-            if((ab_p * ab_q) > 0) return false; //同じ側にあれば交差しない
+            // AB. A product of zero means P or Q lies on the line through A and B, which is at most
+            // an end touching, not a crossing. In the example, -4 * 4 = -16, so the test continues.
+            if((ab_p * ab_q) >= 0) return false; //同じ側にあれば交差しない
 
             //線分PQに対して、点A、Bが線分PQ上か下にあるかを調べる
             float qx_p = qx - px, qy_p = qy - py;
             // pq_a and pq_b are measured against the direction of PQ. pq_a is taken for A (the
             // origin), seen from P, and pq_b for B. Their ratio pq_a / pq_b is where along AB the
-            // line PQ cuts it. A ratio from 0 to 1 inclusive lies within AB.
+            // line PQ cuts it. A ratio strictly between 0 and 1 lies inside AB; 0 or 1 is an end.
             float pq_a = py * qx_p - px * qy_p;
             float pq_b = by * qx_p - bx * qy_p;
             // The comparison is split on the sign of pq_b so that no division is needed.
             // Continuing the example: qx_p = 2 and qy_p = -2, so pq_a = 2*2 - 0*(-2) = 4 and pq_b
-            // = 2*2 - 2*(-2) = 8. Since 0 < 8 and 0 <= 4 <= 8, the segments cross, at ratio 0.5,
-            // which is the point (1,1). When pq_b is zero, only pq_a == 0 passes.
-            if(0 < pq_b) return pq_a <= pq_b && 0 <= pq_a; else return pq_b <= pq_a && pq_a <= 0;
+            // = 2*2 - 2*(-2) = 8. Since 0 < 8 and 0 < 4 < 8, the segments cross, at ratio 0.5,
+            // which is the point (1,1).
+            if(0 < pq_b) return pq_a < pq_b && 0 < pq_a; else return pq_b < pq_a && pq_a < 0;
         }
 
         /// <summary>
@@ -2010,7 +2025,7 @@ namespace SYRALIO {
             for(int i = 0; i < this.Count; i++) {
                 // The comparison is exact and case-sensitive. The same instances are shared with
                 // the result.
-                if(this[i].Layer == layer) lines.Add(this[i]);
+                if(this[i].Layer == layer) lines.AddFound(this[i]);
             }
             return lines;
         }
@@ -2025,7 +2040,7 @@ namespace SYRALIO {
             for(int i = 0; i < layers.Length; i++) {
                 // Results are grouped by the order of layers, not by collection order. Listing a
                 // layer twice adds its lines twice.
-                lines.AddLines(this.SearchByLayer(layers[i]));
+                foreach (LineObject found in this.SearchByLayer(layers[i])) lines.AddFound(found);
             }
             return lines;
         }
@@ -2052,7 +2067,7 @@ namespace SYRALIO {
         public Lines SearchByName(string name) {
             Lines lines = new Lines();
             for(int i = 0; i < this.Count; i++) {
-                if(this[i].Name == name) lines.Add(this[i]);
+                if(this[i].Name == name) lines.AddFound(this[i]);
             }
             return lines;
         }
@@ -2069,7 +2084,7 @@ namespace SYRALIO {
                 for(int j = 0; j < layer.Length; j++) {
                     if(this[i].Layer == layer[j]) {
                         // There is no break, so a layer listed twice adds the same line twice.
-                        if(this[i].Name == name) lines.Add(this[i]);
+                        if(this[i].Name == name) lines.AddFound(this[i]);
                     }
                 }
             }
@@ -2098,7 +2113,7 @@ namespace SYRALIO {
             Lines lines = new Lines();
             for(int i = 0; i < this.Count; i++) {
                 // This uses string equality, so a null tag matches only lines whose Tag is null.
-                if(this[i].Tag == tag) lines.Add(this[i]);
+                if(this[i].Tag == tag) lines.AddFound(this[i]);
             }
             return lines;
         }
@@ -2112,7 +2127,7 @@ namespace SYRALIO {
             Lines lines = new Lines();
             for(int i = 0; i < this.Count; i++) {
                 if(System.Linq.Enumerable.Contains(layer, this[i].Layer)) {
-                    if(this[i].Tag == tag) lines.Add(this[i]);
+                    if(this[i].Tag == tag) lines.AddFound(this[i]);
                 }
             }
             return lines;
@@ -2132,13 +2147,13 @@ namespace SYRALIO {
                 for(int i = 0; i < this.Count; i++) {
                     if(this[i].Info.ContainsKey(key)) {
                         // A key stored with a null value would throw at ToString.
-                        if(this[i].Info[key].ToString() == value) lines.Add(this[i]);
+                        if(this[i].Info[key].ToString() == value) lines.AddFound(this[i]);
                     }
                 }
             } else {
                 for(int i = 0; i < this.Count; i++) {
                     if(this[i].Info.ContainsKey(key)) {
-                        lines.Add(this[i]);
+                        lines.AddFound(this[i]);
                     }
                 }
             }
@@ -2160,7 +2175,7 @@ namespace SYRALIO {
                         if(this[i].Layer == layer[j] && this[i].Info.ContainsKey(key)) {
                             // There is no break over layers, so a layer listed twice adds a line
                             // twice.
-                            if(this[i].Info[key].ToString() == value) lines.Add(this[i]);
+                            if(this[i].Info[key].ToString() == value) lines.AddFound(this[i]);
                         }
                     }
                 }
@@ -2168,7 +2183,7 @@ namespace SYRALIO {
                 for(int i = 0; i < this.Count; i++) {
                     for(int j = 0; j < layer.Length; j++) {
                         if(this[i].Layer == layer[j] && this[i].Info.ContainsKey(key)) {
-                            lines.Add(this[i]);
+                            lines.AddFound(this[i]);
                         }
                     }
                 }
@@ -2268,7 +2283,7 @@ namespace SYRALIO {
             for(int i = 0; i < this.Count; i++) {
                 // With includeEnd false, a line whose endpoint is the point itself is not
                 // returned.
-                if(this[i].Contains(point, includeEnd)) lines.Add(this[i]);
+                if(this[i].Contains(point, includeEnd)) lines.AddFound(this[i]);
             }
             return lines;
         }
@@ -2283,7 +2298,7 @@ namespace SYRALIO {
             for(int i = 0; i < this.Count; i++) {
                 for(int j = 0; j < layer.Length; j++) {
                     if(this[i].Layer == layer[j]) {
-                        if(this[i].Contains(point, includeEnd)) lines.Add(this[i]);
+                        if(this[i].Contains(point, includeEnd)) lines.AddFound(this[i]);
                         // The break limits each line to one test, even when its layer is listed
                         // more than once.
                         break;
@@ -2305,7 +2320,7 @@ namespace SYRALIO {
                     // excludedLine is compared with Equals, so it is usually the same instance
                     // held in this collection.
                     if(this[i].Layer == layer[j] && !this[i].Equals(excludedLine)) {
-                        if(this[i].Contains(point, includeEnd)) lines.Add(this[i]);
+                        if(this[i].Contains(point, includeEnd)) lines.AddFound(this[i]);
                         break;
                     }
                 }
@@ -2390,7 +2405,7 @@ namespace SYRALIO {
             for(int i = 0; i < this.Count; i++) {
                 if(System.Linq.Enumerable.Contains(layer, this[i].Layer)) {
                     // An exact endpoint match in any of the given layers.
-                    if(this[i].Start.Equals(p) || this[i].End.Equals(p)) lines.Add(this[i]);
+                    if(this[i].Start.Equals(p) || this[i].End.Equals(p)) lines.AddFound(this[i]);
                 }
             }
             return lines;
@@ -2405,7 +2420,7 @@ namespace SYRALIO {
             for(int i = 0; i < this.Count; i++) {
                 if(System.Linq.Enumerable.Contains(layer, this[i].Layer)) {
                     if(!this[i].Equals(excludedLine)) {
-                        if(this[i].Start.Equals(p) || this[i].End.Equals(p)) lines.Add(this[i]);
+                        if(this[i].Start.Equals(p) || this[i].End.Equals(p)) lines.AddFound(this[i]);
                     }
                 }
             }
@@ -2910,7 +2925,7 @@ namespace SYRALIO {
             Lines lines = new Lines();
             for(int i = 0; i < this.Count; i++) {
                 // This works like SearchByName(string).
-                if(this[i].Name == name) lines.Add(this[i]);
+                if(this[i].Name == name) lines.AddFound(this[i]);
             }
             return lines;
         }
@@ -2925,7 +2940,7 @@ namespace SYRALIO {
             Lines lines = new Lines();
             for(int i = 0; i < this.Count; i++) {
                 if(System.Linq.Enumerable.Contains(layer, this[i].Layer)) {
-                    if(this[i].Name == name) lines.Add(this[i]);
+                    if(this[i].Name == name) lines.AddFound(this[i]);
                 }
             }
             return lines;
@@ -2954,10 +2969,10 @@ namespace SYRALIO {
                             float s = (compLine.Sy - line.Sy) / (compLine.Sx - line.Sx);
                             float e = (compLine.Ey - line.Sy) / (compLine.Ex - line.Sx);
                             float v = (line.Ey - line.Sy) / (line.Ex - line.Sx);
-                            if(s == v && e == v) lines.Add(compLine);
+                            if(s == v && e == v) lines.AddFound(compLine);
                         } else {
                             // For a vertical line, both ends of compLine must share its X exactly.
-                            if(compLine.Sx == line.Sx && compLine.Ex == line.Ex) lines.Add(compLine);
+                            if(compLine.Sx == line.Sx && compLine.Ex == line.Ex) lines.AddFound(compLine);
                         }
                     }
                 }
@@ -2982,12 +2997,12 @@ namespace SYRALIO {
                                 // A line counts as left only if both of its ends are at or to the
                                 // left of the line's Left end. Lines that overlap it are not
                                 // counted.
-                                if(compLine.Sx <= line.Left.X && compLine.Ex <= line.Left.X) lines.Add(compLine);
+                                if(compLine.Sx <= line.Left.X && compLine.Ex <= line.Left.X) lines.AddFound(compLine);
                             }
                         } else if(line.IsVertical) {
                             if(compLine.Sx == line.Sx && compLine.Ex == line.Ex) {
                                 // For vertical lines, "left" means at or below the Bottom end.
-                                if(compLine.Sy <= line.Bottom.Y && compLine.Ey <= line.Bottom.Y) lines.Add(compLine);
+                                if(compLine.Sy <= line.Bottom.Y && compLine.Ey <= line.Bottom.Y) lines.AddFound(compLine);
                             }
                         } else {
                             // The collinearity test is the same as in GetOnSameLines.
@@ -2995,7 +3010,7 @@ namespace SYRALIO {
                             float e = (compLine.Ey - line.Sy) / (compLine.Ex - line.Sx);
                             float v = (line.Ey - line.Sy) / (line.Ex - line.Sx);
                             if(s == v && e == v) {
-                                if(compLine.Sx <= line.Left.X && compLine.Ex <= line.Left.X) lines.Add(compLine);
+                                if(compLine.Sx <= line.Left.X && compLine.Ex <= line.Left.X) lines.AddFound(compLine);
                             }
                         }
                     }
@@ -3018,19 +3033,19 @@ namespace SYRALIO {
                         LineObject compLine = this[i];
                         if(line.IsHorizontal) {
                             if(compLine.Sy == line.Sy && compLine.Ey == line.Ey) {
-                                if(compLine.Sx >= line.Right.X && compLine.Ex >= line.Right.X) lines.Add(compLine);
+                                if(compLine.Sx >= line.Right.X && compLine.Ex >= line.Right.X) lines.AddFound(compLine);
                             }
                         } else if(line.IsVertical) {
                             if(compLine.Sx == line.Sx && compLine.Ex == line.Ex) {
                                 // For vertical lines, "right" means at or above the Top end.
-                                if(compLine.Sy >= line.Top.Y && compLine.Ey >= line.Top.Y) lines.Add(compLine);
+                                if(compLine.Sy >= line.Top.Y && compLine.Ey >= line.Top.Y) lines.AddFound(compLine);
                             }
                         } else {
                             float s = (compLine.Sy - line.Sy) / (compLine.Sx - line.Sx);
                             float e = (compLine.Ey - line.Sy) / (compLine.Ex - line.Sx);
                             float v = (line.Ey - line.Sy) / (line.Ex - line.Sx);
                             if(s == v && e == v) {
-                                if(compLine.Sx >= line.Right.X && compLine.Ex >= line.Right.X) lines.Add(compLine);
+                                if(compLine.Sx >= line.Right.X && compLine.Ex >= line.Right.X) lines.AddFound(compLine);
                             }
                         }
                     }

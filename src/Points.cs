@@ -1204,7 +1204,7 @@ namespace SYRALIO
 				if (layer.Contains(this[i].Layer))
 				{
 					if (!(this[i].Equals(excluded)) && this[i].Point.Equals(point))
-						points.Add(this[i]);
+						points.List.Add(this[i]);
 				}
 			}
 
@@ -1234,7 +1234,7 @@ namespace SYRALIO
 			for (int i = 0; i < Count; i++)
 			{
 				if (this[i].Name == name)
-					points.Add(this[i]);
+					points.List.Add(this[i]);
 			}
 
 			return points;
@@ -1252,7 +1252,7 @@ namespace SYRALIO
 				if (layer.Contains(this[i].Layer))
 				{
 					if (this[i].Name == name)
-						points.Add(this[i]);
+						points.List.Add(this[i]);
 				}
 			}
 
@@ -1269,7 +1269,7 @@ namespace SYRALIO
 			for (int i = 0; i < Count; i++)
 			{
 				if (this[i].Layer == layer)
-					points.Add(this[i]);
+					points.List.Add(this[i]);
 			}
 
 			return points;
@@ -1287,7 +1287,7 @@ namespace SYRALIO
 			// twice.
 			for (int j = 0; j < layers.Length; j++)
 			{
-				points.AddPoints(SearchByLayer(layers[j]));
+				foreach (PointObject found in SearchByLayer(layers[j])) points.List.Add(found);
 			}
 
 			return points;
@@ -1303,7 +1303,7 @@ namespace SYRALIO
 			for (int i = 0; i < Count; i++)
 			{
 				if (this[i].Tag == tag)
-					points.Add(this[i]);
+					points.List.Add(this[i]);
 			}
 
 			return points;
@@ -1323,7 +1323,7 @@ namespace SYRALIO
 				for (int j = 0; j < layer.Length; j++)
 				{
 					if (this[i].Layer == layer[j] && this[i].Tag == tag)
-						points.Add(this[i]);
+						points.List.Add(this[i]);
 				}
 			}
 
@@ -1347,7 +1347,7 @@ namespace SYRALIO
 					{
 						// A null value stored under the key would make ToString throw here.
 						if (this[i].Info[key].ToString() == value)
-							points.Add(this[i]);
+							points.List.Add(this[i]);
 					}
 				}
 			}
@@ -1357,7 +1357,7 @@ namespace SYRALIO
 				{
 					if (this[i].Info.ContainsKey(key))
 					{
-						points.Add(this[i]);
+						points.List.Add(this[i]);
 					}
 				}
 			}
@@ -1381,7 +1381,7 @@ namespace SYRALIO
 						if (this[i].Layer == layer[j] && this[i].Info.ContainsKey(key))
 						{
 							if (this[i].Info[key].ToString() == value)
-								points.Add(this[i]);
+								points.List.Add(this[i]);
 						}
 					}
 				}
@@ -1394,7 +1394,7 @@ namespace SYRALIO
 					{
 						if (this[i].Layer == layer[j] && this[i].Info.ContainsKey(key))
 						{
-							points.Add(this[i]);
+							points.List.Add(this[i]);
 						}
 					}
 				}
@@ -1556,7 +1556,7 @@ namespace SYRALIO
 					if (this[i].Layer == layer[j])
 					{
 						if (line.Contains(this[i].Point, true))
-							points.Add(this[i]);
+							points.List.Add(this[i]);
 					}
 				}
 			}
@@ -1577,7 +1577,7 @@ namespace SYRALIO
 					if (this[i].Layer == layer[j])
 					{
 						if (line.Contains(this[i].Point, includeEnd))
-							points.Add(this[i]);
+							points.List.Add(this[i]);
 					}
 				}
 			}
@@ -1697,7 +1697,7 @@ namespace SYRALIO
 			for (int i = 0; i < Count; i++)
 			{
 				if (this[i].Name == name)
-					points.Add(this[i]);
+					points.List.Add(this[i]);
 			}
 			return points;
 		}
@@ -1718,7 +1718,7 @@ namespace SYRALIO
 					if (this[i].Layer == layer[j])
 					{
 						if (this[i].Name == name)
-							points.Add(this[i]);
+							points.List.Add(this[i]);
 					}
 				}
 			}

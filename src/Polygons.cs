@@ -1199,13 +1199,13 @@ namespace SYRALIO
 		/// <param name="name">ﾎﾟﾘｺﾞﾝ名称</param>
 		public Polygons? SearchByName(string name)
 		{
-			// The result is a new collection holding the same instances, not copies. Adding them
-			// attaches the result's handlers to those polygons too. The result is never null; it
-			// is empty when nothing matches.
+			// The result is a new collection holding the same instances, not copies. They are
+			// put in the list directly, so the result's handlers are not attached to them. The
+			// result is never null; it is empty when nothing matches.
 			Polygons ret = new Polygons();
 			for(int i = 0; i < Count; i++)
 			{
-				if(this[i].Name == name) ret.Add(this[i]);
+				if(this[i].Name == name) ret.List.Add(this[i]);
 			}
 			return ret;
 		}
@@ -1222,7 +1222,7 @@ namespace SYRALIO
 			{
 				if(System.Linq.Enumerable.Contains(layer, this[i].Layer))
 				{
-					if(this[i].Name == name) ret.Add(this[i]);
+					if(this[i].Name == name) ret.List.Add(this[i]);
 				}
 			}
 			return ret;
@@ -1261,7 +1261,7 @@ namespace SYRALIO
 			{
 				// The layer is matched exactly, with case. The result can be empty but is never
 				// null.
-				if(this[i].Layer == layer) ret.Add(this[i]);
+				if(this[i].Layer == layer) ret.List.Add(this[i]);
 			}
 			return ret;
 		}
@@ -1277,7 +1277,7 @@ namespace SYRALIO
 			{
 				// Results are grouped in the order of the layers given. A layer listed twice adds
 				// its polygons twice.
-				ret.AddPolygons(SearchByLayer(layers[j]));
+				foreach (PolygonObject found in SearchByLayer(layers[j])) ret.List.Add(found);
 			}
 			return ret;
 		}
@@ -1292,7 +1292,7 @@ namespace SYRALIO
 			for(int i = 0; i < Count; i++)
 			{
 				// Tag is compared with ==, exactly and with case.
-				if(this[i].Tag == tag) ret.Add(this[i]);
+				if(this[i].Tag == tag) ret.List.Add(this[i]);
 			}
 			return ret;
 		}
@@ -1309,7 +1309,7 @@ namespace SYRALIO
 			{
 				if(System.Linq.Enumerable.Contains(layer, this[i].Layer))
 				{
-					if(this[i].Tag == tag) ret.Add(this[i]);
+					if(this[i].Tag == tag) ret.List.Add(this[i]);
 				}
 			}
 			return ret;
@@ -1331,7 +1331,7 @@ namespace SYRALIO
 				{
 					if(this[i].Info.ContainsKey(key))
 					{
-						if(this[i].Info[key].ToString() == value) retInfo.Add(this[i]);
+						if(this[i].Info[key].ToString() == value) retInfo.List.Add(this[i]);
 					}
 				}
 			}
@@ -1342,7 +1342,7 @@ namespace SYRALIO
 				{
 					if(this[i].Info.ContainsKey(key))
 					{
-						retInfo.Add(this[i]);
+						retInfo.List.Add(this[i]);
 					}
 				}
 			}
@@ -1367,7 +1367,7 @@ namespace SYRALIO
 						if(this[i].Info.ContainsKey(key))
 						{
 							// This is the same rule as above, limited to the listed layers.
-							if(this[i].Info[key].ToString() == value) retInfo.Add(this[i]);
+							if(this[i].Info[key].ToString() == value) retInfo.List.Add(this[i]);
 						}
 					}
 				}
@@ -1380,7 +1380,7 @@ namespace SYRALIO
 					{
 						if(this[i].Info.ContainsKey(key))
 						{
-							retInfo.Add(this[i]);
+							retInfo.List.Add(this[i]);
 						}
 					}
 				}
@@ -1399,7 +1399,7 @@ namespace SYRALIO
 			{
 				// IsDuplicate decides what counts as lying on the line. Every polygon for which it
 				// holds is returned.
-				if(this[i].IsDuplicate(line)) ret.Add(this[i]);
+				if(this[i].IsDuplicate(line)) ret.List.Add(this[i]);
 			}
 			return ret;
 		}
@@ -1416,7 +1416,7 @@ namespace SYRALIO
 			{
 				if(System.Linq.Enumerable.Contains(layer, this[i].Layer))
 				{
-					if(this[i].IsDuplicate(line)) ret.Add(this[i]);
+					if(this[i].IsDuplicate(line)) ret.List.Add(this[i]);
 				}
 			}
 			return ret;

@@ -1058,13 +1058,12 @@ namespace SYRALIO
 		/// <param name="name">多角線オブジェクト名></param>
 		public Polylines SearchByName(string name)
 		{
-			// The results are new Polylines that hold the same objects. Adding them subscribes the
-			// result collection to each object's data events, so those objects now notify both
-			// collections.
+			// The results are new Polylines that hold the same objects. They are put in the list
+			// directly, so the result collection is not subscribed to their data events.
 			Polylines find = new Polylines();
 			for (int i = 0; i < this.Count; i++)
 			{
-				if (this[i].Name == name)find.Add(this[i]);
+				if (this[i].Name == name)find.List.Add(this[i]);
 			}
 			return find;
 		}
@@ -1080,7 +1079,7 @@ namespace SYRALIO
 			{
 				if (layer.Contains(this[i].Layer))
 				{
-					if (this[i].Name == name)find.Add(this[i]);
+					if (this[i].Name == name)find.List.Add(this[i]);
 				}
 			}
 			return find;
@@ -1107,7 +1106,7 @@ namespace SYRALIO
 			Polylines find = new Polylines();
 			for (int i = 0; i < this.Count; i++)
 			{
-				if (this[i].Layer == layer)find.Add(this[i]);
+				if (this[i].Layer == layer)find.List.Add(this[i]);
 			}
 			return find;
 		}
@@ -1122,7 +1121,7 @@ namespace SYRALIO
 			{
 				// A shape can appear more than once if a layer name is repeated in the array, and
 				// the results come out grouped in the order of the layers array.
-				find.AddPolylines(SearchByLayer(layers[i]));
+				foreach (PolylineObject found in SearchByLayer(layers[i])) find.List.Add(found);
 			}
 			return find;
 		}
@@ -1138,7 +1137,7 @@ namespace SYRALIO
 			{
 				// The == here compares strings by value only if Tag is typed as a string; the
 				// comparison is case-sensitive.
-				if (this[i].Tag == tag)find.Add(this[i]);
+				if (this[i].Tag == tag)find.List.Add(this[i]);
 			}
 			return find;
 		}
@@ -1155,7 +1154,7 @@ namespace SYRALIO
 			{
 				if (layer.Contains(this[i].Layer))
 				{
-					if (this[i].Tag == tag)find.Add(this[i]);
+					if (this[i].Tag == tag)find.List.Add(this[i]);
 				}
 			}
 			return find;
@@ -1179,7 +1178,7 @@ namespace SYRALIO
 					{
 						// A key stored with a null value makes ToString throw here.
 						if (this[i].Info[key].ToString() == value)
-							find.Add(this[i]);
+							find.List.Add(this[i]);
 					}
 				}		
 			}
@@ -1189,7 +1188,7 @@ namespace SYRALIO
 				{
 					if (this[i].Info.ContainsKey(key))
 					{
-						find.Add(this[i]);
+						find.List.Add(this[i]);
 					}
 				}
 			}
@@ -1214,7 +1213,7 @@ namespace SYRALIO
 						if (this[i].Info.ContainsKey(key))
 						{
 							if (this[i].Info[key].ToString() == value)
-								find.Add(this[i]);
+								find.List.Add(this[i]);
 						}
 					}
 				}		
@@ -1227,7 +1226,7 @@ namespace SYRALIO
 					{
 						if (this[i].Info.ContainsKey(key))
 						{
-							find.Add(this[i]);
+							find.List.Add(this[i]);
 						}
 					}
 				}

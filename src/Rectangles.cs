@@ -1555,10 +1555,9 @@ namespace SYRALIO
 
 			for(int i = 0; i < Count; ++i)
 			{
-				// The result shares the same RectangleObject instances and subscribes to their
-				// change events too, so editing a found rectangle also raises events on the result
-				// collection.
-				if(this[i].Name == name) retRects.Add(this[i]);
+				// The result shares the same RectangleObject instances but does not subscribe to
+				// their change events.
+				if(this[i].Name == name) retRects.List.Add(this[i]);
 			}
 
 			return retRects;
@@ -1581,7 +1580,7 @@ namespace SYRALIO
 			{
 				if(layer.Contains(this[i].Layer))
 				{
-					if(this[i].Name == name) retRects.Add(this[i]);
+					if(this[i].Name == name) retRects.List.Add(this[i]);
 				}
 			}
 
@@ -1618,7 +1617,7 @@ namespace SYRALIO
 
 			for(int i = 0; i < Count; ++i)
 			{
-				if(this[i].Layer == layer) retRects.Add(this[i]);
+				if(this[i].Layer == layer) retRects.List.Add(this[i]);
 			}
 
 			return retRects;
@@ -1639,7 +1638,7 @@ namespace SYRALIO
 			{
 				// A rectangle appears once per matching entry, so a layer name given twice returns
 				// its rectangles twice.
-				retRects.AddRectangles(SearchByLayer(layer[i]));
+				foreach (RectangleObject found in SearchByLayer(layer[i])) retRects.List.Add(found);
 			}
 
 			return retRects;
@@ -1658,7 +1657,7 @@ namespace SYRALIO
 
 			for(int i = 0; i < Count; ++i)
 			{
-				if(this[i].Tag == tag) retRects.Add(this[i]);
+				if(this[i].Tag == tag) retRects.List.Add(this[i]);
 			}
 
 			return retRects;
@@ -1680,7 +1679,7 @@ namespace SYRALIO
 			{
 				if(layer.Contains(this[i].Layer))
 				{
-					if(this[i].Tag == tag) retRects.Add(this[i]);
+					if(this[i].Tag == tag) retRects.List.Add(this[i]);
 				}
 			}
 
@@ -1709,7 +1708,7 @@ namespace SYRALIO
 					{
 						// Values are compared by their text form, so numeric info must match the
 						// exact string produced by ToString.
-						if(this[i].Info[key].ToString() == value) retObjs.Add(this[i]);
+						if(this[i].Info[key].ToString() == value) retObjs.List.Add(this[i]);
 					}
 				}
 			}
@@ -1719,7 +1718,7 @@ namespace SYRALIO
 				{
 					if(this[i].Info.ContainsKey(key) == true)
 					{
-						retObjs.Add(this[i]);
+						retObjs.List.Add(this[i]);
 					}
 				}
 			}
@@ -1750,7 +1749,7 @@ namespace SYRALIO
 						// rectangle twice.
 						if(this[i].Layer == layer[j] && this[i].Info.ContainsKey(key) == true)
 						{
-							if(this[i].Info[key].ToString() == value) retObjs.Add(this[i]);
+							if(this[i].Info[key].ToString() == value) retObjs.List.Add(this[i]);
 						}
 					}
 				}
@@ -1763,7 +1762,7 @@ namespace SYRALIO
 					{
 						if(this[i].Layer == layer[j] && this[i].Info.ContainsKey(key) == true)
 						{
-							retObjs.Add(this[i]);
+							retObjs.List.Add(this[i]);
 						}
 					}
 				}
@@ -1789,7 +1788,7 @@ namespace SYRALIO
 			{
 				if(layer.Contains(this[i].Layer))
 				{
-					if(this[i].IsDuplicate(line)) retRects.Add(this[i]);
+					if(this[i].IsDuplicate(line)) retRects.List.Add(this[i]);
 				}
 			}
 

@@ -884,10 +884,9 @@ namespace SYRALIO
 			Strings strings = new Strings();
 			for (int i = 0; i < Count; i++)
 			{
-				// Results are a new Strings filled through Add. They hold the same item objects,
-				// not copies, and each found item also gets the result collection's handlers
-				// attached.
-				if (this[i].Text == text) strings.Add(this[i]);
+				// Results are a new Strings that hold the same item objects, not copies. They are
+				// put in the list directly, so the result collection's handlers are not attached.
+				if (this[i].Text == text) strings.List.Add(this[i]);
 			}
 			return strings;
 		}
@@ -905,7 +904,7 @@ namespace SYRALIO
 			{
 				if (layers.Contains(this[i].Layer))
 				{
-					if (this[i].Text == text) strings.Add(this[i]);
+					if (this[i].Text == text) strings.List.Add(this[i]);
 				}
 			}
 			return strings;
@@ -921,7 +920,7 @@ namespace SYRALIO
 			Strings strings = new Strings();
 			for (int i = 0; i < Count; i++)
 			{
-				if (this[i].Layer == layer) strings.Add(this[i]);
+				if (this[i].Layer == layer) strings.List.Add(this[i]);
 			}
 			return strings;
 		}
@@ -938,7 +937,7 @@ namespace SYRALIO
 			{
 				// Results follow the order of layers, not the order of this collection, and a
 				// repeated name adds its items again.
-				strings.AddStrings(SearchByLayer(layers[i]));
+				foreach (StringObject found in SearchByLayer(layers[i])) strings.List.Add(found);
 			}
 			return strings;
 		}
@@ -954,7 +953,7 @@ namespace SYRALIO
 			for (int i = 0; i < Count; i++)
 			{
 				StringObject s = (StringObject)List[i];
-				if (s.Tag == tag) strings.Add(s);
+				if (s.Tag == tag) strings.List.Add(s);
 			}
 			return strings;
 		}
@@ -975,7 +974,7 @@ namespace SYRALIO
 				{
 					// An item is added once for each equal entry in layer, so a layer name listed
 					// twice adds the same item twice.
-					if (s.Layer == layer[j] && s.Tag == tag) strings.Add(s);
+					if (s.Layer == layer[j] && s.Tag == tag) strings.List.Add(s);
 				}
 			}
 			return strings;
@@ -998,7 +997,7 @@ namespace SYRALIO
 				{
 					if (this[i].Info.ContainsKey(key))
 					{
-						if (this[i].Info[key].ToString() == value) strings.Add(this[i]);
+						if (this[i].Info[key].ToString() == value) strings.List.Add(this[i]);
 					}
 				}
 			}
@@ -1008,7 +1007,7 @@ namespace SYRALIO
 			    {
 			        if (this[i].Info.ContainsKey(key))
 			        {
-			            strings.Add(this[i]);
+			            strings.List.Add(this[i]);
 			        }
 			    }
 				
@@ -1036,7 +1035,7 @@ namespace SYRALIO
 						// name repeats the item.
 						if (this[i].Layer == layer[j] && this[i].Info.ContainsKey(key))
 						{
-							if (this[i].Info[key].ToString() == value) strings.Add(this[i]);
+							if (this[i].Info[key].ToString() == value) strings.List.Add(this[i]);
 						}
 					}
 				}
@@ -1049,7 +1048,7 @@ namespace SYRALIO
 					{
 						if (this[i].Layer == layer[j] && this[i].Info.ContainsKey(key))
 						{
-							strings.Add(this[i]);
+							strings.List.Add(this[i]);
 						}
 					}
 				}
@@ -1071,7 +1070,7 @@ namespace SYRALIO
 				float d = DrawingPanel.GetDistanceFromPtoP(this[i].LeftTop, point);
 				// The comparison is strict, so with the default tolerance of 1 a label whose
 				// left-top is exactly 1 away is not found.
-				if (d < tolerance) strings.Add(this[i]);
+				if (d < tolerance) strings.List.Add(this[i]);
 			}
 			return strings;
 		}
@@ -1091,7 +1090,7 @@ namespace SYRALIO
 				if (layer.Contains(this[i].Layer))
 				{
 					float d = DrawingPanel.GetDistanceFromPtoP(this[i].LeftTop, point);
-					if (d < tolerance) strings.Add(this[i]);
+					if (d < tolerance) strings.List.Add(this[i]);
 				}
 			}
 			return strings;

@@ -880,11 +880,12 @@ namespace SYRALIO {
                         for (int addedtableidx = 0; addedtableidx < table.AddedTables.Count; addedtableidx++) {
                             AddedTable addedTable = table.AddedTables[addedtableidx];
                             dr = dt.NewRow();
-                            // An added table's Index is 10 × the owning table's position + the
-                            // added table's position + 1. For example, the table at position 2
-                            // gives its first added table 21 and its second 22. ParentIndex (set
-                            // to i below) links the row back to its owner.
-                            dr["Index"] = 10 * i + addedtableidx + 1;
+                            // An added table's Index is the number of tables + 10 × the owning
+                            // table's position + the added table's position, so it never equals a
+                            // table's own position. For example, with 3 tables the table at
+                            // position 2 gives its first added table 23 and its second 24.
+                            // ParentIndex (set to i below) links the row back to its owner.
+                            dr["Index"] = Count + 10 * i + addedtableidx;
                             dr["Id"] = addedTable.Id;
                             dr["Name"] = addedTable.Name;
                             dr["Tag"] = addedTable.Tag;
@@ -1008,10 +1009,10 @@ namespace SYRALIO {
                         ContentAlignment[] textAlign_addedtable = this[i].AddedTables[addedtableidx].TextAlign;
                         for (int col = 0; col < nofAddedTableCol; col++) {
                             System.Data.DataRow dr = dt.NewRow();
-                            // Uses the same 10 × i + position + 1 numbering as GetProperties, so
-                            // that column rows join to their added-table row. For example, the
-                            // first added table of table 0 gets 1.
-                            dr["Index"] = 10 * i + addedtableidx + 1;
+                            // Uses the same Count + 10 × i + position numbering as GetProperties,
+                            // so that column rows join to their added-table row. For example, the
+                            // first added table of table 0 gets Count.
+                            dr["Index"] = Count + 10 * i + addedtableidx;
                             dr["ColIndex"] = col;
                             dr["Width"] = width_addedtable[col];
                             // Added tables contribute no header alignment array, so MiddleCenter
@@ -1132,9 +1133,9 @@ namespace SYRALIO {
                         for (int r = 0; r < text_addedtable.GetLength(0); r++) {
                             for (int c = 0; c < text_addedtable.GetLength(1); c++) {
                                 System.Data.DataRow dr = dt.NewRow();
-                                // Added-table text uses the same 10 × i + position + 1 Index as
-                                // GetProperties, so it stays joinable.
-                                dr["Index"] = 10 * i + addedtableidx + 1;
+                                // Added-table text uses the same Count + 10 × i + position Index
+                                // as GetProperties, so it stays joinable.
+                                dr["Index"] = Count + 10 * i + addedtableidx;
                                 dr["RowIndex"] = r;
                                 dr["ColIndex"] = c;
                                 dr["Text"] = text_addedtable[r, c];

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,6 +33,10 @@ namespace SYRALIO.Tests
     {
         private static CircleObject Circle(string name, float radius, string layer = "") =>
             new CircleObject(new PointF(0, 0), radius, name, Color.Black, 1, DashStyle.Solid, layer);
+
+        /// <summary>How many handlers an object's DataChanged event holds.</summary>
+        private static int Listeners(object o) =>
+            ((Delegate)o.GetType().GetField("DataChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o))?.GetInvocationList().Length ?? 0;
 
         [Fact]
         public void HideLayerStopsPaintingItsObjectsAndShowLayerBringsThemBack()
@@ -180,12 +185,23 @@ namespace SYRALIO.Tests
             lines.Add(new PointF(1000, 0), new PointF(2000, 0));
             var polylines = new Polylines();
             polylines.Add(new[] { new PointF(1000, 0), new PointF(2000, 0), new PointF(2000, 500) });
+            var arcs = new Arcs();
+            arcs.Add(new PointF(1000, 0), 100, 300, 30);
+            var dims = new Dimensions();
+            dims.Add(new PointF(0, 0), new PointF(1000, 0), "1000", DimLayoutEnum.Above, DimTextLocationEnum.Above, 100, 100, "");
             var mirror = new LineObject(new PointF(0, 0), new PointF(0, 1000));
 
             lines.Rotate(new PointF(0, 0), 90);
             polylines.Rotate(new PointF(0, 0), 90);
+            arcs.Rotate(new PointF(0, 0), 90);
+            dims.Rotate(new PointF(0, 0), 360);
             Assert.Equal(new[] { new PointF(0, 1000), new PointF(0, 2000) }, new[] { lines[0].Start, lines[0].End });
             Assert.Equal(new[] { new PointF(0, 1000), new PointF(0, 2000), new PointF(-500, 2000) }, polylines[0].Points);
+            // The arc's middle turns with it: 75 degrees round from its new centre (0, 1000).
+            Assert.Equal(25.9, arcs[0].MidPoint.X, 1);
+            Assert.Equal(1096.6, arcs[0].MidPoint.Y, 1);
+            // A full turn leaves the dimension on its own side.
+            Assert.Equal(DimLayoutEnum.Above, dims[0].Layout);
 
             lines.Invert(mirror);
             polylines.Invert(mirror);
@@ -216,6 +232,36 @@ namespace SYRALIO.Tests
             Assert.Equal(2, polylines.SearchByInfo("room", "").Count);
             Assert.Equal("T7", tables.SearchById(7).Name);
             Assert.Null(tables.SearchById(8));
+
+            // A result holds the found objects without hooking their events, so searching again
+            // and again leaves no handler behind on them.
+            var points = new Points();
+            points.Add(new PointF(0, 0), "Q");
+            var polygons = new Polygons();
+            polygons.Add(new[] { new PointF(0, 0), new PointF(1000, 0), new PointF(0, 1000) }, "G");
+            int[] before = { Listeners(lines[0]), Listeners(points[0]), Listeners(polygons[0]) };
+            lines.SearchByLayer(new[] { "A", "B" });
+            points.SearchByName("Q");
+            polygons.SearchByName("G");
+            Assert.Equal(before, new[] { Listeners(lines[0]), Listeners(points[0]), Listeners(polygons[0]) });
+        }
+
+        /// <summary>
+        /// A crossing cuts through both lines; a T or a corner joint only touches and is left out.
+        /// </summary>
+        [Fact]
+        public void SearchCrossLinesLeavesOutLinesThatOnlyTouch()
+        {
+            var lines = new Lines();
+            lines.Add(new PointF(0, 0), new PointF(1000, 0), "cut");
+            lines.Add(new PointF(500, 500), new PointF(1000, 500), "corner");
+            lines.Add(new PointF(0, -500), new PointF(1000, -500), "tee");
+            var probe = new LineObject(new PointF(500, -500), new PointF(500, 500));
+
+            Lines found = lines.SearchCrossLines(probe);
+
+            Assert.Equal(1, found.Count);
+            Assert.Equal("cut", found[0].Name);
         }
 
         /// <summary>

@@ -425,6 +425,8 @@ namespace SYRALIO.Tests
             p.Polygons.Add(Square);
             int[] deformed = null;
             p.PolygonDeformed += (s, e) => deformed = e.Indexes;
+            p.ClickQuarters(9, 1);
+            p.ClickQuarters(9, 2);   // a side on no polygon is dropped
             p.ClickQuarters(5, 2);
             p.ClickQuarters(5, 3);
             p.ClickQuarters(5, 2);

@@ -44,6 +44,12 @@ namespace SYRALIO.Tests
             p.Strings.Add("Hello", new PointF(500, 8000), 30, new Font("Arial", 12), Color.Teal, "D");
             p.Dimensions.Add(new PointF(0, 500), new PointF(4000, 500), "4000", DimLayoutEnum.Above, DimTextLocationEnum.Above, 300, 200, "D");
             p.Tables.Add(TableWithAddedTable());
+            // A second table: its rows must not be confused with the first table's added table.
+            TableObject second = TableWithAddedTable();
+            second.Name = "T2";
+            second.ColWidth = new[] { 700f, 800f };
+            second.Text = new[,] { { "p", "3" }, { "q", "4" } };
+            p.Tables.Add(second);
             return p;
         }
 
@@ -103,7 +109,9 @@ namespace SYRALIO.Tests
             saved.Save(file, false, isArgb);
 
             var loaded = new TestPanel();
-            loaded.Load(file, false, isArgb);
+            // The file may be open for reading elsewhere, as a viewer holds it.
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                loaded.Load(file, false, isArgb);
 
             Assert.Equal(Describe(saved), Describe(loaded));
         }

@@ -40,7 +40,7 @@ namespace SYRALIO.Tests
         /// <summary>
         /// Undo steps back through edits of different collections in the order they were made. The
         /// collection it puts back keeps the current display settings and reports its own edits
-        /// again, and a new edit after an Undo drops the redo history.
+        /// again, and a new edit after an Undo drops the redo history but keeps the earlier steps.
         /// </summary>
         [Fact]
         public void UndoOfCollectionEditsGoesBackInOrder()
@@ -60,6 +60,8 @@ namespace SYRALIO.Tests
             Assert.False(p.CanRedo);
             p.Undo();
             Assert.Equal(500, p.Circles[0].Radius);
+            p.Undo();
+            Assert.Equal(0, p.Circles.Count);
         }
 
         [Fact]
