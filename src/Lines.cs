@@ -1704,7 +1704,7 @@ namespace SYRALIO {
                 System.Collections.Generic.List<LineObject> l = list.FindAll(delegate(LineObject line) {
                     return line.IsDuplicate(side);
                 });
-                foreach (LineObject found in l) lines.AddFound(found);
+                foreach(LineObject found in l) lines.AddFound(found);
             }
             return lines;
         }
@@ -2040,7 +2040,7 @@ namespace SYRALIO {
             for(int i = 0; i < layers.Length; i++) {
                 // Results are grouped by the order of layers, not by collection order. Listing a
                 // layer twice adds its lines twice.
-                foreach (LineObject found in this.SearchByLayer(layers[i])) lines.AddFound(found);
+                foreach(LineObject found in this.SearchByLayer(layers[i])) lines.AddFound(found);
             }
             return lines;
         }

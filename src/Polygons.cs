@@ -1277,7 +1277,7 @@ namespace SYRALIO
 			{
 				// Results are grouped in the order of the layers given. A layer listed twice adds
 				// its polygons twice.
-				foreach (PolygonObject found in SearchByLayer(layers[j])) ret.List.Add(found);
+				foreach(PolygonObject found in SearchByLayer(layers[j])) ret.List.Add(found);
 			}
 			return ret;
 		}

@@ -1638,7 +1638,7 @@ namespace SYRALIO
 			{
 				// A rectangle appears once per matching entry, so a layer name given twice returns
 				// its rectangles twice.
-				foreach (RectangleObject found in SearchByLayer(layer[i])) retRects.List.Add(found);
+				foreach(RectangleObject found in SearchByLayer(layer[i])) retRects.List.Add(found);
 			}
 
 			return retRects;
